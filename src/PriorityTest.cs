@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only an empty Awake.
+/// </summary>
+public class PriorityTest : MonoBehaviour
+{
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,5 @@
+public enum eRankListPressBtn
+{
+	None = 0,
+	Fix,
+};

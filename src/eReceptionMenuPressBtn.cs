@@ -1,0 +1,6 @@
+public enum eReceptionMenuPressBtn
+{
+	None = 0,
+	High,
+	Low,
+};
