@@ -35,7 +35,7 @@ public class AnyTouchInput : MonoBehaviour
 
 	BoxCollider box;
 	int touchTypeStatus;
-	protected UIBlockInputCounter mBlockInputCounter = null;
+	protected UIBlockInputCounter mBlockInputCounter;
 
 	Vector2 integratingMove = Vector2.zero;
 	bool enableBoxCollider;

@@ -302,6 +302,12 @@ public class CDqSaveData : CppClass
 		return this.check_bitflag(this.m_bitFlag, no);
 	}
 
+	/// <summary>A named bit of the save's bit flags.</summary>
+	public bool	GetBitFlag(SaveBitType type)
+	{
+		return GetBitFlag((int)type);
+	}
+
 	/// <summary>
 	/// The bit number comes from place_animal and is range-checked only by SetBitFlag.
 	/// </summary>
@@ -541,7 +547,7 @@ public class CDqSaveData : CppClass
 	/// Because backup is passed by value here, a replacement assigned by the accessor does not
 	/// reach the caller; use the ref overload to receive it.
 	/// </summary>
-	public bool	Load(eSaveCommonProcess slot, CDqSaveData backup)
+	public bool	Load(eSaveCommonProcess slot, CDqSaveData backup = null)
 	{
 		return SaveDataAccessor.ForNormal.load(slot, this, ref backup);
 	}

@@ -533,7 +533,7 @@ public class FieldStrengthStatusSingle : ListWindowBase
 			for( ii = 0 ; ii < 5 ; ii++ )
 			{
 				skill_num = pUserMan.GetSkillParam(unit_id, ii);
-				int skill_id = player_grow.get_personal_skill_id(unit_id, ii);
+				int skill_id = (int)player_grow.get_personal_skill_id(unit_id, ii);
 				int num = player_grow.GetLearningSkill(unit_id, skill_id, skill_num, pUserMan.GetLevel(unit_id, 0), learn_skill, 2, true);
 				
 				for( iii = 0 ; iii < num ; iii++)

@@ -1,4 +1,5 @@
 using System.Text;
+using UnityEngine;
 
 /// <summary>
 /// メッセージ処理ユーティリティ

@@ -1,3 +1,5 @@
+using GUIUtility = GUIUtility3;
+
 public static class SkillUtility
 {
     public const int SkillGetLevel        =  10; // 技１段分のレベル

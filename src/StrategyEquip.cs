@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Field menu flow for tactics equipment: character selection on the top window, then the equipment
 /// list, kept in step with the menu command keys "k_tac_equip_charasel", "k_tac_equip" and

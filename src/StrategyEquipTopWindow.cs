@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Top window of the equipment screen: slots for the selected character, with per-character cursor
 /// memory and HP-based text colour.

@@ -188,7 +188,7 @@ public class UIButtonInvoke : MonoBehaviour
 	/// <param name='time'>
 	/// Time.
 	/// </param>
-	public static void SetInvokeParameter( UIButtonInvoke target, MonoBehaviour mono, string funcName, float time )
+	public static void SetInvokeParameter( UIButtonInvoke target, MonoBehaviour mono, string funcName, float time = 0f )
 	{
 		target.scriptWithMethodToInvoke = mono;
 		target.methodToInvoke = funcName;

@@ -1079,7 +1079,7 @@ public static class cNaviWin
 				pBalloon.SetPressDelegate(dgCallbackBalloonPress, num);
 				BalloonType btype = GetBalloonType(num);
 				pBalloon.SetDisplayType(btype, num, NaviWinInfo[num].info.outside);
-				pBalloon.EnableDisplay(enable: true, num, quick: false);
+				pBalloon.EnableDisplay(true, num, false);
 				NaviWinInfo[num].status = eNaviStatus.BALLOON;
 				result = true;
 			}
@@ -1089,7 +1089,7 @@ public static class cNaviWin
 				// NAVI branch turn it back off.
 				if (FieldGUIManager.GUIAnyTouch != null)
 				{
-					FieldGUIManager.GUIAnyTouch.EnableAnyTouchInput(enable: true, AnyTouchInput.TouchType.Navi);
+					FieldGUIManager.GUIAnyTouch.EnableAnyTouchInput(true, AnyTouchInput.TouchType.Navi);
 				}
 				pNaviWin.SetPressOKDelegate(dgCallbackNaviWinPressOk);
 				string message = GetNaviWindowMessage(scene, num);
@@ -1111,7 +1111,7 @@ public static class cNaviWin
 		bool result;
 		if (NaviWinInfo[num].status == eNaviStatus.BALLOON)
 		{
-			pBalloon.EnableDisplay(enable: false, num, quick);
+			pBalloon.EnableDisplay(false, num, quick);
 			NaviWinInfo[num].status = eNaviStatus.NONE;
 			result = true;
 		}
@@ -1119,7 +1119,7 @@ public static class cNaviWin
 		{
 			if (FieldGUIManager.GUIAnyTouch != null)
 			{
-				FieldGUIManager.GUIAnyTouch.EnableAnyTouchInput(enable: false, AnyTouchInput.TouchType.Navi);
+				FieldGUIManager.GUIAnyTouch.EnableAnyTouchInput(false, AnyTouchInput.TouchType.Navi);
 			}
 			pNaviWin.Close();
 			NaviWinInfo[num].status = eNaviStatus.NONE;
@@ -1167,7 +1167,7 @@ public static class cNaviWin
 		bool result;
 		if (NaviWinInfo[num].status == eNaviStatus.BALLOON)
 		{
-			pBalloon.EnableDisplay(enable: false, num, quick);
+			pBalloon.EnableDisplay(false, num, quick);
 			NaviWinInfo[num].status = eNaviStatus.NONE;
 			result = true;
 		}
@@ -1227,7 +1227,7 @@ public static class cNaviWin
 						// Result 3 marks an automatic press inside the talk radius while standing
 						// still. Update keeps its own BalloonPressNum for it instead of taking
 						// pBalloon.pressIndex, which it does only for results 1 and 2.
-						pBalloon.Press(num, isOneshot: true);
+						pBalloon.Press(num, true);
 						result = 3;
 					}
 				}
@@ -2021,7 +2021,7 @@ public static class cNaviWin
 				pBalloon.SetPressDelegate(pressTalkTBL[tblIdx], num);
 				BalloonType btype = GetBalloonType(num);
 				pBalloon.SetDisplayType(btype, num, NaviWinInfo[num].info.outside);
-				pBalloon.EnableDisplay(enable: true, num, quick: false);
+				pBalloon.EnableDisplay(true, num, false);
 				NaviWinInfo[num].status = eNaviStatus.BALLOON;
 				result = true;
 			}

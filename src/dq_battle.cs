@@ -2709,7 +2709,7 @@ public static class dq_battle
 						activeBgmInfo.NowFadeBgmVol = 0.55f;
 					}
 					scene.FadeOutBGM(6);
-					dq_sound.OpenStreamingMe(57, flag: false);
+					dq_sound.OpenStreamingMe(57, false);
 					BtlWinLooseCameraBoot(scene);
 				}
 				if (btlMainInfo.pre_win_camera)
@@ -2851,7 +2851,7 @@ public static class dq_battle
 		case 40:
 			if (victory_sound == 1 && wait_time <= GameDeltaFrame.TIMESPEED_ADJUSTRATE(27))
 			{
-				GUISound.PlayMeLimit(53, m_fVictryMeWait, loop: false);
+				GUISound.PlayMeLimit(53, m_fVictryMeWait, false);
 				victory_sound = 0;
 			}
 			if (!reload_snd)

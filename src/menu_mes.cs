@@ -124,7 +124,7 @@ public static class menu_mes
 	public const int NRL_YESNO_Y  = (250);
 
 	public static short local_mes_page_cnt;
-	public static CCharacter MenuCtrlMesChara;
+	public static CCharacter2 MenuCtrlMesChara;
 
 	public const uint DQMES_FONT_PINCHI_COLOR = (0x80326480);//!<追加
 	public const uint DQMES_FONT_HINSHI_COLOR = (0x80324B73);//!<追加
@@ -764,7 +764,7 @@ public static class menu_mes
 
 	public static int GetDefaultFontW()
 	{
-		if (lang_func.GetLanguageCode() == Language.Japanese)
+		if (lang_func.GetLanguageCode() == eDQ_LANG_CODE.LANG_NIPPON)
 			return MENU_FONT_W;
 		else
 			return 16;

@@ -1,0 +1,2 @@
+/// <summary>What a field-menu flow does on the back button.</summary>
+public delegate void BackMethod();

@@ -1,0 +1,5 @@
+/// <summary>How the map screen was opened (GUIMap.gMapEntrance): from the world map item.</summary>
+public enum GUIMapEntrance
+{
+	Item = 0,
+}

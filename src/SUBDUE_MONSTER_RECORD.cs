@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The monster record of a save (the monster dictionary, mons_dic): an entry for each monster the
+/// party has defeated, in the order they were first defeated.
+/// </summary>
+[System.Serializable]
+public class SUBDUE_MONSTER_RECORD
+{
+	public List<SUBDUE_MONSTER_DATA> monster = new List<SUBDUE_MONSTER_DATA>();
+
+	public void Init()
+	{
+		monster.Clear();
+	}
+
+	/// <summary>The entry of a monster; null when the party never defeated it.</summary>
+	public SUBDUE_MONSTER_DATA Find(int unique_id)
+	{
+		return monster.Find((SUBDUE_MONSTER_DATA x) => { return x.unique_id == unique_id; });
+	}
+
+	public void CopyTo(SUBDUE_MONSTER_RECORD other)
+	{
+		other.monster.Clear();
+		foreach (SUBDUE_MONSTER_DATA data in monster) {
+			SUBDUE_MONSTER_DATA copy = new SUBDUE_MONSTER_DATA();
+			data.CopyTo(copy);
+			other.monster.Add(copy);
+		}
+	}
+}

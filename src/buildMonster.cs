@@ -1,0 +1,93 @@
+// Plain stand-in for the building of the monsters' models (the original renderer's model build): it reads each monster's model file and puts a character for it in its scene slot; nothing is drawn.
+using System.Collections.Generic;
+
+/// <summary>
+/// Builds the battle's monster models: Load queues the read of each monster's model file
+/// (MONSTER_DATA.szCHRFileName under chara/), Step builds the characters once the reads are done.
+/// </summary>
+public static class buildMonster
+{
+	public class CBuildMonster
+	{
+		class Entry
+		{
+			public int scene_id;
+			public string file;
+			public bool built;
+		}
+
+		List<Entry> entries = new List<Entry>();
+		bool loaded;
+		bool done;
+
+		public void Init()
+		{
+			entries.Clear();
+			loaded = false;
+			done = false;
+		}
+
+		/// <summary>Queues the model reads of the monsters (and guests) in the battle.</summary>
+		public void Load(CBattleCharaMan man, mgCStack stack)
+		{
+			entries.Clear();
+			done = false;
+			BTL_CHARA_INFO[] infs = man.GetCharaInfoPtr();
+			for (int i = 0; i < infs.Length; i++) {
+				BTL_CHARA_INFO inf = infs[i];
+				if (!inf.IsEnable() || inf.scene_id < CBattleCharaMan.SCENE_ID_MONSTER) {
+					continue;
+				}
+				MONSTER_DATA data = dq_battle_data.btlMonsterID.GetData(inf.unit_id);
+				string name = (data != null && !string.IsNullOrEmpty(data.szCHRFileName)) ? data.szCHRFileName : string.Format("m{0:D3}.chr", inf.unit_id);
+				Entry e = new Entry();
+				e.scene_id = inf.scene_id;
+				e.file = btl_file.ConvCharacterFilePath(name);
+				entries.Add(e);
+				int size;
+				FileBytePtr adr = (FileBytePtr)stack.GetAddress();
+				@file.LoadFileBG(e.file, ref adr, out size);
+			}
+			loaded = true;
+		}
+
+		/// <summary>True once every model file is read.</summary>
+		public bool IsLoad()
+		{
+			return loaded && !dq_main.dqReadBGSync();
+		}
+
+		/// <summary>Builds the monsters whose files are read; done once all are built.</summary>
+		public void Step(dqCScene scene, mgCStack read_stack)
+		{
+			if (!IsLoad()) {
+				return;
+			}
+			foreach (Entry e in entries) {
+				if (e.built) {
+					continue;
+				}
+				BG_READ_INFO info = @file.GetReadBGFile(e.file);
+				FileBytePtr pack = info != null ? info.GetFileBytePtr() : (FileBytePtr)BytePtr.Null;
+				scene.LoadChara(e.scene_id, pack, mloop._chara_build_cfgname, read_stack);
+				e.built = true;
+			}
+			done = true;
+		}
+
+		public bool IsDone()
+		{
+			return done;
+		}
+
+		/// <summary>Drops the models the monsters were built from.</summary>
+		public void DeleteOriginAll()
+		{
+			entries.Clear();
+			loaded = false;
+			done = false;
+		}
+	}
+
+	public static CBuildMonster btlBuildMonster = new CBuildMonster();
+}

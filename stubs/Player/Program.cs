@@ -1,0 +1,35 @@
+// The Player: the console program that plays the Unity player's part (see Session.cs and the README).
+using System;
+using System.IO;
+
+namespace Player
+{
+	public static class Program
+	{
+		/// <summary>
+		/// dotnet run --project stubs/Player -- [SCENE] [SCRIPT] [--data DIR] [--lang LANGUAGE]
+		/// SCENE defaults to DebugMain; the script's lines come from SCRIPT or standard input.
+		/// </summary>
+		public static int Main(string[] args)
+		{
+			string scene = "DebugMain", script = null, data = null;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data") data = args[++i];
+				else if (args[i] == "--lang") UnityEngine.Application.systemLanguage = (UnityEngine.SystemLanguage)Enum.Parse(typeof(UnityEngine.SystemLanguage), args[++i]);
+				else if (scene == "DebugMain" && script == null && !File.Exists(args[i])) scene = args[i];
+				else script = args[i];
+			}
+			Session session = new Session(Console.Out);
+			session.Start(scene, data);
+			TextReader input = script == null ? Console.In : new StreamReader(script);
+			string line;
+			while (!session.Quit && (line = input.ReadLine()) != null)
+			{
+				Console.WriteLine("> " + line);
+				session.Run(line);
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,276 @@
+// The Player: plays the Unity player's part. It starts a scene, runs frames, feeds scripted input
+// and prints the log and the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>One run of the game: a scene started on the engine stand-in and the script's commands.</summary>
+	public class Session
+	{
+		public readonly TextWriter Out;
+		public bool Quit { get; private set; }
+
+		public Session(TextWriter output)
+		{
+			Out = output;
+		}
+
+		/// <summary>The repository's folder (the one holding Assets/), found from the program's folder.</summary>
+		public static string FindRoot()
+		{
+			for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, "Assets")) && Directory.Exists(Path.Combine(d.FullName, "stubs")))
+					return d.FullName;
+			throw new DirectoryNotFoundException("no Assets folder above " + AppContext.BaseDirectory);
+		}
+
+		/// <summary>Resets the engine, points it at the assets and a data folder, and loads the scene.</summary>
+		public void Start(string scene, string dataFolder)
+		{
+			Engine.Reset();
+			UICamera.ResetState();
+			string root = FindRoot();
+			if (dataFolder == null)
+				dataFolder = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			Application.SetFolders(Path.Combine(root, "Assets"), dataFolder);
+			Engine.SceneBuilder = BuildScene;
+			Out.WriteLine("[player] data folder " + dataFolder);
+			Engine.LoadLevelNow(scene, false);
+		}
+
+		/// <summary>
+		/// The main scene DebugMain holds one object with the game's main component; a test scene
+		/// is named by its MonoBehaviour and holds one object with it, unless it has more objects:
+		/// then it ships as a view, Assets/Scenes/NAME.view, instantiated under the scene's name.
+		/// </summary>
+		static bool BuildScene(string name)
+		{
+			string sceneView = System.IO.Path.Combine(Application.dataPath, "Scenes", name + ".view");
+			if (File.Exists(sceneView))
+			{
+				UnityEngine.Object.Instantiate(ViewFile.Load(sceneView)).name = name;
+				return true;
+			}
+			string component = name == "DebugMain" ? "main" : name;
+			Type t = Engine.FindType(component);
+			if (t == null || !typeof(MonoBehaviour).IsAssignableFrom(t)) return false;
+			new GameObject(component).AddComponent(t);
+			return true;
+		}
+
+		public void RunFrames(int n)
+		{
+			for (int i = 0; i < n && !Quit; i++)
+			{
+				try
+				{
+					Engine.Frame();
+				}
+				catch (Engine.EngineQuit)
+				{
+					Quit = true;
+				}
+			}
+		}
+
+		/// <summary>Runs one command line; false for an unknown command.</summary>
+		public bool Run(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) return true;
+			string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			string rest = line.Substring(w[0].Length).Trim();
+			switch (w[0])
+			{
+				case "frames":
+					RunFrames(int.Parse(w[1]));
+					return true;
+				case "click":
+					Click(rest);
+					return true;
+				case "hold":
+					Hold(rest.Substring(0, rest.LastIndexOf(' ')).Trim(), int.Parse(w[w.Length - 1]));
+					return true;
+				case "touch":
+					Touch(F(w[1]), F(w[2]));
+					return true;
+				case "drag":
+					Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]));
+					return true;
+				case "open":
+					Open(rest);
+					return true;
+				case "type":
+					TouchScreenKeyboard.Type(rest);
+					Out.WriteLine("[player] type \"" + rest + "\"");
+					RunFrames(1);
+					return true;
+				case "screen":
+					Out.Write(Screen());
+					return true;
+				case "quit":
+					DoQuit();
+					return true;
+			}
+			Out.WriteLine("[player] unknown command: " + line);
+			return false;
+		}
+
+		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		/// <summary>Finds an active object by its path from a scene root ("Root/child/grandchild").</summary>
+		public static GameObject FindObject(string path)
+		{
+			string[] parts = path.Split(new[] { '/' }, 2);
+			foreach (GameObject r in Engine.Roots())
+			{
+				if (r.name != parts[0] || !r.activeInHierarchy) continue;
+				if (parts.Length == 1) return r;
+				Transform t = r.transform.Find(parts[1]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			foreach (GameObject r in Engine.Roots())
+			{
+				Transform t = FindDeep(r.transform, path);
+				if (t != null) return t.gameObject;
+			}
+			return null;
+		}
+
+		static Transform FindDeep(Transform t, string path)
+		{
+			if (!t.gameObject.activeInHierarchy) return null;
+			Transform hit = t.Find(path);
+			if (hit != null && hit.gameObject.activeInHierarchy) return hit;
+			foreach (Transform c in t)
+			{
+				hit = FindDeep(c, path);
+				if (hit != null) return hit;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Presses and releases an object as NGUI's UICamera would; a path that names no object is
+		/// taken as the text of an immediate-mode GUI button. One frame runs after it.
+		/// </summary>
+		void Click(string path)
+		{
+			GameObject go = FindObject(path);
+			if (go == null)
+			{
+				Out.WriteLine("[player] click GUI button \"" + path + "\"");
+				GUI.Press(path);
+			}
+			else
+			{
+				string why = UICamera.Click(go);
+				Out.WriteLine("[player] click " + path + (why == null ? "" : ": refused, " + why));
+			}
+			RunFrames(1);
+		}
+
+		/// <summary>Holds a press on an object for some frames, then releases it.</summary>
+		void Hold(string path, int frames)
+		{
+			GameObject go = FindObject(path);
+			if (go == null) { Out.WriteLine("[player] hold " + path + ": no such object"); return; }
+			string why = UICamera.Press(go, true);
+			Out.WriteLine("[player] hold " + path + " for " + frames + " frames" + (why == null ? "" : ": refused, " + why));
+			if (why != null) return;
+			RunFrames(frames);
+			UICamera.Press(go, false);
+			RunFrames(1);
+		}
+
+		void Touch(float x, float y)
+		{
+			Input.Feed(new UnityEngine.Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
+			Input.Feed(new UnityEngine.Touch { position = new Vector2(x, y), phase = TouchPhase.Ended });
+			RunFrames(2);
+		}
+
+		/// <summary>A touch that begins at one point, moves in a straight line for four frames and lifts at the other.</summary>
+		void Drag(float x1, float y1, float x2, float y2)
+		{
+			const int steps = 4;
+			Vector2 last = new Vector2(x1, y1);
+			Input.Feed(new UnityEngine.Touch { position = last, phase = TouchPhase.Began });
+			for (int i = 1; i <= steps; i++)
+			{
+				Vector2 p = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), (float)i / steps);
+				Input.Feed(new UnityEngine.Touch { position = p, deltaPosition = p - last, phase = i == steps ? TouchPhase.Ended : TouchPhase.Moved });
+				last = p;
+			}
+			RunFrames(steps + 1);
+		}
+
+		/// <summary>Instantiates the view at an asset path (as the scene or the missing caller would), then runs a frame.</summary>
+		void Open(string assetPath)
+		{
+			string file = Path.Combine(Application.dataPath, "Data", assetPath + ".unity3d");
+			if (!File.Exists(file)) { Out.WriteLine("[player] open " + assetPath + ": no view"); return; }
+			GameObject prefab = (GameObject)new WWW("file://" + file).assetBundle.mainAsset;
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			go.name = prefab.name;
+			Out.WriteLine("[player] open " + assetPath);
+			RunFrames(1);
+		}
+
+		void DoQuit()
+		{
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+				Engine.SendTo((Component)o, "OnApplicationQuit", null);
+			Quit = true;
+			Out.WriteLine("[player] quit");
+		}
+
+		/// <summary>
+		/// What a person would see: every active object under the scene's roots that shows
+		/// something (a label's text, a sprite's name, a button that takes a press), indented by
+		/// depth, and the text of the immediate-mode GUI.
+		/// </summary>
+		public string Screen()
+		{
+			StringBuilder sb = new StringBuilder("[screen]\n");
+			foreach (GameObject r in Engine.Roots()) Describe(r.transform, 0, sb);
+			foreach (string s in GUI.Shown) sb.Append("  gui ").Append(s).Append('\n');
+			return sb.ToString();
+		}
+
+		static void Describe(Transform t, int depth, StringBuilder sb)
+		{
+			GameObject go = t.gameObject;
+			if (!go.activeInHierarchy) return;
+			List<string> shows = new List<string>();
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
+				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
+			}
+			Collider col = go.GetComponent<Collider>();
+			if (col != null && col.enabled && (go.GetComponent("UIButtonInvoke") != null || go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIImageButton>() != null))
+				shows.Add("[button]");
+			int next = depth;
+			if (shows.Count > 0)
+			{
+				sb.Append(new string(' ', 2 + depth * 2)).Append(PathOf(t)).Append(": ").Append(string.Join(" ", shows)).Append('\n');
+				next = depth + 1;
+			}
+			foreach (Transform c in t) Describe(c, next, sb);
+		}
+
+		static string PathOf(Transform t)
+		{
+			string p = t.name;
+			for (Transform u = t.parent; u != null; u = u.parent) p = u.name + "/" + p;
+			return p;
+		}
+	}
+}
