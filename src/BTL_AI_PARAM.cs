@@ -11,7 +11,8 @@ public class BTL_AI_PARAM : CppClass
 	public TARGET_RANGE			range;
 	public GROUP_ID				target_group_id		= GROUP_ID.NONE;
 	public int					target_group_list_id;
-	public PLAYER_AI_TYPE		playerAIType;
+	/// <summary>The tactic: the player gives the orders (COMMAND) until one is chosen.</summary>
+	public PLAYER_AI_TYPE		playerAIType		= PLAYER_AI_TYPE.COMMAND;
 	public long					status_flag;
 	public ACTION_SUBSTATUS_E[]	substatus			= new ACTION_SUBSTATUS_E[2];
 	/// <summary>The places (in their group) of the characters the action last reached.</summary>

@@ -47,11 +47,6 @@ public class BattleCommandMenuSkill : StateBattleFlowBase<BattleCommandMenuSkill
 		return !currentStatus.Equals(noneStatus) && currentStatus != BattleCommandMenuSkillStatus.Idling;
 	}
 
-	public BattleCommandMenuSkillStatus GetStatus()
-	{
-		return currentStatus;
-	}
-
 	/// <summary>Opens the list of command cmd of the member choosing (chara, whose party place is its place in the heroes).</summary>
 	public void Open(BattleCommand cmd, BTL_CHARA_INFO chara)
 	{

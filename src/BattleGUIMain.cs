@@ -5,6 +5,8 @@ using UnityEngine;
 /// resident views NGUI/Battle/... and NGUI/BattleCommon/..., switched by BattleUIPanelManager).
 /// While the party chooses, it shows the top commands (fight or run), then for each member its
 /// commands and, for an attack, the monsters to aim at; the buttons give the choices to battle_cmd.
+/// Its list commands (spells, items, skills, tactics) open the member's list in
+/// ListAndCharaSelectWindow, run by BattleCommandMenuSkill.
 /// After a win it runs the level-ups (one message each, taken from btl_playdata's queue).
 /// </summary>
 public class BattleGUIMain : MonoBehaviour
@@ -207,7 +209,7 @@ public class BattleGUIMain : MonoBehaviour
 	{
 		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_INFO_MAX];
 		for (int g = 0; g < 4; g++) {
-			int num = dq_battle.btlChrMan.ChooseGroup((GROUP_ID)(2 + g), list, list.Length, true, true, false, -1, false);
+			int num = dq_battle.btlChrMan.ChooseGroup((GROUP_ID)(2 + g), list, list.Length, true, false, false, -1, false);
 			string name = string.Empty;
 			if (num > 0) {
 				btl_mess.GetBtlCharaName(list[0].unit_id, out name, GROUP_ABSID.MONSTER);
@@ -215,7 +217,7 @@ public class BattleGUIMain : MonoBehaviour
 			}
 			SetLabel(BattleUIPanelManager.BattlePanelIndex.MonsterName, "Group" + g, name);
 		}
-		int n = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, true, false, -1, false);
+		int n = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, false, false, -1, false);
 		for (int i = 0; i < TARGET_BUTTON_NUM; i++) {
 			bool on = i < n;
 			targetScene[i] = on ? list[i].scene_id : -1;

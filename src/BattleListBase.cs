@@ -33,9 +33,7 @@ public abstract class BattleListBase : MonoBehaviour
 	protected PrefabChildTag windowTag;
 	protected PrefabChildTag[] childTags = new PrefabChildTag[0];
 	protected BattleListResult result = new BattleListResult();
-	protected PageCountManager pageCountMngr;
 	protected BattleListButtons buttons;
-	protected BattlePartySelect partySelect;
 	protected ListUtility utility = new ListUtility();
 	protected ListPageData listPageData;
 	protected AbstractGetSetListPage listPage;
@@ -58,12 +56,6 @@ public abstract class BattleListBase : MonoBehaviour
 	public int ValidAreaItemNum
 	{
 		get { return (listPageData != null) ? listPageData.totalDataNum : 0; }
-	}
-
-	/// <summary>The party place whose list this is.</summary>
-	public int Order
-	{
-		get { return order; }
 	}
 
 	//-------------------------------------------------------------- what each list says
@@ -104,7 +96,6 @@ public abstract class BattleListBase : MonoBehaviour
 		this.windowTag = windowPrefabTag;
 		this.childTags = childTags;
 		this.result = result;
-		this.pageCountMngr = pageCountMngr;
 		selectRow = -1;
 
 		circular = windowPrefabTag.circularList[(int)ListAndCharaSelectWindow.ListIndex.ItemCircularList];
@@ -132,17 +123,20 @@ public abstract class BattleListBase : MonoBehaviour
 		}
 	}
 
-	/// <summary>The member's list (items, spells, skills); party holds the party select.</summary>
+	/// <summary>
+	/// The member's list (items, spells, skills). The party select (party) is not the list's to
+	/// drive: the command menu opens it once a row is decided.
+	/// </summary>
 	public void InitListItemArea(BattlePartySelect party)
 	{
-		partySelect = party;
 		SetListItemArea();
 	}
 
-	/// <summary>The description is empty until a row is chosen.</summary>
+	/// <summary>The description shows the row chosen (empty for none).</summary>
 	public void InitDescriptionArea()
 	{
-		SetDescriptionText(string.Empty);
+		ListDataOne row = GetSelectData();
+		SetDescriptionText((row != null) ? GetDescription(row) : string.Empty);
 		SetDescription2(GetChild(ListAndCharaSelectWindow.ListIndex.Child06Desc2).textList[(int)ListAndCharaSelectWindow.Child06Desc2Index.TextLabel]);
 	}
 

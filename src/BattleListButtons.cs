@@ -44,11 +44,4 @@ public class BattleListButtons : MonoBehaviour
 	{
 		GUIUtility3.EnableObject(GetInvoke(ListAndCharaSelectWindow.Child04UseButtonIndex.BtnInvoke).gameObject, enable);
 	}
-
-	/// <summary>True while the use button takes a press.</summary>
-	public bool IsEnableUseButton()
-	{
-		Collider collider = GetInvoke(ListAndCharaSelectWindow.Child04UseButtonIndex.BtnInvoke).collider;
-		return collider != null && collider.enabled;
-	}
 }

@@ -243,12 +243,33 @@ public class CBattleCharaMan : CppClass
 		}
 	}
 
-	/// <summary>Keeps the scene in step with the characters: a monster that has fallen is not shown.</summary>
+	/// <summary>
+	/// Keeps the scene in step with the characters: a monster that has fallen is not shown, unless
+	/// it falls in the round being shown (the round is worked out before it is shown; its death
+	/// sequence hides it).
+	/// </summary>
 	public void CharaSyncObjSeqAll(dqCScene scene)
 	{
 		foreach (BTL_CHARA_INFO inf in m_info) {
-			if (inf.IsEnable() && inf.IsSide() == GROUP_ABSID.MONSTER && !inf.IsAlive()) {
+			if (inf.IsEnable() && inf.IsSide() == GROUP_ABSID.MONSTER && !inf.IsAlive() && !FallsInShownRound(inf)) {
 				scene.ResetActive(SCNID.CHARA, inf.scene_id);
+			}
+		}
+	}
+
+	/// <summary>Whether an action of the round still to be shown fells the character.</summary>
+	static bool FallsInShownRound(BTL_CHARA_INFO inf)
+	{
+		for (int i = 0; ; i++) {
+			VIS_COMMAND_OBJ vis = btl_playdata.DQActionTable.GetCurrentVisCOMMAND(i);
+			if (vis == null) {
+				return false;
+			}
+			for (int t = 0; t < vis.target_idnum; t++) {
+				BTL_ACTION_TARGETINFO tgt = vis.target_info[t];
+				if (tgt.p_chara_info == inf && (tgt.reaction == BTL_DMG_REACT.DEAD || tgt.reaction == BTL_DMG_REACT.DEAD2)) {
+					return true;
+				}
 			}
 		}
 	}

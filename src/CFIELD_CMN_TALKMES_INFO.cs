@@ -104,7 +104,8 @@ public class CFIELD_CMN_TALKMES_INFO
 	/// pages added to the message shown. The page mark follows SetOkuriFlag when it was set. The
 	/// messages are the field menu's command messages: a window without a message table takes them.
 	/// The message window shows a page whole, so the page is drawn at once (it then waits for its
-	/// page to be turned).
+	/// page to be turned). A message to add opens a window of its own when the window was closed
+	/// meanwhile (a question closes it when answered).
 	/// </summary>
 	public void UpdateMess(CMessage mes, bool tag_only)
 	{
@@ -122,7 +123,7 @@ public class CFIELD_CMN_TALKMES_INFO
 			return;
 		}
 		mes.SetFontDrawSkipFlg(true);
-		if (m_AddMes) {
+		if (m_AddMes && mes.Control != null && mes.Control.IsOpened()) {
 			mes.MakeMesWinAdd(m_MesNo);
 		} else {
 			mes.MakeMesWin(m_MesNo);

@@ -210,7 +210,7 @@ public class CMonsterAI
 		ai.range = data.range;
 		GROUP_ABSID side = (data.direction == TARGET_DIR.SIDE) ? chara.IsSide() : (chara.IsSide() == GROUP_ABSID.MONSTER ? GROUP_ABSID.PLAYER : GROUP_ABSID.MONSTER);
 		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_INFO_MAX];
-		int n = dq_battle.btlChrMan.ChooseSide(side, list, list.Length, true, true, false, -1, false);
+		int n = dq_battle.btlChrMan.ChooseSide(side, list, list.Length, true, false, false, -1, false);
 		if (n > 0) {
 			BTL_CHARA_INFO target = list[Conversion.rand() % n];
 			ai.target_group_id = target.group_id;

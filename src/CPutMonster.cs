@@ -28,7 +28,7 @@ public class CPutMonster
 		CBattleCharaMan man = dq_battle.btlChrMan;
 		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_INFO_MAX];
 		for (int g = 0; g < 4; g++) {
-			int num = man.ChooseGroup((GROUP_ID)(2 + g), list, list.Length, false, false, false, -1, false);
+			int num = man.ChooseGroup((GROUP_ID)(2 + g), list, list.Length, true, true, false, -1, false);
 			float width = 0f;
 			for (int i = 0; i < num; i++) {
 				width += Mathf.Max(MIN_GAP, btl_ext_func.GetBtlChrWidth(scene, list[i].scene_id));

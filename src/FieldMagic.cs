@@ -72,7 +72,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 				FieldCharacterTab.Get().characterTab.InputEnabled(true);
 				FieldCharacterTab.Get().characterTab.SetTapCharacterTabDelegate(TapCharacterTab);
 				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
-				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61024);
+				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61021);
 				UnlockInputFieldFlow();
 				SetNextStatus(FieldMagicStatus.WaitCommand);
 			}
@@ -92,7 +92,6 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 
 		case FieldMagicStatus.CastMessage:
 			if (MessageWindowUtility.IsWindowClosed()) {
-				UnlockInputFieldFlow();
 				topWindow.ChangeList(selectedTab);
 				SetNextStatus(FieldMagicStatus.WaitCommand);
 			}
@@ -247,16 +246,16 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus>
 		return tmp.Text[0];
 	}
 
+	// The message window takes the touch that closes it, so input stays unlocked while it shows;
+	// the flow itself waits (CastMessage) and takes no presses meanwhile.
 	private void OpenMessage(int msgId)
 	{
-		LockInputFieldFlow();
 		MessageWindowUtility.Open(msgId, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, true);
 		SetNextStatus(FieldMagicStatus.CastMessage);
 	}
 
 	private void ShowCastResult(string text)
 	{
-		LockInputFieldFlow();
 		MessageWindowUtility.Open(text, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, true);
 		if (DrawTriggerManager.Get() != null) {
 			DrawTriggerManager.Get().CallEventImmediate(DrawTrg.Type.CharStatus, 0, 0);

@@ -2,10 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// The field menu's command window (view Field/Menu/MenuCommand): a button a command (status,
-/// skill points, equipment, spells, suspend), each starting its flow, with the party's tabs and
-/// the back and close buttons above. While the menu is open it steps the command side (the old
-/// menu's keys) once a frame and passes the back and close buttons to the menu; the flows send
-/// the command side their decisions through SendBtnCmdOK2 and SendBtnCmdCancel2.
+/// skill points, equipment, spells, suspend, monster team, battle record, alchemy pot), each
+/// starting its flow, with the party's tabs and the back and close buttons above. While the menu
+/// is open it steps the command side (the old menu's keys) once a frame and passes the back and
+/// close buttons to the menu; the flows send the command side their decisions through
+/// SendBtnCmdOK2 and SendBtnCmdCancel2.
 /// </summary>
 public class FieldMenuCommand : GUIDelayWindow
 {
@@ -24,6 +25,7 @@ public class FieldMenuCommand : GUIDelayWindow
 	public StrategyEquip strategyEquip;
 	public FieldMagic magic;
 	public FieldSuspend suspend;
+	public TeamOrganization teamOrganization;
 
 	bool isOpen;
 	bool isShown;
@@ -72,6 +74,7 @@ public class FieldMenuCommand : GUIDelayWindow
 		if (tab != null) {
 			tab.backCloseBtn.MoveWindow(false);
 			tab.characterTab.ChangeTabKind(false, false);
+			tab.characterTab.MoveWindow(false);
 		}
 		if (CommonTitleBar.Get() != null) {
 			CommonTitleBar.Get().GetBar().EnableCommonTitleBar(false);
@@ -79,7 +82,11 @@ public class FieldMenuCommand : GUIDelayWindow
 		dq_menu.GetMenuCtrlIF().Clear();
 	}
 
-	/// <summary>The last flow went back: the command window shows again.</summary>
+	/// <summary>
+	/// The last flow went back: the command window shows again. The command side's key is left as
+	/// it is: a flow that moved it (the equipment screen) sends its own cancel after going back,
+	/// which brings the command side to "k_fld_main"; the others never leave it.
+	/// </summary>
 	public void BringInBack()
 	{
 		if (IsCreateWindow) {
@@ -88,7 +95,6 @@ public class FieldMenuCommand : GUIDelayWindow
 		if (CommonTitleBar.Get() != null) {
 			CommonTitleBar.Get().GetBar().EnableCommonTitleBar(false);
 		}
-		dq_menu.GetMenuCtrlIF().SetActiveKey("k_fld_main", false);
 	}
 
 	protected override void UpdateInner()
@@ -142,6 +148,30 @@ public class FieldMenuCommand : GUIDelayWindow
 		dq_menu.GetMenuCtrlIF().SendOK();
 	}
 
+	/// <summary>
+	/// Slides the command window in (its view shown first) or out (its view hidden once the slide
+	/// has ended), so a hidden command window takes no presses.
+	/// </summary>
+	public override void MoveWindow(bool sw)
+	{
+		if (windowInstance == null || windowPrefabTag == null) {
+			return;
+		}
+		if (sw) {
+			windowInstance.SetActive(true);
+		}
+		SetPrefabTagTweenWhinished(0, gameObject, "SlideFinished");
+		base.MoveWindow(sw);
+	}
+
+	/// <summary>The end of a slide: after a slide out the view is hidden.</summary>
+	void SlideFinished(UITweener tween)
+	{
+		if (windowInstance != null && tween.direction == AnimationOrTween.Direction.Reverse) {
+			windowInstance.SetActive(false);
+		}
+	}
+
 	/// <summary>A cancel for the command side's key now active.</summary>
 	public void SendBtnCmdCancel2()
 	{
@@ -181,5 +211,40 @@ public class FieldMenuCommand : GUIDelayWindow
 	void PressSuspend()
 	{
 		StartFlow(suspend);
+	}
+
+	void PressTeam()
+	{
+		StartFlow(teamOrganization);
+	}
+
+	/// <summary>The battle record's screen is made when it opens (its flow is on the view's root).</summary>
+	void PressRecord()
+	{
+		GameObject go = CreateSubMenu("NGUI/Field/RecordOfBattle/RecordOfBattleUI");
+		if (go != null) {
+			StartFlow(go.GetComponent<FieldRecordOfBattle>());
+		}
+	}
+
+	/// <summary>The alchemy pot's screen is made when it opens (its flow is on the view's root).</summary>
+	void PressAlchemy()
+	{
+		GameObject go = CreateSubMenu("NGUI/Renkin/AlchemyPotUI");
+		if (go != null) {
+			StartFlow(go.GetComponent<FieldAlchemyPot>());
+		}
+	}
+
+	/// <summary>Makes a screen from its resident view when a flow may start (as StartFlow asks); null when not.</summary>
+	GameObject CreateSubMenu(string path)
+	{
+		if (!isShown || !FieldGUIManager.GUIMenu.GetTopStateFlowName().Equals(string.Empty)) {
+			return null;
+		}
+		GameObject prefab = NGUIResource.Instance.GetPrefabResource(path);
+		GameObject go = (GameObject)Instantiate(prefab);
+		go.name = prefab.name;
+		return go;
 	}
 }

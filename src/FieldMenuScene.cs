@@ -24,6 +24,8 @@ public static class FieldMenuScene
 	/// <summary>The field begins: its views are asked for (they are made once loaded).</summary>
 	public static void Begin()
 	{
+		// The menu's spell and skill lists read the action table of the battle data.
+		mloop.LoadBattleDataForField();
 		NGUIResource.Instance.Load(TAB_VIEW);
 		NGUIResource.Instance.Load(MENU_VIEW);
 		isLoading = true;

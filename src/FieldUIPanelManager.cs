@@ -14,6 +14,7 @@ public class FieldUIPanelManager : MonoBehaviour
 		StrategyEquip,
 		Magic,
 		Suspend,
+		TeamOrganization,
 		Num,
 	}
 

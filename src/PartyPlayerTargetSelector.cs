@@ -41,7 +41,21 @@ public class PartyPlayerTargetSelector
 		targetArea.ResetNowTouchButtonFromOutside(true);
 		for (int i = 0; i < targetArea.listItems.Length; i++) {
 			UIRadioButton btn = targetArea.listItems[i];
-			targetArea.ListItemEnable(i, sw && btn != null && GUIUtility3.IsPlayerIndex(btn.Data));
+			bool member = btn != null && GUIUtility3.IsPlayerIndex(btn.Data);
+			targetArea.ListItemEnable(i, sw && member);
+			ListItemTag tag = (btn != null) ? btn.GetComponent<ListItemTag>() : null;
+			if (tag != null && tag.textList.Length > 0 && tag.textList[0] != null) {
+				// The member's name and HP, in the colour of the member's HP.
+				UILabel label = tag.textList[0];
+				if (member) {
+					int unit_id = GUIUtility3.GetUnitIDByOrder(btn.Data);
+					label.text = GUIUtility3.GetNameByOrder(btn.Data) + " HP " + dq_main.SaveData.UserData.GetHp(unit_id, GETUSER_PARAM.GETUSER_PARAM_NOW);
+					label.color = GUIUtility3.GetHPColor(unit_id);
+				}
+				else {
+					label.text = string.Empty;
+				}
+			}
 		}
 	}
 

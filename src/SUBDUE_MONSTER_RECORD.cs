@@ -14,12 +14,6 @@ public class SUBDUE_MONSTER_RECORD
 		monster.Clear();
 	}
 
-	/// <summary>The entry of a monster; null when the party never defeated it.</summary>
-	public SUBDUE_MONSTER_DATA Find(int unique_id)
-	{
-		return monster.Find((SUBDUE_MONSTER_DATA x) => { return x.unique_id == unique_id; });
-	}
-
 	public void CopyTo(SUBDUE_MONSTER_RECORD other)
 	{
 		other.monster.Clear();

@@ -330,7 +330,7 @@ public static class ScriptFunc
 				case "funcpoint":
 				case "control":
 					SetupScene(script, line, code.Data.mEventScene);
-					Debug.Log(where + line.name + " " + string.Join(" ", line.args));
+					Debug.Log(where + line.name + " " + string.Join(" ", line.args.ConvertAll(w => ValueText(GetArgValue(script, w)))));
 					script.pc++;
 					continue;
 				case "goto":

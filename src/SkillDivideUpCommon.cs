@@ -104,7 +104,9 @@ public static class SkillDivideUpCommon
 			SkillKindRecord one = record.records[kind];
 			int after = GetSkillLevel(partyOrder, one.skillId, one.afterPoint);
 			for (int lv = one.beforeSkillLv + 1; lv <= after; lv++) {
-				buffer.AddMessage(one.name + " " + lv + ": " + MsgUtility.GetSkillTypeNameForDivideUpList(unit_id, kind, lv, false));
+				string line = one.name + " " + lv + ": " + MsgUtility.GetSkillTypeNameForDivideUpList(unit_id, kind, lv, false);
+				UIDebug.Log("skill up: " + line);
+				buffer.AddMessage(line);
 			}
 		}
 		return buffer;

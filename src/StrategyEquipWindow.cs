@@ -39,6 +39,8 @@ public class StrategyEquipWindow : ListWindowBase
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_PageBack], this, "PressPageBack", 0f);
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_PageNext], this, "PressPageNext", 0f);
 		SetButtonSettingTargetList(new UILabel[0], new UIButtonInvoke[] { windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_Equip] });
+		// Hidden (below the screen) until the flow shows it for a slot.
+		MoveWindow(false);
 	}
 
 	/// <summary>The member's pieces, a slot a label.</summary>

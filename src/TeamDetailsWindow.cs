@@ -173,7 +173,10 @@ public class TeamDetailsWindow : GUIDelayWindow
 		GetScreen(ListIndex.Detail).gameObject.SetActive(false);
 	}
 
-	/// <summary>The members of the team shown become the team being organized.</summary>
+	/// <summary>
+	/// The members of the team shown become the team being organized; the screen shows with the
+	/// monster window in its place.
+	/// </summary>
 	public void ShowOrganizeScreen()
 	{
 		MonsterTeamProfile profile = _teamInfo.GetMonsterTeamProfile(teamId);
@@ -186,11 +189,14 @@ public class TeamDetailsWindow : GUIDelayWindow
 		MoveWindow(true);
 		SetOrganizeLabel();
 		GetScreen(ListIndex.Organize).gameObject.SetActive(true);
+		GetTeamMonsterTransForm().gameObject.SetActive(true);
 	}
 
+	/// <summary>Hides the organize screen with the monster window in its place.</summary>
 	public void HideOrganizeScreen()
 	{
 		GetScreen(ListIndex.Organize).gameObject.SetActive(false);
+		GetTeamMonsterTransForm().gameObject.SetActive(false);
 	}
 
 	/// <summary>Hides both screens and slides the window out.</summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -119,10 +118,15 @@ public class TeamMonsterWindow : GUIDelayWindow
 		windowInstance.SetActive(false);
 	}
 
+	/// <summary>
+	/// Slides the list in or out. Its place may be the organize screen's, which that screen hides
+	/// when it closes; the list slid in on its own (farewell) shows its place again.
+	/// </summary>
 	public override void MoveWindow(bool sw)
 	{
 		IsMove = true;
 		if (sw) {
+			transform.parent.gameObject.SetActive(true);
 			windowInstance.SetActive(true);
 		}
 		else if (_isShowSortWindow) {
@@ -169,7 +173,7 @@ public class TeamMonsterWindow : GUIDelayWindow
 	}
 
 	/// <summary>
-	/// Fills the buttons from the stock, in the order chosen. isResetSort goes back to the default
+	/// Fills the buttons from the stock, in the order chosen, and shows the list. isResetSort goes back to the default
 	/// order. isRefresh only brings the list up to date after a change; otherwise the list is shown
 	/// anew (the sort window closed). isReload reads the stock from the save again. On the
 	/// organize screen the members of the other team are left out (a monster is in one team at
@@ -192,21 +196,24 @@ public class TeamMonsterWindow : GUIDelayWindow
 		}
 		_teamInfo.SortStockMonsterList(_sortCategory);
 		SetButtons();
+		windowInstance.SetActive(true);
 	}
 
-	/// <summary>Shows the check mark of a monster's button; isCursor also makes it the button last chosen.</summary>
-	public void SetCheckMark(int monsterId, bool sw, bool isCursor)
+	/// <summary>
+	/// Shows or hides the check mark of a monster's button. isPressed: the change was made by a
+	/// press on this list, which sounds the decision (a monster checked) or the cursor (unchecked).
+	/// </summary>
+	public void SetCheckMark(int monsterId, bool sw, bool isPressed)
 	{
 		for (int i = 0; i < _buttonMonsterId.Length; i++) {
 			if (_buttonMonsterId[i] != monsterId) {
 				continue;
 			}
 			_isChecked[i] = sw;
-			PrefabChildTag button = windowPrefabTag.prefabChildList[i];
-			button.spriteList[(int)ButtonIndex.Check].enabled = sw;
-			if (isCursor) {
-				UIDebug.Log("TeamMonsterWindow: cursor on " + monsterId);
-			}
+			windowPrefabTag.prefabChildList[i].spriteList[(int)ButtonIndex.Check].enabled = sw;
+		}
+		if (isPressed) {
+			SystemSeCall.Play(sw ? SystemSeCall.SystemSeId.SY_OK : SystemSeCall.SystemSeId.SY_CURSOR);
 		}
 	}
 

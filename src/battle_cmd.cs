@@ -37,8 +37,10 @@ public static class battle_cmd
 		public bool[] called_team = new bool[MEMBER_MAX];
 		public int unique_id;
 
+		/// <summary>A new battle: no team called, and the battle's dice rolled anew from C's rand (a fixed seed gives the same battle).</summary>
 		public void Initialize()
 		{
+			s_rand = new bcalcRand(Conversion.rand());
 			for (int i = 0; i < called_team.Length; i++) {
 				called_team[i] = false;
 			}
@@ -46,7 +48,10 @@ public static class battle_cmd
 			TurnInit();
 		}
 
-		/// <summary>A new round's choosing: the members who can act choose, from the first.</summary>
+		/// <summary>
+		/// A new round's choosing: the members who can act choose, from the first; a member whose
+		/// tactic is not COMMAND acts through the player AI instead.
+		/// </summary>
 		public void TurnInit()
 		{
 			top = TOP_COMMAND.NONE;
@@ -57,7 +62,7 @@ public static class battle_cmd
 			for (int i = 0; i < num && member_num < MEMBER_MAX; i++) {
 				int cid = user_param.GetPartyCharaID(i, 0);
 				BTL_CHARA_INFO inf = dq_battle.btlChrMan.GetCharaInfoPtrScene(cid);
-				if (inf != null && inf.IsAlive() && !inf.escape) {
+				if (inf != null && inf.IsAlive() && !inf.escape && inf.ai_params.playerAIType == PLAYER_AI_TYPE.COMMAND) {
 					decided[member_num] = false;
 					member[member_num++] = cid;
 				}
@@ -89,6 +94,8 @@ public static class battle_cmd
 
 	/// <summary>The actions of the round in the order they are carried out (for the log).</summary>
 	static List<BTL_ORDER_INFO> s_orders = new List<BTL_ORDER_INFO>();
+	/// <summary>The party's AI, for the members who act by their tactics.</summary>
+	static CPlayerAI2 s_player_ai = new CPlayerAI2();
 	static bcalcRand s_rand = new bcalcRand(Conversion.rand());
 	static int s_exp;
 	static int s_gold;
@@ -261,8 +268,9 @@ public static class battle_cmd
 				if (!dq_battle.monsterAI.DecideMonsterAction(inf)) {
 					continue;
 				}
-			} else if (escape || inf.ai_params.action_id == ACTION_LIST_E.NULL) {
-				// On the party's side only those given a command act (none when the party runs).
+			} else if (escape || (inf.ai_params.action_id == ACTION_LIST_E.NULL && !IsAIMember(inf))) {
+				// On the party's side those given a command act, and those acting by their tactic
+				// (none when the party runs).
 				continue;
 			}
 			float rate = 0.5f + 0.5f * (Conversion.rand() / 32767f);
@@ -286,6 +294,92 @@ public static class battle_cmd
 			order.action_id = kv.Value.ai_params.action_id;
 			s_orders.Add(order);
 		}
+		// A member acting by its tactic may guard from the round's start (the reserve guard).
+		foreach (BTL_ORDER_INFO order in s_orders) {
+			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(order.actor)) {
+				SetPlayerAIArgs(order.actor);
+				SetPlayerAIAction(order.actor, s_player_ai.CalcReserveAct(order.actor));
+				order.action_id = order.actor.ai_params.action_id;
+			}
+		}
+	}
+
+	/// <summary>A party member with no command of its own this round who acts by its tactic.</summary>
+	static bool IsAIMember(BTL_CHARA_INFO inf)
+	{
+		return inf.IsSide() == GROUP_ABSID.PLAYER && inf.ai_params.playerAIType != PLAYER_AI_TYPE.COMMAND;
+	}
+
+	/// <summary>
+	/// The round's characters as the player AI reads them: a sentinel head, then those who act in
+	/// the round's order, then the others present (the fallen too, whom it may revive).
+	/// </summary>
+	static ACTION_CHAR_LIST MakeActionCharList()
+	{
+		ACTION_CHAR_LIST head = new ACTION_CHAR_LIST();
+		ACTION_CHAR_LIST last = head;
+		List<BTL_CHARA_INFO> added = new List<BTL_CHARA_INFO>();
+		foreach (BTL_ORDER_INFO order in s_orders) {
+			added.Add(order.actor);
+		}
+		foreach (BTL_CHARA_INFO inf in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+			if (inf.IsEnable() && !inf.escape && !added.Contains(inf)) {
+				added.Add(inf);
+			}
+		}
+		for (int i = 0; i < added.Count; i++) {
+			ACTION_CHAR_LIST node = new ACTION_CHAR_LIST();
+			node.pCharInfo = added[i];
+			node.priorityQueue = i;
+			last.nextQueue = node;
+			last = node;
+		}
+		return head;
+	}
+
+	/// <summary>
+	/// A member acting by its tactic chooses when its turn comes: the player AI weighs what it can
+	/// do against the round as it stands and its choice becomes the member's action.
+	/// </summary>
+	static void DecidePlayerAIAction(BTL_ORDER_INFO order)
+	{
+		SetPlayerAIArgs(order.actor);
+		SetPlayerAIAction(order.actor, s_player_ai.CalcBestAct2(order.actor));
+		order.action_id = order.actor.ai_params.action_id;
+	}
+
+	/// <summary>The player AI is given the round's characters and what the member can do.</summary>
+	static void SetPlayerAIArgs(BTL_CHARA_INFO actor)
+	{
+		user_param.DQ_AI_PARAM param = new user_param.DQ_AI_PARAM();
+		user_param.GetPlayerAiActionParam(actor.scene_id, param, -1, true);
+		s_player_ai.SetArgs(null, MakeActionCharList(), param);
+	}
+
+	/// <summary>The player AI's choice becomes the member's action (none when it chose nothing); an item it uses is noted as a command's is.</summary>
+	static void SetPlayerAIAction(BTL_CHARA_INFO actor, DQ_AI_THINK_PARAM think)
+	{
+		ACTION_DATA data = dq_battle.monsterAI.getActionDataPtr(think.action_id);
+		if (think.action_id == ACTION_LIST_E.NULL || data == null) {
+			return;
+		}
+		SetAction(actor, think.action_id, data, null);
+		actor.ai_params.target_group_id = think.target_group_id;
+		actor.ai_params.target_group_list_id = think.target_group_list_id;
+		BTL_STS_PARAM sts = actor.sts_param;
+		sts.use_item_no = -1;
+		if (think.use_item_id > 0) {
+			CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+			for (int pos = 0; pos < CPartyItemData.PERSON_ITEM_MAX; pos++) {
+				if (items.GetItemListNo(actor.scene_id, pos) == think.use_item_id) {
+					sts.use_item_no = (short)think.use_item_id;
+					sts.use_item_who = (short)actor.scene_id;
+					sts.use_item_pos = (short)pos;
+					break;
+				}
+			}
+		}
+		BattleDebug.Log(string.Format("player AI: {0} ({1}) {2} -> {3}-{4} score {5}", actor.scene_id, actor.ai_params.playerAIType, think.action_id, think.target_group_id, think.target_group_list_id, think.score));
 	}
 
 	/// <summary>Carries out the round's actions one by one until the round or the battle ends.</summary>
@@ -299,6 +393,9 @@ public static class battle_cmd
 			BTL_CHARA_INFO actor = order.actor;
 			if (!actor.IsAlive() || actor.escape) {
 				continue;
+			}
+			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(actor)) {
+				DecidePlayerAIAction(order);
 			}
 			VIS_COMMAND_OBJ vis = NewVis(actor, order.action_id);
 			if (order.action_id == ACTION_LIST_E.RUNAWAY_P) {

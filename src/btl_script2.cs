@@ -204,6 +204,6 @@ public static class btl_script2
 	public static int GetMazesica()
 	{
 		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_INFO_MAX];
-		return dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, true, false, -1, false);
+		return dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, false, false, -1, false);
 	}
 }

@@ -12,7 +12,7 @@ public static class btl_turnhead
 	public static void CheckSetDefTarget()
 	{
 		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_INFO_MAX];
-		int num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, true, false, -1, false);
+		int num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, list, list.Length, true, false, false, -1, false);
 		int target = num > 0 ? list[0].scene_id : -1;
 		for (int i = 0; i < btl_turn_head.Length; i++) {
 			btl_turn_head[i].turn_head.SetTarget(target);

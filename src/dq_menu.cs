@@ -294,17 +294,19 @@ public static class dq_menu
 
 		public DQ_COMMAND_MES()
 		{
+			// The lists, comments and the guide are the menu's own parts (their text is read back);
+			// only the talk (the analyses) shows in the message window.
 			IMessageControl control = MessageWindowManager.Instance.Controller;
-			ListMes1 = New(control);
-			ListMes2 = New(control);
-			ListMes3 = New(control);
-			ListMes4 = New(control);
-			ListMes5 = New(control);
-			ListMes6 = New(control);
-			ListMes7 = New(control);
-			ListMes8 = New(control);
-			EtcMes1 = New(control);
-			CommandMes1 = New(control);
+			ListMes1 = New(new NullMessageControl());
+			ListMes2 = New(new NullMessageControl());
+			ListMes3 = New(new NullMessageControl());
+			ListMes4 = New(new NullMessageControl());
+			ListMes5 = New(new NullMessageControl());
+			ListMes6 = New(new NullMessageControl());
+			ListMes7 = New(new NullMessageControl());
+			ListMes8 = New(new NullMessageControl());
+			EtcMes1 = New(new NullMessageControl());
+			CommandMes1 = New(new NullMessageControl());
 			for (int i = 0; i < AnalyzeMes.Length; i++) {
 				AnalyzeMes[i] = New(control);
 			}

@@ -54,12 +54,12 @@ public class iAdventureLogWindow : ShopDelayWindow
 		for( int slot = 0; slot < slotState.Length; slot++ )
 		{
 			CDqSaveData data = new CDqSaveData();
-			CDqSaveData backup = null;
 			PrefabChildTag row = GetPrefabChild( slot );
 			UILabel info = row.textList[(int)eRowText.Info];
 			SetTagValue( row.textList[(int)eRowText.Title], 0, slot + 1, true );
 
-			if( !data.Load( (eSaveCommonProcess)slot, ref backup ) )
+			// The accessor's load fails on an empty log too, so the file is read as it is.
+			if( !StorageAccessor.load( (eSaveCommonProcess)slot, data ) )
 			{
 				slotState[slot] = eSlotState.Broken;
 				SetLabelText( info, MSG_ROW_BROKEN );

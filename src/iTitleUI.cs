@@ -13,6 +13,8 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 	const string TOP_PREFAB			= "Title/TitleTop";
 	const string ADVENTURE_PREFAB	= "Title/AdventureLog";
 	const string VOLUME_PREFAB		= "Title/VolumeSettings";
+	const string COMMUNICATION_PREFAB	= "Title/Communication";
+	const string ALPHABET_PREFAB	= "Title/AlphabetInput";
 	const string BACK_PREFAB		= "Common/Back_Btn";
 
 	/// <summary>Common messages of the title.</summary>
@@ -24,7 +26,6 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 		LICENSE				= 62813,
 		DQPORTAL			= 62814,
 		ATTENTION			= 62815,
-		COMMUNICATION		= 62816,
 	}
 
 	public iDaltalorLogoWindow		logoWindow;
@@ -32,6 +33,10 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 	public iAdventureLogWindow		adventureWindow;
 	public iVolumeSettingsWindow	volumeWindow;
 	public iBackBtnWindow			backBtn;
+	public CommunicationWindow		communicationWindow;
+	public AlphabetInputWindow		alphabetInputWindow;
+
+	CtrlCommunication	ctrlCommunication;
 
 	eTitleUIReturnCord	returnCord;
 	eSaveCommonProcess	selectSlot;
@@ -68,6 +73,8 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 		adventureWindow	= CreateWindow<iAdventureLogWindow>( "AdventureLog", ADVENTURE_PREFAB );
 		volumeWindow	= CreateWindow<iVolumeSettingsWindow>( "VolumeSettings", VOLUME_PREFAB );
 		backBtn			= CreateWindow<iBackBtnWindow>( "BackBtn", BACK_PREFAB );
+		communicationWindow	= CreateWindow<CommunicationWindow>( "Communication", COMMUNICATION_PREFAB );
+		alphabetInputWindow	= CreateWindow<AlphabetInputWindow>( "AlphabetInput", ALPHABET_PREFAB );
 	}
 
 	void Start()
@@ -126,9 +133,9 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 		case eTitleUIStatus.InitVolumeSettings:			TitleUIStatusInitVolumeSettings();		break;
 		case eTitleUIStatus.UpdateVolumeSettings:		TitleUIStatusUpdateVolumeSettings();	break;
 		case eTitleUIStatus.TermVolumeSettings:			TitleUIStatusTermVolumeSettings();		break;
-		case eTitleUIStatus.InitCommunication:			TitleUIStatusInitMsgScreen( (int)eMES_NO.COMMUNICATION, eTitleUIStatus.UpdateCommunication );	break;
-		case eTitleUIStatus.UpdateCommunication:		TitleUIStatusUpdateMsg( eTitleUIStatus.TermCommunication );		break;
-		case eTitleUIStatus.TermCommunication:			SetNextStatus( eTitleUIStatus.InitTopMenu );	break;
+		case eTitleUIStatus.InitCommunication:			TitleUIStatusInitCommunication();		break;
+		case eTitleUIStatus.UpdateCommunication:		TitleUIStatusUpdateCommunication();		break;
+		case eTitleUIStatus.TermCommunication:			TitleUIStatusTermCommunication();		break;
 		case eTitleUIStatus.InitLicense:				TitleUIStatusInitMsgScreen( (int)eMES_NO.LICENSE, eTitleUIStatus.UpdateLicense );	break;
 		case eTitleUIStatus.UpdateLicense:				TitleUIStatusUpdateMsg( eTitleUIStatus.TermLicense );	break;
 		case eTitleUIStatus.TermLicense:				SetNextStatus( eTitleUIStatus.InitTopMenu );	break;
@@ -504,7 +511,41 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 		SetNextStatus( eTitleUIStatus.InitTopMenu );
 	}
 
-	/// <summary>Communication, licence, portal and notes: their text, until it is tapped away.</summary>
+	// 通信
+	void TitleUIStatusInitCommunication()
+	{
+		communicationWindow.Load();
+		if( !communicationWindow.IsLoaded ) return;
+		communicationWindow.CreateStart();
+		ctrlCommunication = new CtrlCommunication( communicationWindow, backBtn );
+		ctrlCommunication.SetAlphabetInputWindow( alphabetInputWindow );
+		ctrlCommunication.Init();
+		SetNextStatus( eTitleUIStatus.UpdateCommunication );
+	}
+
+	/// <summary>The communication screen runs until it names the status the title goes on with.</summary>
+	void TitleUIStatusUpdateCommunication()
+	{
+		eTitleUIStatus next = ctrlCommunication.Update();
+		if( next != eTitleUIStatus.None ){
+			ctrlCommunication.Term();
+			nxtTitleStatus = next;
+			SetNextStatus( eTitleUIStatus.TermCommunication );
+		}
+	}
+
+	/// <summary>Once its windows have slid out, the screen is made anew next time.</summary>
+	void TitleUIStatusTermCommunication()
+	{
+		if( !communicationWindow.IsClosedWindowAll() ) return;
+		if( backBtn.IsMove ) return;
+		communicationWindow.Dispose();
+		alphabetInputWindow.Dispose();
+		ctrlCommunication = null;
+		SetNextStatus( nxtTitleStatus );
+	}
+
+	/// <summary>Licence, portal and notes: their text, until it is tapped away.</summary>
 	void TitleUIStatusInitMsgScreen( int msgId, eTitleUIStatus next )
 	{
 		MessageWindowUtility.Open( msgId, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false );

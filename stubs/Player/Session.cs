@@ -48,6 +48,7 @@ namespace Player
 		/// The main scene DebugMain holds one object with the game's main component; a test scene
 		/// is named by its MonoBehaviour and holds one object with it, unless it has more objects:
 		/// then it ships as a view, Assets/Scenes/NAME.view, instantiated under the scene's name.
+		/// Other scenes are maps (art).
 		/// </summary>
 		static bool BuildScene(string name)
 		{
@@ -59,8 +60,15 @@ namespace Player
 			}
 			string component = name == "DebugMain" ? "main" : name;
 			Type t = Engine.FindType(component);
-			if (t == null || !typeof(MonoBehaviour).IsAssignableFrom(t)) return false;
-			new GameObject(component).AddComponent(t);
+			if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t))
+			{
+				new GameObject(component).AddComponent(t);
+				return true;
+			}
+			// Any other scene is a map, which is art: a blank root with the MapSource every map
+			// scene has, marked as a world area for the world scenes (worldNN, wm03, wm04).
+			MapSource source = new GameObject(name).AddComponent<MapSource>();
+			source.worldArea = name.StartsWith("world") || name.StartsWith("wm");
 			return true;
 		}
 

@@ -17,6 +17,8 @@ namespace UnityEngine
 		public string text;
 		public bool active;
 		public bool done;
+		// The frame up to which a keyboard whose Done was pressed is still on screen.
+		int m_doneFrame;
 
 		TouchScreenKeyboard(string text)
 		{
@@ -31,18 +33,25 @@ namespace UnityEngine
 			return s_current;
 		}
 
-		/// <summary>True while a keyboard is open and not done.</summary>
+		/// <summary>
+		/// True while a keyboard is open: as on a device, one whose Done was pressed stays on screen
+		/// for the next frame (the one its app sees done in), then closes.
+		/// </summary>
 		public static bool visible
 		{
-			get { return s_current != null && s_current.active && !s_current.done; }
+			get { return s_current != null && s_current.active && (!s_current.done || Time.frameCount <= s_current.m_doneFrame); }
 		}
 
-		/// <summary>Types into the open keyboard (for the Player and tests); '\b' deletes a character.</summary>
+		/// <summary>
+		/// Types into the open keyboard (for the Player and tests); '\b' deletes a character, and a
+		/// line break (or the two characters \n, as a script writes it) is the Done key.
+		/// </summary>
 		public static void Type(string keys)
 		{
-			if (!visible) return;
-			foreach (char c in keys)
+			if (!visible || s_current.done) return;
+			foreach (char c in keys.Replace("\\n", "\n"))
 			{
+				if (c == '\n') { PressDone(); return; }
 				if (c == '\b') { if (s_current.text.Length > 0) s_current.text = s_current.text.Substring(0, s_current.text.Length - 1); }
 				else s_current.text += c;
 			}
@@ -51,7 +60,9 @@ namespace UnityEngine
 		/// <summary>Presses the open keyboard's Done key (for the Player and tests).</summary>
 		public static void PressDone()
 		{
-			if (visible) s_current.done = true;
+			if (!visible || s_current.done) return;
+			s_current.done = true;
+			s_current.m_doneFrame = Time.frameCount + 1;
 		}
 
 	}
