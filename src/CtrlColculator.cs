@@ -188,7 +188,7 @@ public class CtrlColculator
 		{
 		case eBankMode.Deposit:
 			this.piBankUI.mMsgNoList.Add(11024);
-			MessageWindowUtility.SetTagValue(0, this.GetSpaceMoney());
+			MessageWindowUtility.SetTagValue(1, this.GetSpaceMoney());
 			break;
 		case eBankMode.Withdraw:
 			this.piBankUI.mMsgNoList.Add(11034);

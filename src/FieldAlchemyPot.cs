@@ -61,7 +61,7 @@ public class FieldAlchemyPot : StateFieldFlowBase<FieldAlchemyPot, FieldAlchemyP
 			return;
 		}
 		isStartFromMenu = false;
-		if (FieldGUIMenu.IsEndMenu) {
+		if (!FieldGUIMenu.IsOpen) {
 			// The menu's own close has already ended every flow and the menu.
 			return;
 		}

@@ -5,7 +5,8 @@ using UnityEngine;
 /// The field menu: the flows open in it, one over the other (the command window's flow first).
 /// Each flow registers itself with the menu when it starts (SetStateFlow) and says what it does on
 /// the back and close buttons and when the flow above it hands back. Back goes to the flow below
-/// (or to the command window); close ends every flow and the menu.
+/// (or to the command window); close ends every flow and the menu. A flow that closes through
+/// states of its own holds the menu (IsEndMenu false while it runs) and ends it itself.
 /// </summary>
 public class FieldGUIMenu : MonoBehaviour
 {
@@ -19,7 +20,7 @@ public class FieldGUIMenu : MonoBehaviour
 		public BringBackMethod bringBack;
 	}
 
-	/// <summary>True once the menu has ended (a flow that ends it sets it too).</summary>
+	/// <summary>False while a flow holds the menu: its close runs on and it ends the menu itself.</summary>
 	public static bool IsEndMenu = true;
 
 	static FieldGUIMenu instance;
@@ -30,6 +31,13 @@ public class FieldGUIMenu : MonoBehaviour
 	public GameObject menuButton;
 
 	List<StateFlowEntry> flowStack = new List<StateFlowEntry>();
+	bool isOpen;
+
+	/// <summary>True while the menu is open.</summary>
+	public static bool IsOpen
+	{
+		get { return instance != null && instance.isOpen; }
+	}
 
 	public static FieldGUIMenu Get()
 	{
@@ -51,7 +59,7 @@ public class FieldGUIMenu : MonoBehaviour
 	/// <summary>The field's menu button.</summary>
 	void PressMenu()
 	{
-		if (IsEndMenu) {
+		if (!isOpen) {
 			OpenMenu();
 		}
 	}
@@ -60,7 +68,8 @@ public class FieldGUIMenu : MonoBehaviour
 	public void OpenMenu()
 	{
 		flowStack.Clear();
-		IsEndMenu = false;
+		isOpen = true;
+		IsEndMenu = true;
 		if (menuButton != null) {
 			menuButton.SetActive(false);
 		}
@@ -118,25 +127,31 @@ public class FieldGUIMenu : MonoBehaviour
 		}
 	}
 
-	/// <summary>The close button: every open flow closes (the top first), then the menu.</summary>
+	/// <summary>
+	/// The close button: every open flow closes (the top first), then the menu, unless a flow
+	/// holds it: that flow ends the menu once its own closing is done.
+	/// </summary>
 	public void CallCloseButton()
 	{
 		for (int i = flowStack.Count - 1; i >= 0; i--) {
-			StateFlowEntry entry = flowStack[i];
-			entry.close();
-			entry.flow.End();
+			flowStack[i].close();
 		}
-		flowStack.Clear();
-		EventCloseDelegate();
+		if (IsEndMenu) {
+			EventCloseDelegate();
+		}
 	}
 
-	/// <summary>The menu ends and the game goes on where it was.</summary>
+	/// <summary>The menu ends (every flow open ends) and the game goes on where it was.</summary>
 	public void EventCloseDelegate()
 	{
+		for (int i = flowStack.Count - 1; i >= 0; i--) {
+			flowStack[i].flow.End();
+		}
 		flowStack.Clear();
 		if (menuCommand != null) {
 			menuCommand.Close();
 		}
+		isOpen = false;
 		IsEndMenu = true;
 		if (menuButton != null) {
 			menuButton.SetActive(true);

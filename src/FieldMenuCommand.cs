@@ -26,6 +26,7 @@ public class FieldMenuCommand : GUIDelayWindow
 	public FieldMagic magic;
 	public FieldSuspend suspend;
 	public TeamOrganization teamOrganization;
+	public FieldTool tool;
 
 	bool isOpen;
 	bool isShown;
@@ -216,6 +217,11 @@ public class FieldMenuCommand : GUIDelayWindow
 	void PressTeam()
 	{
 		StartFlow(teamOrganization);
+	}
+
+	void PressItem()
+	{
+		StartFlow(tool);
 	}
 
 	/// <summary>The battle record's screen is made when it opens (its flow is on the view's root).</summary>

@@ -60,7 +60,7 @@ public static class FieldMenuScene
 				End();
 				return false;
 			case ME_E.ME_STAY:
-				if (!FieldGUIMenu.IsEndMenu && FieldGUIManager.GUIMenu != null) {
+				if (FieldGUIMenu.IsOpen && FieldGUIManager.GUIMenu != null) {
 					FieldGUIManager.GUIMenu.CallCloseButton();
 				}
 				break;
@@ -85,11 +85,15 @@ public static class FieldMenuScene
 	/// <summary>The field ends: its views go.</summary>
 	static void End()
 	{
-		if (!FieldGUIMenu.IsEndMenu && FieldGUIManager.GUIMenu != null) {
+		if (FieldGUIMenu.IsOpen && FieldGUIManager.GUIMenu != null) {
 			FieldGUIManager.GUIMenu.CallCloseButton();
 			dq_menu.GetMenuDriver().TakeDrive(out _, out _);
 		}
 		if (menuRoot != null) {
+			// The dimming the menu's flows still hold (and its input lock) ends with the field.
+			foreach (StateFlowBase flow in menuRoot.GetComponentsInChildren<StateFlowBase>(true)) {
+				flow.ForceResetScreenBrightness();
+			}
 			Object.Destroy(menuRoot);
 		}
 		if (tabRoot != null) {

@@ -6,4 +6,16 @@ public enum FieldToolStatus
 	WaitCommand,
 	EventDriven,
 	End,
+	// The item screen (FieldTool): its window loads, then the command side is brought to the
+	// item keys and followed through a command.
+	Init,
+	Begin,
+	SyncItemMain,
+	SyncItemSel,
+	SyncItemCmd,
+	Action,
+	TargetSelect,
+	TransferSelect,
+	TransferSlot,
+	SortSelect,
 }

@@ -9,6 +9,7 @@ public class MessageWindowControl : IMessageControl
 {
 	string _text = string.Empty;
 	bool _opened;
+	int _openCount;
 	bool _centering;
 	bool _dispFrame = true;
 
@@ -47,6 +48,7 @@ public class MessageWindowControl : IMessageControl
 		_opened = true;
 		IsForceDispSendPageCursor = false;
 		MessageWindowUtility.Open(MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, AutoClose);
+		_openCount = MessageWindowUtility.GetOpenCount();
 	}
 
 	public bool IsOpened()
@@ -120,10 +122,17 @@ public class MessageWindowControl : IMessageControl
 		return 0;
 	}
 
-	/// <summary>The window shows a page whole, so it is drawn once it is given.</summary>
+	/// <summary>
+	/// The window shows a page whole: a CMessage's page (in the window Open opened) is drawn once
+	/// it is given, the CMessage waits for the tap itself; messages put in the window directly
+	/// (AddMessage, Restart) are drawn through once the reader has tapped past the last of them.
+	/// </summary>
 	public bool IsDrawFinished()
 	{
-		return true;
+		if (_opened && _openCount == MessageWindowUtility.GetOpenCount()) {
+			return true;
+		}
+		return MessageWindowUtility.IsWindowClosed() || MessageWindowUtility.GetInputResult() != MessageWindowUtility.InputResult.None;
 	}
 
 	public string GetText()

@@ -39,6 +39,7 @@ public static class MessageWindowUtility
 	static MessageWindow.Style lastStyle;
 	static bool isAutoClose;
 	static bool isOpen;
+	static int openCount;
 	static InputResult inputResult;
 	static bool isWaitWindow;
 	static MessageWindow.Position position;
@@ -54,6 +55,23 @@ public static class MessageWindowUtility
 	// The talk of TalkMsgManager's place joined before the common messages (made once a place).
 	static CMsgString[] talkMsgData;
 	static CMsgString[] talkMsgTable;
+
+	/// <summary>Starts with no message shown or asked for (done at the game's start).</summary>
+	public static void Init()
+	{
+		window = null;
+		ClearTag();
+		messageIds.Clear();
+		messageTexts.Clear();
+		messageIndex = 0;
+		isOpen = false;
+		isWaitWindow = false;
+		isBoxActive = false;
+		inputResult = InputResult.None;
+		boxResult = InputResult.None;
+		openCount = 0;
+		closeDelegate = null;
+	}
 
 	/// <summary>
 	/// The messages the window shows by id: at a counter (TalkMsgManager.Init gave a place) the
@@ -170,20 +188,31 @@ public static class MessageWindowUtility
 		Start(new int[0], null, style, MessageWindow.Style.None, position, isFadeBg, isAutoClose);
 	}
 
+	/// <summary>
+	/// Adds a line to the text shown last (a page of lines), or a text when the last message is
+	/// none or a message id.
+	/// </summary>
 	public static void AddMessage(string text, bool isShow)
 	{
-		messageIds.Add(-1);
-		messageTexts.Add(text);
+		int last = messageIds.Count - 1;
+		if (last >= 0 && messageIds[last] < 0) {
+			messageTexts[last] += "\n" + text;
+		}
+		else {
+			messageIds.Add(-1);
+			messageTexts.Add(text);
+		}
 		if (isShow) {
 			Restart();
 		}
 	}
 
-	/// <summary>Shows the messages from the first again.</summary>
+	/// <summary>Shows the messages from the first again (the window opens again if it closed).</summary>
 	public static void Restart()
 	{
 		messageIndex = 0;
 		inputResult = InputResult.None;
+		isOpen = true;
 		ShowMessage();
 	}
 
@@ -221,6 +250,12 @@ public static class MessageWindowUtility
 	public static bool IsWindowClosed()
 	{
 		return !isOpen;
+	}
+
+	/// <summary>How many times the window has been opened with new messages (Open, MessageBox).</summary>
+	public static int GetOpenCount()
+	{
+		return openCount;
 	}
 
 	/// <summary>True once taps have moved the window on to message index.</summary>
@@ -318,7 +353,8 @@ public static class MessageWindowUtility
 
 		boxResult = inputResult;
 		isBoxActive = false;
-		if (isBoxCloseWindow) {
+		// A last message in style Message is not waited on: it stays shown until the next opens.
+		if (isBoxCloseWindow && nowStyle != MessageWindow.Style.Message) {
 			Close(true);
 		}
 		if (isBoxClearTag) {
@@ -387,6 +423,7 @@ public static class MessageWindowUtility
 			messageTexts.Add(texts == null ? null : texts[i]);
 		}
 		messageIndex = 0;
+		openCount++;
 		style = (ids.Length == 1 && last != MessageWindow.Style.None) ? last : s;
 		lastStyle = last;
 		position = pos;
@@ -424,13 +461,7 @@ public static class MessageWindowUtility
 			label.text = string.Empty;
 			return;
 		}
-		if (messageIds[messageIndex] < 0) {
-			label.text = messageTexts[messageIndex];
-			return;
-		}
 		CMessage message = LabelMsgDic.GetMessage(label);
-		// At a counter (TalkMsgManager's place) the window finds the counter's talk first.
-		message.SetBuff(GetTalkMsgTable());
 		for (int i = 0; i < TAG_MAX; i++) {
 			if (tagValue[i].HasValue) {
 				message.SetValue(i, tagValue[i].Value, 0);
@@ -442,6 +473,13 @@ public static class MessageWindowUtility
 				message.SetItemNo(i, tagItem[i].Value);
 			}
 		}
+		if (messageIds[messageIndex] < 0) {
+			// A ready text has its tags filled as a message's are.
+			label.text = message.ReplaceTag(messageTexts[messageIndex]);
+			return;
+		}
+		// At a counter (TalkMsgManager's place) the window finds the counter's talk first.
+		message.SetBuff(GetTalkMsgTable());
 		LabelMsgDic.SetText(label, messageIds[messageIndex]);
 	}
 }

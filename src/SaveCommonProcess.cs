@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// The save steps the game's flows share: StartSave asks for a save of the adventure in play,
 /// UpdateSave writes it (busy for that frame), HasAnySaveError tells how it went and EndSave
@@ -83,6 +84,10 @@ public static class SaveCommonProcess
 			ok = dq_main.SystemSaveData.Save();
 		}
 		s_error = !ok;
+		if (ok) {
+			// The save reminder counts from the last save.
+			UrgeSaving.SetCheckPointTime(Time.realtimeSinceStartup);
+		}
 		UIDebug.Log("SaveCommonProcess: slot " + s_slot + " (" + s_autoType + ") " + (ok ? "saved" : "failed"));
 		s_state = eState.Done;
 		return true;

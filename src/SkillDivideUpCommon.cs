@@ -5,6 +5,9 @@ public static class SkillDivideUpCommon
 {
 	public static readonly Color invalidSkillColor = NGUIGlobalSetting.COLOR_INVALID_USE;
 
+	/// <summary>Common message of a skill line's new level (string0 member, string1 line, value0 level, string2 the action taught).</summary>
+	const int MSG_SKILL_UP = 61328;
+
 	/// <summary>The level a member (party place) reaches in a skill line with points.</summary>
 	public static int GetSkillLevel(int partyOrder, SKILL_INDEX_ID skillId, int points)
 	{
@@ -93,22 +96,42 @@ public static class SkillDivideUpCommon
 	}
 
 	/// <summary>
-	/// The lines of the level-up message: for each line whose level rose, each new level's
-	/// teaching (its name in the split list), after the line's name.
+	/// The lines of the level-up message: for each line whose level rose, each new level and the
+	/// action it teaches (a level is one row of the line's teachings, by the points they need).
 	/// </summary>
 	public static MessageBuffer GetSkillUpMessage(int partyOrder, SkillRecord record)
 	{
 		MessageBuffer buffer = new MessageBuffer();
 		int unit_id = GUIUtility3.GetUnitIDByOrder(partyOrder);
+		string member = dq_main.SaveData.UserData.GetName(unit_id);
 		for (int kind = 0; kind < record.records.Length; kind++) {
 			SkillKindRecord one = record.records[kind];
 			int after = GetSkillLevel(partyOrder, one.skillId, one.afterPoint);
+			if (after <= one.beforeSkillLv) {
+				continue;
+			}
+			LEARN_SKILL_INFO[] rows = new LEARN_SKILL_INFO[after];
+			player_grow.GetLearningSkill(unit_id, (int)one.skillId, one.afterPoint, 0, rows, 0, true);
 			for (int lv = one.beforeSkillLv + 1; lv <= after; lv++) {
-				string line = one.name + " " + lv + ": " + MsgUtility.GetSkillTypeNameForDivideUpList(unit_id, kind, lv, false);
-				UIDebug.Log("skill up: " + line);
+				string line = MakeSkillUpLine(member, one.name, lv, MsgUtility.GetActionName((ACTION_LIST_E)rows[lv - 1].action_id));
+				UIDebug.Log("skill up: " + line.Replace("\n", " / "));
 				buffer.AddMessage(line);
 			}
 		}
 		return buffer;
+	}
+
+	/// <summary>Common message MSG_SKILL_UP with its tags filled.</summary>
+	static string MakeSkillUpLine(string member, string lineName, int level, string action)
+	{
+		TempMessageControl tmp = new TempMessageControl();
+		CMessage mes = new CMessage(tmp);
+		mes.SetBuff(MessageManager.GetCommonMsg());
+		mes.SetStr(0, member);
+		mes.SetStr(1, lineName);
+		mes.SetStr(2, action);
+		mes.SetValue(0, level, 0);
+		mes.MakeMesWin(MSG_SKILL_UP);
+		return tmp.Text[0];
 	}
 }

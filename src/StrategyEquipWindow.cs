@@ -39,6 +39,9 @@ public class StrategyEquipWindow : ListWindowBase
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_PageBack], this, "PressPageBack", 0f);
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_PageNext], this, "PressPageNext", 0f);
 		SetButtonSettingTargetList(new UILabel[0], new UIButtonInvoke[] { windowPrefabTag.setInvokeList[(int)ListIndex.Invoke_Equip] });
+		// The piece chosen is remembered with its page, so it is chosen again when its page shows.
+		InitCusrorRecord();
+		SetCursorRecordData(new CursorRecordData());
 		// Hidden (below the screen) until the flow shows it for a slot.
 		MoveWindow(false);
 	}
@@ -79,6 +82,7 @@ public class StrategyEquipWindow : ListWindowBase
 	public override void ChangeList(int charIndex)
 	{
 		currentPage = 0;
+		GetLastCursorRecordData().Reset();
 		SetItemList(charIndex);
 	}
 
@@ -98,8 +102,12 @@ public class StrategyEquipWindow : ListWindowBase
 		listPage.SetUIAreaItemPanelFromListPageData(areaItemPanel, listPageData, currentPage);
 		SetTagValue(windowPrefabTag.textList[(int)ListIndex.PageLabel], 0, currentPage + 1, false);
 		SetTagValue(windowPrefabTag.textList[(int)ListIndex.PageLabel], 1, System.Math.Max(1, listPageData.totalPageNum));
+		CursorRecordData record = GetLastCursorRecordData();
+		if (record.IsSet() && record.GetPage() == currentPage) {
+			RestoreCursor(record.GetCursor());
+		}
 		SetButtonStyle();
-		SetStatus(-1);
+		SetStatus(itemListItem.IsValidSelect() ? areaItemPanel.listItemsOpt[itemListItem.index] : -1);
 	}
 
 	public override int GetCharIndex()

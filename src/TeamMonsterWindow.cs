@@ -135,6 +135,12 @@ public class TeamMonsterWindow : GUIDelayWindow
 		MoveWindowAndFinished(sw, gameObject, "MoveFinishCallback");
 	}
 
+	/// <summary>Its place hidden during a slide (the organize screen closing): the slide ends there.</summary>
+	private void OnDisable()
+	{
+		IsMove = false;
+	}
+
 	/// <summary>The end of a slide; a slide out hides the view.</summary>
 	private void MoveFinishCallback(UITweener tween)
 	{

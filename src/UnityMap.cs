@@ -25,10 +25,14 @@ public class UnityMap : MonoBehaviour, iUnityMap {
 	/// <summary>The placed trees' level-of-detail groups (RegistPlaceTree).</summary>
 	private List<LODGroup> treeList = new List<LODGroup>();
 
-	/// <summary>A piece that is drawn in the frames the scene draws it.</summary>
+	/// <summary>
+	/// A piece that is drawn in the frames the scene draws it. Its renderers are collected at once,
+	/// so a piece not drawn is hidden from the first frame.
+	/// </summary>
 	class Piece : UnityMapPieceBase {
 		public Piece(Transform t) : base() {
 			InitObject(t);
+			CreateMaterialList();
 		}
 
 		public void Draw() {

@@ -474,6 +474,7 @@ public static class battle_cmd
 		}
 		actor.sts_param.mp[1] = (short)(actor.GetMp() - use_mp);
 		UseCommandItem(actor, data);
+		RetargetGone(actor, data);
 
 		brsCActionResult result = new brsCActionResult();
 		ActionEtcResult etc = new ActionEtcResult();
@@ -510,6 +511,23 @@ public static class battle_cmd
 		if (data.tameEffecive == ACTION_TAME.EFFECTIVE && data.effectType != ACTION_EFFECT_E.TAME) {
 			actor.sts_param.tame_before = actor.sts_param.tame_level;
 			actor.sts_param.tame_level = 0;
+		}
+	}
+
+	/// <summary>
+	/// A target that fell before the actor's turn (or, for a revival, that stands) gives way to
+	/// another of its group: its place is forgotten and the action's targeting takes the group.
+	/// </summary>
+	static void RetargetGone(BTL_CHARA_INFO actor, ACTION_DATA data)
+	{
+		BTL_AI_PARAM ai = actor.ai_params;
+		foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+			if (c.IsEnable() && c.group_id == ai.target_group_id && c.group_list_id == ai.target_group_list_id) {
+				if (c.IsAlive() == (data.effectType == ACTION_EFFECT_E.FUKKATSU)) {
+					ai.target_group_list_id = -1;
+				}
+				return;
+			}
 		}
 	}
 

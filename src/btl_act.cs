@@ -152,7 +152,7 @@ public static class btl_act
 			{
 				BTL_CHARA_INFO target = null;
 				foreach (BTL_CHARA_INFO c in all) {
-					if (c.IsEnable() && !c.escape && c.IsAlive() != want_dead && c.group_id == ai.target_group_id && c.group_list_id == ai.target_group_list_id) {
+					if (c.IsEnable() && !c.escape && c.group_id == ai.target_group_id && c.group_list_id == ai.target_group_list_id) {
 						target = c;
 					}
 				}

@@ -1,6 +1,8 @@
 // Plain stand-in for the game's scene and draw layer (the original engine's renderer): it keeps the
 // scene's cameras and which one is active, its characters and their states, maps, fades and music; nothing is drawn.
 
+using UnityEngine;
+
 /// <summary>
 /// The scene the game loop runs: its cameras.
 /// </summary>
@@ -465,12 +467,27 @@ public class dqCScene
 	{
 		fadeFrames = frames;
 		fadeCount = frames;
+		fadeFrom = ScreenEffectFadeColor.Color;
+		fadeTo = new Color(r, g, b, 1.0f);
+		FadeColorStep();
 	}
 
 	public void FadeIn(int frames)
 	{
 		fadeFrames = frames;
 		fadeCount = frames;
+		fadeFrom = ScreenEffectFadeColor.Color;
+		fadeTo = new Color(fadeFrom.r, fadeFrom.g, fadeFrom.b, 0.0f);
+		FadeColorStep();
+	}
+
+	Color fadeFrom, fadeTo = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+
+	/// <summary>The screen's fade colour follows the fade (a screen effect: nothing is drawn).</summary>
+	void FadeColorStep()
+	{
+		float rate = fadeFrames <= 0 ? 1.0f : 1.0f - (float)fadeCount / fadeFrames;
+		ScreenEffectFadeColor.Color = Color.Lerp(fadeFrom, fadeTo, rate);
 	}
 
 	/// <summary>Keeps the screen as it is for a cross fade (CrossFade blends from it).</summary>
@@ -488,6 +505,7 @@ public class dqCScene
 	{
 		if (fadeCount > 0) {
 			fadeCount--;
+			FadeColorStep();
 		}
 	}
 

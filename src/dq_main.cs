@@ -75,6 +75,12 @@ public static class dq_main
 	static CEventBoot _evBoot = new CEventBoot();
 	static int _prohibitCmdFrame;
 
+	/// <summary>Starts with no event booted (done at the game's start).</summary>
+	public static void Init()
+	{
+		_evBoot = new CEventBoot();
+	}
+
 	/// <summary>The boot of event scripts.</summary>
 	public static CEventBoot EvBoot
 	{

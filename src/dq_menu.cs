@@ -261,6 +261,12 @@ public static class dq_menu
 			Drive((ME_E)act, close);
 		}
 
+		/// <summary>True while an action driven waits for the game loop to take it.</summary>
+		public bool IsDriven()
+		{
+			return driven;
+		}
+
 		/// <summary>The action driven since the last take (false when none was).</summary>
 		public bool TakeDrive(out ME_E act, out bool close)
 		{

@@ -160,6 +160,8 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>, IContro
 	void TitleUIStatusInit()
 	{
 		UICamera.PushInterface( this );
+		// A game left for the title (suspend, the menu's title) ends on a black screen.
+		mloop.GetMainScene().FadeIn( 15 );
 		SetNextStatus( eTitleUIStatus.Load );
 	}
 

@@ -23,6 +23,10 @@ public class main : MonoBehaviour
 
 	IEnumerator Start()
 	{
+		// The game starts with no event and no message.
+		dq_main.Init();
+		MessageWindowUtility.Init();
+
 		Debug.Log("[main] file system and asset manager");
 		mgfs.InitFileSystem();
 		App.assetManager = new AssetManager();

@@ -14,6 +14,8 @@ public static class mloop
 	{
 		mainScene = new dqCScene();
 		playTime = 0.0f;
+		// A new game loop runs no battle yet.
+		inBattle = false;
 
 		// The captured background of the menus, from its resident view.
 		if (App.captureNGUI == null) {
@@ -45,12 +47,18 @@ public static class mloop
 	public static void Step()
 	{
 		playTime += Time.deltaTime;
+		if (!IsBattle()) {
+			mainScene.FadeStep();
+		}
+		// The loading icon shows while assets or files are being read.
+		LoadingSlime.IsDisp = App.assetManager.isLoading || @file.IsReadBGBusy();
 
 		// The title destroys its own object at its end, so the reference is tested as a plain one.
 		if ((object)titleUI != null && titleUI.IsFinished) {
 			// The play time counts from the game the title loaded or began.
 			Debug.Log("[mloop] title: " + titleUI.ReturnCord + " " + titleUI.SelectSlot);
 			playTime = 0.0f;
+			UrgeSaving.SetCheckPointTime(Time.realtimeSinceStartup);
 			if (titleUI.ReturnCord == eTitleUIReturnCord.QUIT) {
 				Application.Quit();
 			}

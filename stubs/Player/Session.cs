@@ -242,13 +242,14 @@ namespace Player
 		/// <summary>
 		/// What a person would see: every active object under the scene's roots that shows
 		/// something (a label's text, a sprite's name, a button that takes a press), indented by
-		/// depth, and the text of the immediate-mode GUI.
+		/// depth, the text of the immediate-mode GUI, and the textures drawn directly (GL).
 		/// </summary>
 		public string Screen()
 		{
 			StringBuilder sb = new StringBuilder("[screen]\n");
 			foreach (GameObject r in Engine.Roots()) Describe(r.transform, 0, sb);
 			foreach (string s in GUI.Shown) sb.Append("  gui ").Append(s).Append('\n');
+			foreach (string s in GL.Drawn) sb.Append("  drawn ").Append(s).Append('\n');
 			return sb.ToString();
 		}
 

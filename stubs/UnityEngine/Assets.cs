@@ -42,6 +42,9 @@ namespace UnityEngine
 			if (t == typeof(Object) || t == typeof(GameObject)) return Engine.NewAssetObject(Path.GetFileName(name));
 			Object o = (Object)Activator.CreateInstance(t, true);
 			o.name = Path.GetFileName(name);
+			// A blank material's blank texture goes by the material's name.
+			Material mat = o as Material;
+			if (mat != null && mat.mainTexture != null) mat.mainTexture.name = o.name;
 			return o;
 		}
 
@@ -133,6 +136,10 @@ namespace UnityEngine
 			return null;
 		}
 		public Object[] LoadAll() { return LoadAll(typeof(Object)); }
+		/// <summary>
+		/// The bundle's objects of a type; for an art type (clips, textures, ...) the ones its objects
+		/// hold in their fields (an Animation's clip).
+		/// </summary>
 		public Object[] LoadAll(Type type)
 		{
 			List<Object> list = new List<Object>();
@@ -142,6 +149,12 @@ namespace UnityEngine
 				{
 					if (type.IsInstanceOfType(c)) list.Add(c);
 					else if (c is Transform && type.IsInstanceOfType(c.gameObject)) list.Add(c.gameObject);
+					else if (AssetFiles.IsArt(type))
+						foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+						{
+							Object o = f.GetValue(c) as Object;
+							if (type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
+						}
 				}
 			return list.ToArray();
 		}

@@ -69,9 +69,13 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		/// <summary>Nothing is drawn; each enabled camera's scripts get their render messages, by depth.</summary>
+		/// <summary>
+		/// Nothing is drawn; each enabled camera's scripts get their render messages, by depth, and
+		/// once a camera has rendered every script gets OnRenderObject (once a frame).
+		/// </summary>
 		static void Render()
 		{
+			GL.BeginFrame();
 			List<Camera> cams = new List<Camera>();
 			foreach (Object o in FindObjectsOfType(typeof(Camera))) if (((Camera)o).enabled) cams.Add((Camera)o);
 			cams.Sort((a, b) => a.depth.CompareTo(b.depth));
@@ -85,6 +89,8 @@ namespace UnityEngine
 				}
 			}
 			Camera.current = null;
+			if (cams.Count > 0)
+				foreach (MonoBehaviour mb in s_behaviours.ToArray()) if (Runs(mb)) Call(mb, "OnRenderObject");
 		}
 
 		static bool Runs(MonoBehaviour mb)

@@ -82,11 +82,17 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
 		public Shader shader;
-		public int renderQueue = -1;
-		/// <summary>A blank material (the placeholder of missing art).</summary>
-		Material() { }
+		int m_queue = -1;
+		/// <summary>The material's own queue once set, else its shader's (2000 without one).</summary>
+		public int renderQueue
+		{
+			get { return m_queue >= 0 ? m_queue : shader != null ? shader.renderQueue : 2000; }
+			set { m_queue = value; }
+		}
+		/// <summary>A blank material (the placeholder of missing art), with a blank texture.</summary>
+		Material() { SetTexture("_MainTex", new Texture2D()); }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; foreach (var kv in source.m_props) m_props[kv.Key] = kv.Value; name = source.name; }
+		public Material(Material source) { shader = source.shader; m_queue = source.m_queue; foreach (var kv in source.m_props) m_props[kv.Key] = kv.Value; name = source.name; }
 		public Material(string contents) { shader = new Shader { name = contents }; }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -106,7 +112,7 @@ namespace UnityEngine
 		public Vector2 GetTextureOffset(string n) { return Get(n + "_ST_off", Vector2.zero); }
 		public void SetTextureScale(string n, Vector2 s) { m_props[n + "_ST_scale"] = s; }
 		public Vector2 GetTextureScale(string n) { return Get(n + "_ST_scale", Vector2.one); }
-		public bool SetPass(int pass) { return true; }
+		public bool SetPass(int pass) { GL.s_pass = this; return true; }
 		public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.m_props) m_props[kv.Key] = kv.Value; }
 	}
 
@@ -163,7 +169,22 @@ namespace UnityEngine
 			set { sharedMaterials = new[] { value }; m_own = true; }
 		}
 		bool m_own;
-		public Material[] materials { get { if (sharedMaterials.Length == 0) { Material m = material; } return sharedMaterials; } set { sharedMaterials = value; } }
+		/// <summary>Like material: the first read gives this renderer its own copy of each material.</summary>
+		public Material[] materials
+		{
+			get
+			{
+				if (sharedMaterials.Length == 0) { Material m = material; }
+				else if (!m_own)
+				{
+					for (int i = 0; i < sharedMaterials.Length; i++)
+						if (sharedMaterials[i] != null) sharedMaterials[i] = new Material(sharedMaterials[i]) { name = sharedMaterials[i].name + " (Instance)" };
+					m_own = true;
+				}
+				return sharedMaterials;
+			}
+			set { sharedMaterials = value; m_own = true; }
+		}
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
@@ -377,9 +398,17 @@ namespace UnityEngine
 		public void ForceLOD(int index) { forcedLOD = index; }
 	}
 
-	/// <summary>Immediate-mode drawing: nothing is drawn.</summary>
+	/// <summary>
+	/// Immediate-mode drawing: nothing is drawn; the textures drawn this frame (the pass's main
+	/// texture at each End) are kept for the Player's screen.
+	/// </summary>
 	public static class GL
 	{
+		internal static Material s_pass;
+		static readonly List<string> s_drawn = new List<string>();
+		/// <summary>The names of the textures drawn by the last frame's render pass.</summary>
+		public static IList<string> Drawn { get { return s_drawn; } }
+		internal static void BeginFrame() { s_drawn.Clear(); s_pass = null; }
 		public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
@@ -389,7 +418,11 @@ namespace UnityEngine
 		public static void LoadPixelMatrix(float l, float r, float b, float t) { }
 		public static void Viewport(Rect r) { }
 		public static void Begin(int mode) { }
-		public static void End() { }
+		public static void End()
+		{
+			Texture t = s_pass == null ? null : s_pass.mainTexture;
+			if (t != null && !s_drawn.Contains(t.name)) s_drawn.Add(t.name);
+		}
 		public static void Color(Color c) { }
 		public static void Vertex(Vector3 v) { }
 		public static void Vertex3(float x, float y, float z) { }

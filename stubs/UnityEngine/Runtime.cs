@@ -133,11 +133,17 @@ namespace UnityEngine
 		public static void Feed(Touch? state) { s_feed.Enqueue(state); }
 		/// <summary>Queues a key press for the next frame.</summary>
 		public static void PressKey(KeyCode k) { s_keysDown.Add(k); s_keys.Add(k); }
+		// Mouse buttons other than the touch's (1 right, 2 middle): held in the next frame, up the one after.
+		static readonly HashSet<int> s_clicks = new HashSet<int>(), s_buttons = new HashSet<int>(), s_prevButtons = new HashSet<int>();
+		/// <summary>Queues a click of mouse button 1 or 2 (for tests; a device has none).</summary>
+		public static void ClickMouseButton(int b) { s_clicks.Add(b); }
 		public static bool Idle { get { return s_feed.Count == 0; } }
 
-		internal static void Reset() { s_feed.Clear(); s_touch = s_prev = null; s_keys.Clear(); s_keysDown.Clear(); }
+		internal static void Reset() { s_feed.Clear(); s_touch = s_prev = null; s_keys.Clear(); s_keysDown.Clear(); s_clicks.Clear(); s_buttons.Clear(); s_prevButtons.Clear(); }
 		internal static void BeginFrame()
 		{
+			s_prevButtons.Clear(); s_prevButtons.UnionWith(s_buttons);
+			s_buttons.Clear(); s_buttons.UnionWith(s_clicks); s_clicks.Clear();
 			s_prev = s_touch;
 			if (s_feed.Count > 0) s_touch = s_feed.Dequeue();
 			else if (s_touch.HasValue && s_touch.Value.phase == TouchPhase.Ended) s_touch = null;
@@ -151,9 +157,9 @@ namespace UnityEngine
 
 		static bool Held { get { return s_touch.HasValue && s_touch.Value.phase != TouchPhase.Ended && s_touch.Value.phase != TouchPhase.Canceled; } }
 		static bool WasHeld { get { return s_prev.HasValue && s_prev.Value.phase != TouchPhase.Ended && s_prev.Value.phase != TouchPhase.Canceled; } }
-		public static bool GetMouseButton(int b) { return b == 0 && Held; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && Held && !WasHeld; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && !Held && WasHeld; }
+		public static bool GetMouseButton(int b) { return b == 0 ? Held : s_buttons.Contains(b); }
+		public static bool GetMouseButtonDown(int b) { return b == 0 ? Held && !WasHeld : s_buttons.Contains(b) && !s_prevButtons.Contains(b); }
+		public static bool GetMouseButtonUp(int b) { return b == 0 ? !Held && WasHeld : !s_buttons.Contains(b) && s_prevButtons.Contains(b); }
 		public static Vector3 mousePosition
 		{
 			get { Touch? t = s_touch ?? s_prev; return t.HasValue ? new Vector3(t.Value.position.x, t.Value.position.y, 0f) : Vector3.zero; }

@@ -1,37 +1,132 @@
-using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
 	public class BattleTests
 	{
-		readonly ITestOutputHelper o;
-		public BattleTests(ITestOutputHelper o) { this.o = o; }
+		const string Top = "BattleGUIMain/BattleTop_New/Fight";
+		const string Cmd = "BattleGUIMain/CommandSelect_New/";
+		const string Win = "BattleGUIMain/ListAndCharaSelect/Window/ListAndCharaSelect2(Clone)/";
+		static readonly string[] Attack = { "click " + Cmd + "Attack", "frames 2", "click BattleGUIMain/BattleMonstrSelector/Target0", "frames 2" };
+		static readonly string[] Guard = { "click " + Cmd + "Guard", "frames 2" };
 
-		static string Seqs()
+		/// <summary>The test-play battle mode from its start, its dice fixed by the seed.</summary>
+		public static Play Battle(int seed)
 		{
-			var f = typeof(CBtlPlaySeq).GetField("seq_obj_list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			var te = typeof(CBtlPlaySeq).GetField("turn_exit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			string r = "te=" + te.GetValue(btl_playseq.btlPlaySeq) + " end_flg=" + btl_playseq.btlPlaySeq.end_flg + " ";
-			foreach (BTL_PLAY_SEQ q in (BTL_PLAY_SEQ[])f.GetValue(btl_playseq.btlPlaySeq)) if (q.seq_id != BTL_PLAY_SEQ_ID.BPS_NONE) r += q.seq_id + ":" + q.act_scene_id + ":" + q.code_step + "/" + q.bic_com.code_num + ":" + (q.chara == null ? "nochara" : q.chara.CheckMotionEnd().ToString()) + " ";
-			return r;
+			Utility.SetRandomSeed(seed);
+			return new Play("TestPlayBattle", frames: 200);
+		}
+
+		static bool Ended(Play p) { return p.Text.Contains("[mloop] battle ends"); }
+
+		/// <summary>Runs frames until the party chooses again or the battle is over.</summary>
+		public static void Wait(Play p)
+		{
+			for (int i = 0; i < 400 && !Ended(p) && !(dq_battle.btlMainInfo.progress == 21 && !dq_battle.btlMainInfo.cmd_turn_end); i++)
+				p.Run("frames 5");
+		}
+
+		/// <summary>One round: fight, each member asked gives the command lines, the round is shown.</summary>
+		public static void Round(Play p, params string[] command)
+		{
+			Wait(p);
+			if (Ended(p)) return;
+			p.Run("click " + Top, "frames 2");
+			for (int i = 0; i < 4 && battle_cmd.DQCmdBattleMan.GetNowMember() != null; i++) p.Run(command);
+			p.Run("frames 30");
+			Wait(p);
+		}
+
+		static int Sum(string text, string pattern)
+		{
+			return Regex.Matches(text, pattern).Sum(m => int.Parse(m.Groups[1].Value));
 		}
 
 		[Fact]
-		public void Scratch()
+		public void ABattleIsFoughtToAWinThatPaysOutAndGoesBackToTheLoop()
 		{
-			Utility.SetRandomSeed(5);
-			Play p = new Play("TestPlayBattle");
-			for (int f = 0; f < 200; f++) { p.Run("frames 1"); var sc = mloop.GetMainScene(); File.AppendAllText("/tmp/vt/scratch.txt", f + " " + (sc == null ? "noscene" : (sc.GetCharacter(128) != null) + " " + sc.IsActive(SCNID.CHARA, 128) + " prog " + dq_battle.btlMainInfo?.progress) + "\n"); }
-			p.Run("click BattleGUIMain/BattleTop_New/Fight", "frames 5");
-			for (int i = 0; i < 4; i++) p.Run("click BattleGUIMain/CommandSelect_New/Attack", "frames 5", "click BattleGUIMain/BattleMonstrSelector/Target0", "frames 5");
-			for (int f = 0; f < 30; f++) { p.Run("frames 1"); File.AppendAllText("/tmp/vt/scratch.txt", "after " + f + " " + mloop.GetMainScene().IsActive(SCNID.CHARA, 128) + " prog " + dq_battle.btlMainInfo.progress + " alive " + dq_battle.btlChrMan.GetCharaInfoPtrScene(128).IsAlive() + " enable " + dq_battle.btlChrMan.GetCharaInfoPtrScene(128).IsEnable()+ "\n"); }
-			for (int k = 0; k < 1; k++) {
-				p.Run("frames 20");
-				File.AppendAllText("/tmp/vt/scratch.txt", "progress " + dq_battle.btlMainInfo.progress + " ezfin " + btl_motion.EzMosCheckActFinish() + " mesend " + dq_battle.BtlMess.CheckEnd((int)(dq_battle.btlMainInfo.vis_com_obj?.unique_id ?? 0)) + " vis " + dq_battle.btlMainInfo.vis_com_obj?.unique_id + " found " + (btl_motinfo.btlMotInfoMan.SearchActID(dq_battle.btlMainInfo.vis_com_obj.unit_id >= 1000 ? btl_ext_func.CheckPCUnitID(dq_battle.btlMainInfo.vis_com_obj.unit_id - 1000) : dq_battle.btlMainInfo.vis_com_obj.unit_id, dq_battle.btlMainInfo.vis_com_obj.action_tagid) != null) + " exit " + btl_playseq.btlPlaySeq.IsExitTurn() + " hp " + dq_btleffect.DQHitPointScoreCheckEnd() + " act128 " + mloop.GetMainScene().IsActive(SCNID.CHARA, 128) + " ctrl1 " + dq_battle.btlMainInfo.CheckSceneCtrlFlag(1) + " seqs " + Seqs() + "\n");
+			Play p = Battle(1);
+			CUserData user = dq_main.SaveData.UserData;
+			int money = user.Money;
+			Assert.Matches(@"message: .* appears?!", p.Text);
+			for (int r = 0; r < 10 && !Ended(p); r++) Round(p, Attack);
+
+			Assert.Contains("[mloop] battle ends: WIN", p.Text);
+			Assert.Matches(@"message: Aldo attacks!\n\[battle\] message: \w+ \w+ [A-C] takes \d+ damage!", p.Text);
+			Assert.Matches(@"message: \w+ \w+ [A-C] is defeated!", p.Text);
+			Match win = Regex.Match(p.Text, @"win: exp (\d+) \((\d+) each\), gold (\d+)");
+			int share = int.Parse(win.Groups[2].Value), gold = int.Parse(win.Groups[3].Value);
+			Assert.Contains("message: The party finds " + gold + " gold coins!", p.Text);
+			Assert.Equal(money + gold, user.Money);
+			for (int i = 0; i < 4; i++) {
+				// The save keeps what the messages told: HP less the damage taken, the experience shared.
+				string name = user.GetName(i);
+				Assert.Equal(user.GetHpMax(i) - Sum(p.Text, "message: " + name + @" takes (\d+) damage!"), user.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW));
+				Assert.Equal((uint)share, user.GetUnitParamCharaID(i).exp);
 			}
-			File.WriteAllText("/tmp/vt/scratch_log.txt", p.Text);
+			p.Run("frames 100");
+			Assert.Equal(2, Regex.Matches(p.Text, @"\[mloop\] battle begins").Count);
+		}
+
+		[Fact]
+		public void APartyThatFallsLosesWithoutSpoilsAndIsHealedForTheNextBattle()
+		{
+			Play p = Battle(2);
+			CUserData user = dq_main.SaveData.UserData;
+			int money = user.Money;
+			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 1;
+			for (int r = 0; r < 10 && !Ended(p); r++) Round(p, Guard);
+
+			Assert.Contains("[mloop] battle ends: LOSE", p.Text);
+			Assert.Equal(4, Regex.Matches(p.Text, @"message: \w+ has fallen!").Count);
+			Assert.DoesNotContain("win:", p.Text);
+			Assert.Equal(money, user.Money);
+			for (int i = 0; i < 4; i++) Assert.Equal(user.GetHpMax(i), user.GetHp(i, GETUSER_PARAM.GETUSER_PARAM_NOW));
+		}
+
+		[Fact]
+		public void ListsGiveSpellsSkillsAndItemsWithTheirTargetsAndTheMessagesNameThem()
+		{
+			Play p = Battle(1);
+			int herbs = dq_main.SaveData.UserData.CountNumItemNo(3, 10);
+			Wait(p);
+			p.Run("click " + Top, "frames 2", "click " + Cmd + "Spell", "frames 15");
+			Assert.Contains(@"Row0/Name: label ""Heal""", p.Screen());
+			p.Run("touch 230 520", "frames 3", "touch 230 520", "frames 10", "touch 380 100", "frames 3", "touch 380 100", "frames 15");
+			Assert.Contains("command: 0 HOIMI -> 1", p.Text);
+
+			p.Run("click " + Cmd + "Ability", "frames 15", "touch 230 470", "frames 3", "touch 230 470", "frames 15",
+				"click BattleGUIMain/BattleMonstrSelector/Target0", "frames 3", "click " + Cmd + "Guard", "frames 3",
+				"click " + Cmd + "Tools", "frames 15");
+			Assert.Contains("command: 1 HEARTBREAK -> 128", p.Text);
+			Assert.Contains(@"Counter/Label: label ""1/2""", p.Screen());
+			p.Run("click " + Win + "ItemList/NextBack/Next", "frames 10");
+			Assert.Contains(@"Counter/Label: label ""2/2""", p.Screen());
+			p.Run("touch 230 520", "frames 3", "click " + Win + "UseButton/Button", "frames 10",
+				"click " + Win + "CharSel/CharPict/Unit2", "click " + Win + "CharSel/CharPict/Unit2");
+			Assert.Contains("command: 3 113 -> 2", p.Text);
+
+			Wait(p);
+			Assert.Contains("message: Aldo casts Heal!", p.Text);
+			Assert.Contains("message: Brin uses Heart Strike!", p.Text);
+			Assert.Contains("message: Dane uses Healing herb!", p.Text);
+			Assert.Equal(herbs - 1, dq_main.SaveData.UserData.CountNumItemNo(3, 10));
+		}
+
+		[Fact]
+		public void TheStatusTestSceneQueuesItsQuadAndATouchStartsASleepEffect()
+		{
+			Play p = new Play("TestStrangeStatus", frames: 3);
+			TestStrangeStatus scene = (TestStrangeStatus)Object.FindObjectOfType(typeof(TestStrangeStatus));
+			Assert.Equal(1, gl.GetPrimCount());
+			p.Run("touch 480 320", "frames 1", "touch 480 320", "frames 1");
+			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[0].m_type);
+			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[1].m_type);
+			Assert.Equal(STATUS_EFF.NONE, scene.effList[2].m_type);
+			Assert.Equal(new Vector3(96, 64, 0), scene.effList[0].m_pos);
 		}
 	}
 }

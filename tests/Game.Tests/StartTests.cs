@@ -33,5 +33,33 @@ namespace Game.Tests
 			res.Unload("NGUI/Common/Money");
 			Assert.False(res.IsExistFile("NGUI/Common/Money"));
 		}
-	}
+	
+		[Fact]
+		public void LoadingIconShowsOnABlackScreenAndTheReminderAfterItsTimeWithoutSaving()
+		{
+			Play p = new Play(frames: 400).Run("click TaptoStart", "frames 60", "click btn_02_2", "frames 60", "click Row1", "frames 120");
+			float wait = UrgeSaving.BEGIN_DISP_ELAPSE_TIME;
+			UrgeSaving.BEGIN_DISP_ELAPSE_TIME = 10f;
+			try
+			{
+				// Suspend, then leave for the title: the screen fades to black.
+				p.Run("click MenuBtn", "frames 30", "click BtnSuspend", "frames 30", "click Yes", "frames 120", "click No", "frames 60",
+					"click MessageWindow/MessageWindow(Clone)/Frame", "frames 3");
+				Assert.Contains("drawn loading_slime", p.Screen());
+				Assert.DoesNotContain("RecommendSave", p.Screen());
+				p.Run("frames 5");
+				Assert.DoesNotContain("loading_slime", p.Screen());
+
+				// Ten seconds of play with no save: the next black screen carries the reminder.
+				p.Run("frames 400", "click TaptoStart", "frames 60", "click btn_02_2", "frames 60", "click Row1", "frames 400");
+				mloop.GetMainScene().FadeOut(0, 0f, 0f, 0f);
+				p.Run("frames 1");
+				Assert.Contains("drawn RecommendSave_eng", p.Screen());
+			}
+			finally
+			{
+				UrgeSaving.BEGIN_DISP_ELAPSE_TIME = wait;
+			}
+		}
+}
 }

@@ -1,0 +1,149 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ScriptTests
+	{
+		const string Frame = "click MessageWindow/MessageWindow(Clone)/Frame";
+
+		public ScriptTests() { mloop_sub.SetGameShowMode(eTESTPLAY_MODE.TESTPLAY_NONE); }
+
+		static Play Field(string ev, int frames)
+		{
+			return new Play(frames: 60).Run("open field/FieldTask", "open field/" + ev, "frames " + frames);
+		}
+
+		[Fact]
+		public void AnEventScriptRunsItsCommandsAndEndsWhenItsMessageIsRead()
+		{
+			Play p = Field("ev001", 40);
+			Assert.Contains("ev001.txt:13 _GET_CAMERA_POS -> $cx=0 $cy=60 $cz=-120", p.Text);
+			Assert.Contains("ev001.txt:16 _CHECK_RUN_MOTION -> $run=1", p.Text);
+			Assert.Contains("label \"Welcome to the lake village.", p.Screen());
+			p.Run(Frame, "frames 40");
+			Assert.Contains("label \"The ferry leaves in 120 minutes.\"", p.Screen());
+			Assert.DoesNotContain("[event] end", p.Text);
+			p.Run(Frame, "frames 5");
+			Assert.Contains("_CHECK_MES -> $closed=1", p.Text);
+			Assert.Contains("[event] end event/script/ev001.txt", p.Text);
+		}
+
+		[Fact]
+		public void BalloonsOverAVillagerAndADoorOpenTheTalkAndCloseWhenThePlayerWalksAway()
+		{
+			Play p = Field("ev010", 10);
+			string s = p.Screen();
+			Assert.Contains("Set0/TalkNormal: sprite balloon_talk [button]", s);
+			Assert.Contains("Set0/TalkNormal/Label: label \"Talk\"", s);
+			Assert.Contains("Set1/Other: sprite balloon_other [button]", s);
+			Assert.Contains("Set1/Other/Label: label \"Check\"", s);
+
+			p.Run("click FieldTask/Balloon/Set0/TalkNormal", "frames 15");
+			Assert.Contains("[field] navigation 1: NPC chara 64", p.Text);
+			Assert.Contains("label \"Good day, traveller.\"", p.Screen());
+			p.Run(Frame, "frames 30");
+			Assert.Contains("label \"The ferry crosses the lake at dawn.\"", p.Screen());
+			p.Run(Frame, "frames 40");
+			Assert.Contains("[event] end event/script/vill001.txt", p.Text);
+			Assert.Contains("Set0/TalkNormal: sprite balloon_talk [button]", p.Screen());
+
+			p.Run("open field/ev011", "frames 15");
+			Assert.DoesNotContain("balloon", p.Screen());
+		}
+
+		[Fact]
+		public void TheEndingMovieShowsItsCaptionsThenItsStaffRoll()
+		{
+			Play p = Field("ev002", 40);
+			Assert.Contains("[movie] ending.mp4 loaded: 300 frames, no sound", p.Text);
+			Assert.Contains("label \"And so the long journey came to its end.\"", p.Screen());
+			p.Run("frames 160");
+			Assert.Contains("label \"Thank you for playing.\"", p.Screen());
+			Assert.Contains("[staffroll] 1: 9 lines", p.Text);
+			Assert.Contains("StaffRollUI/Row1: label \"Producer\"", p.Screen());
+			p.Run("frames 120");
+			Assert.Contains("[movie] ending.mp4 finished", p.Text);
+			Assert.DoesNotContain("StaffRollUI", p.Screen());
+		}
+
+		/// <summary>The language is the device's for the whole run: the message table read in another must go.</summary>
+		static void Language(SystemLanguage language)
+		{
+			Application.systemLanguage = language;
+			typeof(MessageManager).GetField("_commonMsg", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		[Fact]
+		public void TheKoreanDeviceReadsTheKoreanTitleAndEventText()
+		{
+			Language(SystemLanguage.Korean);
+			try
+			{
+				Play p = TitleTests.TopMenu();
+				Assert.Contains("btn_02_5/Label: label \"통신\"", p.Screen());
+				p.Run("open field/FieldTask", "open field/ev001", "frames 40", Frame, "frames 40");
+				Assert.Contains("label \"나룻배는 120분 뒤에 떠납니다.\"", p.Screen());
+				p.Run(Frame, "frames 5");
+				Assert.Contains("[event] end event/script/ev001.txt", p.Text);
+				// Accent tags are written out in every language but Japanese.
+				Assert.Equal("Ça va? Über “ok”", TextReplacer.ReplaceGaiji("<,C>a va<?> <:U>ber <66>ok<99>"));
+				Application.systemLanguage = SystemLanguage.Japanese;
+				Assert.Equal("<,C>a va", TextReplacer.ReplaceGaiji("<,C>a va"));
+			}
+			finally
+			{
+				Language(SystemLanguage.English);
+			}
+		}
+
+		[Fact]
+		public void TextLayoutColourAndMirrorHelpersComputeTheirResults()
+		{
+			new Play("PriorityTest");
+			float[] pos = new float[3];
+			Typography.CalcTypographicAlignment(ref pos, 100f, Typography.Alignment.Right, 500f);
+			Assert.Equal(new[] { 400f, 450f, 500f }, pos);
+			Assert.Equal(34f, Typography.CalcPlacementCoordinate(ref pos, 3, 10f, 2f, 5f));
+			Assert.Equal(new[] { 5f, 17f, 29f }, pos);
+
+			float h, s, v, r, g, b;
+			ColorConvert.RgbToHsv(out h, out s, out v, 1f, 0.5f, 0f);
+			Assert.Equal(30f, h, 3);
+			Assert.Equal(1f, s, 3);
+			ColorConvert.HsvToRgb(out r, out g, out b, h, s, v);
+			Assert.Equal(0.5f, g, 3);
+			ColorConvert.RgbToHsv(out h, out s, out v, 1f, 0f, 0.5f);
+			Assert.Equal(330f, h, 3);
+
+			GameObject go = new GameObject("label", typeof(UILabel));
+			UILabel label = go.GetComponent<UILabel>();
+			label.font = new GameObject("font").AddComponent<UIFont>();
+			label.lineWidth = 10;
+			go.transform.localScale = new Vector3(2f, 3f, 1f);
+			Assert.Equal("abcd", TextUtility.GetStringFitsInLineWidth(label, "abcdefgh"));
+			Assert.Equal(new Vector2(6f, 6f), TextUtility.GetRelativeDispPos(label, "abcdefghijk"));
+
+			Rect rect = new Rect(100f, 0f, 50f, 10f);
+			TouchGUICommon.TouchGUIMirror(ref rect);
+			Assert.Equal(Screen.width - 150f, rect.x);
+			TouchGUICommon.TransformMirror(go.transform);
+			TouchGUICommon.ScaleMirror(go.transform);
+			Assert.Equal(-2f, go.transform.localScale.x);
+		}
+
+		[Fact]
+		public void TheKeyboardTesterShowsTheTypingThenTheResultOnDone()
+		{
+			Play p = new Play("MobileKeyboardTester", frames: 2);
+			p.Run("click 開く", "frames 2", "type hello");
+			Assert.Contains("Typing: label \"Test Keyboardhello\"", p.Screen());
+			Assert.Contains("Result: label \"\"", p.Screen());
+			p.Run("type !\\n", "frames 1");
+			Assert.Contains("Result: label \"Test Keyboardhello!\"", p.Screen());
+			Assert.Contains("MobileKeyboard : Done", p.Text);
+			Assert.False(TouchScreenKeyboard.visible);
+		}
+	}
+}

@@ -1,0 +1,205 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The world's map, character, scene-object and bundle classes: no shipped flow calls them, so
+	/// these tests call them as the field would, on the running game, or start their test scenes.
+	/// </summary>
+	public class WorldTests
+	{
+		public WorldTests() { mloop_sub.SetGameShowMode(eTESTPLAY_MODE.TESTPLAY_NONE); }
+
+		static SCN_LOADMAP_INFO2 Info(string fname)
+		{
+			SCN_LOADMAP_INFO2 info = new SCN_LOADMAP_INFO2();
+			info.file_info.fname = fname;
+			return info;
+		}
+
+		static Renderer Part(string name, Transform parent)
+		{
+			GameObject go = new GameObject(name, typeof(MeshRenderer));
+			go.transform.parent = parent;
+			return go.GetComponent<Renderer>();
+		}
+
+		[Fact]
+		public void AreasAndMapsLoadTheirScenesShowThePiecesDrawnNearThePlayerAndGo()
+		{
+			Play p = new Play(frames: 30);
+			UnityMapManager maps = UnityMain.instance.mapManager;
+			UnityWorldArea area = (UnityWorldArea)maps.WorldAreaLoad(FIELD_AREA.L);
+			UnityMap town = (UnityMap)maps.MapLoad(Info("town01"), false);
+			Assert.Same(town, maps.MapLoad(Info("town01"), false));
+			p.Run("frames 10");
+			Assert.True(area.IsBuilt && town.IsBuilt);
+			Assert.Equal("world01", area.name);
+			Assert.Same(maps.mapRoot, town.transform.parent);
+			// The scenes' roots have handed their objects over and gone.
+			Assert.DoesNotContain(Engine.Roots(), g => g.name == "world01" || g.name == "town01");
+
+			Renderer ground = Part("ground", town.transform.Find("scene"));
+			town.InitWorld(new Vector3(20f, 0f, 40f));
+			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(20f, 0f, 40f)), town.transform.localPosition);
+			CMapParts near = new CMapParts { name = "well" }, far = new CMapParts { name = "tower" };
+			near.unityObject = Part("well", null).gameObject;
+			far.unityObject = Part("tower", null).gameObject;
+			town.AddAndAttachParts(near);
+			town.AddAndAttachParts(far);
+			near.SetPosition(40f, 0f, 0f);
+			CMapParts[] list = { near, far };
+
+			// Each frame the field draws the map with the parts near the player first.
+			town.Draw(list, 1);
+			p.Run("frames 1");
+			Assert.True(ground.enabled && near.unityObject.GetComponent<Renderer>().enabled);
+			Assert.False(far.unityObject.GetComponent<Renderer>().enabled);
+			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(40f, 0f, 0f)), near.unityObject.transform.localPosition);
+			list[0] = far;
+			list[1] = near;
+			town.Draw(list, 1);
+			p.Run("frames 1");
+			Assert.True(far.unityObject.GetComponent<Renderer>().enabled);
+			Assert.False(near.unityObject.GetComponent<Renderer>().enabled);
+			p.Run("frames 1");
+			Assert.False(ground.enabled);
+
+			// An object stays switched on only in the frames the field asks for it.
+			UnityMapManager.ActiveSwitcher sw = new UnityMapManager.ActiveSwitcher { game_object = ground.gameObject, active = true };
+			maps.AddActiveSwitcher(sw);
+			p.Run("frames 1");
+			Assert.True(ground.gameObject.activeSelf);
+			p.Run("frames 1");
+			Assert.False(ground.gameObject.activeSelf);
+			maps.RemoveActiveSwitcher(sw);
+
+			maps.Delete(town);
+			maps.WorldAreaDelete();
+			// A map deleted while its scene comes in goes when the scene reports.
+			UnityMap inn = (UnityMap)maps.MapLoad(Info("inn01"), false);
+			for (int i = 0; i < 10 && inn.state != UnityMapLoadState.StartInstance; i++) p.Run("frames 1");
+			maps.Delete(inn);
+			Assert.True(inn != null);
+			p.Run("frames 2");
+			Assert.True(town == null && area == null && inn == null);
+			Assert.Equal(0, maps.mapRoot.childCount);
+		}
+
+		[Fact]
+		public void ACharacterObjectLoadsItsBodyAndMotionsFollowsItsCharacterIsClonedAndRemoved()
+		{
+			Play p = new Play(frames: 30);
+			UnityMain um = UnityMain.instance;
+			CCharacter chara = new CCharacter();
+			LoadChrInfo info = new LoadChrInfo();
+			info.unity.flag = LoadChrInfo.Unity.Flag.Model | LoadChrInfo.Unity.Flag.Motion;
+			info.unity.model = "chara/p000.unity3d";
+			info.unity.motions.Add("chara/p000_m00.unity3d");
+			info.unity.motions.Add("chara/p999_m00.unity3d");
+			UnityCharacter uc = um.CharaModelLoadModel(chara, info);
+			Assert.Same(uc, um.CharaMotionLoadModel(chara, info, 0));
+			Assert.Equal("p000", uc.name);
+			Assert.Same(main.instance.transform, uc.transform.parent);
+			Assert.Equal(UnityCharacter.BuildData.State.Loading, uc.buildData.state);
+
+			chara.SetPosition(new Vector3(40f, 0f, 20f));
+			p.Run("frames 3");
+			Assert.Equal(UnityCharacter.BuildData.State.Update, uc.buildData.state);
+			Assert.NotNull(uc.transform.Find("p000(Clone)/Head"));
+			Assert.Equal(2, uc.animation.GetClipCount());
+			Assert.NotNull(uc.animation["walk"].clip);
+			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(40f, 0f, 20f)), uc.transform.position);
+
+			CCharacter twin = new CCharacter();
+			UnityCharacter copy = um.CharaClone(twin, chara);
+			twin.SetPosition(new Vector3(-20f, 0f, 0f));
+			p.Run("frames 3");
+			Assert.NotNull(copy.transform.Find("p000(Clone)"));
+			Assert.Equal(2, copy.animation.GetClipCount());
+			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(-20f, 0f, 0f)), copy.transform.position);
+
+			UnityCharacter.BuildData data = uc.buildData;
+			um.RemoveList(ref data);
+			p.Run("frames 1");
+			Assert.Null(data);
+			Assert.True(uc == null);
+			Assert.True(copy != null);
+		}
+
+		[Fact]
+		public void SceneObjectsTurnFadeScrollQueueAndFollowAsTheirCodeComputes()
+		{
+			Play p = new Play(frames: 30);
+			GameObject board = new GameObject("board", typeof(Billboard));
+			GameObject boardY = new GameObject("boardY", typeof(BillboardY));
+			board.transform.position = new Vector3(0f, 0f, 50f);
+			p.Run("frames 1");
+			Transform cam = App.cameraManager.GetActiveUnityCamera().transform;
+			Assert.Equal(Quaternion.LookRotation(board.transform.position - cam.position).eulerAngles, board.transform.rotation.eulerAngles);
+			Assert.Equal(180f + cam.rotation.eulerAngles.y, boardY.transform.rotation.eulerAngles.y, 2);
+
+			new Play("SkyFade", frames: 10);
+			Renderer sky0 = GameObject.Find("sky0").GetComponent<Renderer>(), sky1 = GameObject.Find("sky1").GetComponent<Renderer>();
+			Assert.Equal(0.1f, sky0.material.color.a, 3);
+			Assert.False(sky1.enabled);
+			new Play("SkyFade", frames: 60).Run("touch 10 10", "frames 3");
+			Assert.True(GameObject.Find("sky1").GetComponent<Renderer>().enabled);
+
+			new Play("RotateObjects", frames: 30);
+			Assert.Equal(90f, GameObject.Find("Wheel").transform.eulerAngles.y, 1);
+
+			p = new Play("RenderQueueChanger", frames: 1);
+			RenderQueueChanger.Setting[] queues = GameObject.Find("RenderQueueChanger").GetComponent<RenderQueueChanger>().queueSettings;
+			Assert.Equal(new[] { 2900, 3100 }, queues.Select(s => s.material.renderQueue));
+			p = new Play("RenderQueueSetter", frames: 1);
+			Assert.Null(GameObject.Find("RenderQueueSetter"));
+			Assert.Equal(2010, Engine.Roots().First(g => g.name == "RenderQueueSetter").GetComponent<RenderQueueSetter>().offsets[0].material.renderQueue);
+
+			new Play("SeaTextureScroll", frames: 2);
+			Assert.IsType<RenderTexture>(GameObject.Find("Sea").GetComponent<Renderer>().sharedMaterials[0].mainTexture);
+
+			p = new Play("WheelCamera", frames: 2);
+			WheelCamera wheel = GameObject.Find("Camera").GetComponent<WheelCamera>();
+			Assert.Equal(new Vector3(0f, 10f, -10f), wheel.transform.position);
+			wheel.Action = true;
+			wheel.Reset();
+			p.Run("frames 30");
+			Assert.Equal(6f, wheel.transform.position.y, 1);
+
+			new Play("CharacterShadow", frames: 2);
+			Transform shadow = GameObject.Find("Shadow").transform;
+			Assert.Equal(new Vector3(3f, 1.1f, 2f), shadow.position);
+			Assert.Equal(5, shadow.GetComponent<MeshFilter>().mesh.vertexCount);
+		}
+
+		[Fact]
+		public void BundlesASettingFileNamesArePreloadedAndTheDownloaderListsABundle()
+		{
+			Play p = new Play(frames: 30);
+			string setting = Path.Combine(Application.dataPath, "Data", "setting", "preload.txt");
+			AssetBundleAnalysisObject preload = new AssetBundleAnalysisObject(setting);
+			Assert.True(preload.LoadAsync(false));
+			Assert.True(preload.IsLoadBusy());
+			p.Run("frames 5");
+			Assert.False(preload.IsLoadBusy());
+			Assert.True(App.assetManager.LoadDataAsync("NGUI/Title/Communication.unity3d").isLoaded);
+			preload.ReleaseDeleteLock();
+
+			string bad = Path.Combine(p.Data, "bad.txt");
+			File.WriteAllText(bad, "<Other File>\r\nx\r\nNGUI/Title/TitleTop.unity3d\r\n");
+			Assert.False(new AssetBundleAnalysisObject(bad).LoadAsync(false));
+
+			p = new Play("AssetBundleDownloader", frames: 2).Run("click Download", "frames 2");
+			Assert.Contains("gui label \"main asset type: UnityEngine.GameObject name: pinetree4\"", p.Screen());
+			Assert.Contains("gui button \"type: UnityEngine.MeshRenderer name: trunk\"", p.Screen());
+			p.Run("click Main Asset", "frames 1");
+			Assert.NotNull(GameObject.Find("pinetree4(Clone)/trunk"));
+			p.Run("click Clear Assets", "frames 1");
+			Assert.Null(GameObject.Find("pinetree4(Clone)"));
+		}
+	}
+}
