@@ -8,6 +8,12 @@ public class MessageWindowManager
 
 	MessageWindowControl _controller = new MessageWindowControl();
 
+	/// <summary>Starts with a closed window (done at the game's start).</summary>
+	public static void Init()
+	{
+		_instance = null;
+	}
+
 	public static MessageWindowManager Instance
 	{
 		get

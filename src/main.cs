@@ -26,6 +26,7 @@ public class main : MonoBehaviour
 		// The game starts with no event and no message.
 		dq_main.Init();
 		MessageWindowUtility.Init();
+		MessageWindowManager.Init();
 
 		Debug.Log("[main] file system and asset manager");
 		mgfs.InitFileSystem();
