@@ -13,11 +13,12 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			string scene = "DebugMain", script = null, data = null;
+			int positional = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data") data = args[++i];
 				else if (args[i] == "--lang") UnityEngine.Application.systemLanguage = (UnityEngine.SystemLanguage)Enum.Parse(typeof(UnityEngine.SystemLanguage), args[++i]);
-				else if (scene == "DebugMain" && script == null && !File.Exists(args[i])) scene = args[i];
+				else if (positional++ == 0) scene = args[i];
 				else script = args[i];
 			}
 			Session session = new Session(Console.Out);
