@@ -19,6 +19,21 @@ public class CCharacter
 		}
 	}
 
+	/// <summary>The texture animation running on the character's model (the mouth while it talks).</summary>
+	public string texAnime;
+
+	public void TexAnimeOn(string name)
+	{
+		texAnime = name;
+	}
+
+	public void TexAnimeOff(string name)
+	{
+		if (texAnime == name) {
+			texAnime = null;
+		}
+	}
+
 	public Vector3 GetPosition()
 	{
 		return position;

@@ -237,15 +237,6 @@ public class CCharacter2 : CCharacter
 		texAnimeAllOff = true;
 	}
 
-	public void TexAnimeOn(string name)
-	{
-		texAnimeAllOff = false;
-	}
-
-	public void TexAnimeOff(string name)
-	{
-	}
-
 	public void SetTexAnimeFlag(bool is_update)
 	{
 		texAnimeUpdate = is_update;

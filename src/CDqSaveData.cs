@@ -302,12 +302,6 @@ public class CDqSaveData : CppClass
 		return this.check_bitflag(this.m_bitFlag, no);
 	}
 
-	/// <summary>A named bit of the save's bit flags.</summary>
-	public bool	GetBitFlag(SaveBitType type)
-	{
-		return GetBitFlag((int)type);
-	}
-
 	/// <summary>
 	/// The bit number comes from place_animal and is range-checked only by SetBitFlag.
 	/// </summary>

@@ -4,8 +4,8 @@
 /// staff then fails, and the world map no longer closes the menu on the ship). ANKOKU_TAIJYUHA:
 /// the dark weight wave is sealed (the dark staff then fails).
 /// </summary>
-public enum SaveBitType
+public static class SaveBitType
 {
-	RYUUGA = 200,
-	ANKOKU_TAIJYUHA = 201,
+	public const int RYUUGA = 200;
+	public const int ANKOKU_TAIJYUHA = 201;
 }

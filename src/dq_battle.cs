@@ -2709,7 +2709,7 @@ public static class dq_battle
 						activeBgmInfo.NowFadeBgmVol = 0.55f;
 					}
 					scene.FadeOutBGM(6);
-					dq_sound.OpenStreamingMe(57, false);
+					dq_sound.OpenStreamingMe(57, flag: false);
 					BtlWinLooseCameraBoot(scene);
 				}
 				if (btlMainInfo.pre_win_camera)

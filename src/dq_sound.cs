@@ -56,7 +56,7 @@ public static class dq_sound
 	}
 
 	/// <summary>Opens an ME; it starts with PlayStreamingMe. An ME already open is closed first.</summary>
-	public static void OpenStreamingMe(int meNo, bool loop)
+	public static void OpenStreamingMe(int meNo, bool flag)
 	{
 		CloseStreamingMe();
 		_meNo = meNo;

@@ -124,7 +124,7 @@ public static class menu_mes
 	public const int NRL_YESNO_Y  = (250);
 
 	public static short local_mes_page_cnt;
-	public static CCharacter2 MenuCtrlMesChara;
+	public static CCharacter MenuCtrlMesChara;
 
 	public const uint DQMES_FONT_PINCHI_COLOR = (0x80326480);//!<追加
 	public const uint DQMES_FONT_HINSHI_COLOR = (0x80324B73);//!<追加
