@@ -201,6 +201,7 @@ public class BattleCommandMenuSkill : StateBattleFlowBase<BattleCommandMenuSkill
 		}
 		listAndChara.MoveMonsterTeamSelecterWindow(false);
 		battle_cmd.DQCmdBattleMan.called_team[team] = true;
+		battle_cmd.DQCmdBattleMan.call_team[battle_cmd.DQCmdBattleMan.now_member] = team;
 		BattleDebug.Log("command menu: team " + team + " called");
 		Decide(-1);
 	}

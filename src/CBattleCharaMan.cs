@@ -47,6 +47,29 @@ public class CBattleCharaMan : CppClass
 		return null;
 	}
 
+	/// <summary>Takes a character out of the battle: its slot is free again, the character itself is kept as it is.</summary>
+	public void DeleteCharaInfo(BTL_CHARA_INFO info)
+	{
+		for (int i = 0; i < m_info.Length; i++) {
+			if (m_info[i] == info) {
+				m_info[i] = new BTL_CHARA_INFO();
+				return;
+			}
+		}
+	}
+
+	/// <summary>Puts a character taken out (DeleteCharaInfo) back into a free slot; false when the table is full.</summary>
+	public bool RegistCharaInfo(BTL_CHARA_INFO info)
+	{
+		for (int i = 0; i < m_info.Length; i++) {
+			if (!m_info[i].IsEnable()) {
+				m_info[i] = info;
+				return true;
+			}
+		}
+		return false;
+	}
+
 	/// <summary>The character at a scene id, null when there is none.</summary>
 	public BTL_CHARA_INFO GetCharaInfoPtrScene(int scene_id)
 	{

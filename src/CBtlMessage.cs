@@ -587,7 +587,7 @@ public class CBtlMessage
 		BTL_MESMAKE_ARGINFO	arg = new BTL_MESMAKE_ARGINFO();
 		arg.visobj			= visobj;
 		arg.action_chara	= visobj.p_chara_info;
-		arg.team_id[ 0 ]	= -1;
+		arg.team_id[ 0 ]	= btl_monsterteam.GetCharaTeamID( visobj.p_chara_info );	// a monster team's member names its team
 		BTL_MESMAKE_INFO	inf = new BTL_MESMAKE_INFO();
 		btl_mess.convert_mesmake_info( ref arg, ref inf );
 

@@ -70,13 +70,18 @@ public class CMonsterAI
 
 	/// <summary>
 	/// Lets a monster team try a team technique: the chance is the one for the how-many-th
-	/// technique of this battle, and a technique used counts towards the next one.
+	/// technique of this battle, and a technique used counts towards the next one. With a
+	/// technique, member_list holds the members it takes (CMonsterTech.DecideTeamTechAction) and
+	/// the first of them is given the technique's joint action, with a target as a monster's.
 	/// </summary>
 	public MONSTER_TECH_DATA DecideTeamTech(BTL_CHARA_INFO[] member_list, int member_num)
 	{
 		MONSTER_TECH_DATA tech = mons_tech.MonsterTech.DecideTeamTechAction(member_list, member_num, m_team_tech_count);
 		if (tech != null && m_team_tech_count < mons_tech.TM_TECH_TIMES) {
 			m_team_tech_count++;
+		}
+		if (tech != null) {
+			SetMonsterAction(member_list[0], (ACTION_LIST_E)tech.action_id);
 		}
 		return tech;
 	}

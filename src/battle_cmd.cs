@@ -35,6 +35,10 @@ public static class battle_cmd
 		public int select_enemy = -1;
 		/// <summary>The monster teams called this battle.</summary>
 		public bool[] called_team = new bool[MEMBER_MAX];
+		/// <summary>The team each member choosing calls (its command's team, by its place in member).</summary>
+		public int[] call_team = new int[MEMBER_MAX];
+		/// <summary>The team called this round, which comes when the round is over (-1: none).</summary>
+		public int calling_team = -1;
 		public int unique_id;
 
 		/// <summary>A new battle: no team called, and the battle's dice rolled anew from C's rand (a fixed seed gives the same battle).</summary>
@@ -44,13 +48,15 @@ public static class battle_cmd
 			for (int i = 0; i < called_team.Length; i++) {
 				called_team[i] = false;
 			}
+			calling_team = -1;
 			unique_id = 0;
 			TurnInit();
 		}
 
 		/// <summary>
 		/// A new round's choosing: the members who can act choose, from the first; a member whose
-		/// tactic is not COMMAND acts through the player AI instead.
+		/// tactic is not COMMAND acts through the player AI instead. While a monster team fights in
+		/// the party's place nobody chooses: the round is the team's.
 		/// </summary>
 		public void TurnInit()
 		{
@@ -58,6 +64,10 @@ public static class battle_cmd
 			member_num = 0;
 			now_member = 0;
 			select_enemy = -1;
+			if (btl_monsterteam.IsMonsterTeamEnable()) {
+				top = TOP_COMMAND.FIGHT;
+				return;
+			}
 			int num = user_param.CheckNowPartyExistNum();
 			for (int i = 0; i < num && member_num < MEMBER_MAX; i++) {
 				int cid = user_param.GetPartyCharaID(i, 0);
@@ -228,11 +238,53 @@ public static class battle_cmd
 		CarryOutRound();
 	}
 
-	/// <summary>Next round: the table of the last one is emptied and the party chooses again.</summary>
+	/// <summary>
+	/// Next round: the table of the last one is emptied, a monster team leaves or comes
+	/// (MonsterTeamTurnInit), and the party chooses again.
+	/// </summary>
 	public static void DQCommandBattleTurnInit()
 	{
 		btl_playdata.InitDQActionTable();
+		MonsterTeamTurnInit();
 		DQCmdBattleMan.TurnInit();
+	}
+
+	/// <summary>
+	/// Between rounds: the team on the field leaves when its rounds have run out or all its
+	/// members have fallen (its members go back to the stock, the party takes the battle back as it
+	/// was); a team called in the round just over comes in the party's place.
+	/// </summary>
+	static void MonsterTeamTurnInit()
+	{
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		dqCScene scene = mloop.GetMainScene();
+		if (btl_monsterteam.IsMonsterTeamEnd(man)) {
+			btl_monsterteam.DeleteMonsterTeam(scene, man);
+			btl_monsterteam.DeleteMonsterTeam_Re_RegistPlayersInfo(man);
+			btl_ext_func.SetActivePlayerAll(scene, true);
+			BattleDebug.Log("monster team leaves");
+		}
+		int team = DQCmdBattleMan.calling_team;
+		DQCmdBattleMan.calling_team = -1;
+		if (team < 0 || btl_monsterteam.IsMonsterTeamEnable()) {
+			return;
+		}
+		btl_monsterteam.InitCallMonsterTeamInfo(team, dq_main.SaveData.MonsterTeam, dq_battle_data.btlMonsterTeamInfoEx, dq_battle_data.btlMonsterID);
+		btl_monsterteam.SetMonsterTeamBattleCharaInfo(man, dq_battle_data.btlMonsterID, dq_battle_data.btlMonsterParam);
+		if (!btl_monsterteam.IsMonsterTeamEnable()) {
+			return;
+		}
+		btl_monsterteam.LoadMonsterTeam(dq_battle.btlMainInfo.stack_read, dq_battle_data.btlMonsterID);
+		btl_monsterteam.BuildMonsterTeam(scene, dq_battle.btlMainInfo.stack_extmotall, dq_battle_data.btlMonsterID);
+		btl_monsterteam.BuildMonsterTeamUnitInfoEx(dq_battle_data.btlMonsterTeamInfoEx);
+		btl_monsterteam.PutMT(scene);
+		btl_ext_func.SetActivePlayerAll(scene, false);
+		btl_monsterteam.SavePlayersInfoToMonsterTeamInfo(man, true);
+		BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[mons_tech.TM_MEMBERS_NUM];
+		int num = btl_monsterteam.GetMonsterTeamMemberList(man, list, false);
+		for (int i = 0; i < num; i++) {
+			BattleDebug.Log(string.Format("monster team {0}: {1} {2} HP {3} MP {4}/{5} power {6} agility {7}", team, list[i].scene_id, list[i].unit_id, list[i].GetHp(), list[i].GetMp(), list[i].GetMpMax(), list[i].sts_param.power[1], list[i].sts_param.agility[1]));
+		}
 	}
 
 	/// <summary>The action being shown (null at the table's end); the table moves on to the next.</summary>
@@ -254,6 +306,9 @@ public static class battle_cmd
 		FIRST_ATTACK first = dq_battle.btlMainInfo.round == 0 ? dq_battle.monsterAI.result1stAtk() : FIRST_ATTACK.NG;
 		bool escape = DQCmdBattleMan.top == TOP_COMMAND.ESCAPE;
 		List<KeyValuePair<float, BTL_CHARA_INFO>> speed = new List<KeyValuePair<float, BTL_CHARA_INFO>>();
+		if (btl_monsterteam.IsMonsterTeamEnable()) {
+			DecideMonsterTeamAction(man);
+		}
 		BTL_CHARA_INFO[] infs = man.GetCharaInfoPtr();
 		for (int i = 0; i < infs.Length; i++) {
 			BTL_CHARA_INFO inf = infs[i];
@@ -300,6 +355,28 @@ public static class battle_cmd
 				SetPlayerAIArgs(order.actor);
 				SetPlayerAIAction(order.actor, s_player_ai.CalcReserveAct(order.actor));
 				order.action_id = order.actor.ai_params.action_id;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The team's round: it tries a team technique at the code's rates (CMonsterAI.DecideTeamTech);
+	/// the first member the technique takes does its joint action and the others it takes give
+	/// their turns to it. Every member it leaves out (all of them, without one) acts as a monster
+	/// does (CMonsterAI.DecideMonsterAction).
+	/// </summary>
+	static void DecideMonsterTeamAction(CBattleCharaMan man)
+	{
+		BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[mons_tech.TM_MEMBERS_NUM];
+		int num = btl_monsterteam.GetMonsterTeamMemberList(man, members, true);
+		BTL_CHARA_INFO[] tech_list = (BTL_CHARA_INFO[])members.Clone();
+		MONSTER_TECH_DATA tech = dq_battle.monsterAI.DecideTeamTech(tech_list, num);
+		if (tech != null) {
+			BattleDebug.Log(string.Format("team technique {0} {1}: {2} by {3}", tech.tech_id, tech.tech_name, (ACTION_LIST_E)tech.action_id, tech_list[0].scene_id));
+		}
+		for (int i = 0; i < num; i++) {
+			if (tech == null || System.Array.IndexOf(tech_list, members[i]) < 0) {
+				dq_battle.monsterAI.DecideMonsterAction(members[i]);
 			}
 		}
 	}
@@ -512,6 +589,25 @@ public static class battle_cmd
 			actor.sts_param.tame_before = actor.sts_param.tame_level;
 			actor.sts_param.tame_level = 0;
 		}
+		if (data.effectType == ACTION_EFFECT_E.ISHU_NAKAMA_YOBI) {
+			CallMonsterTeam(actor);
+		}
+	}
+
+	/// <summary>
+	/// A member calls the monster team its command chose: the team comes when the round is over.
+	/// Only the round's first call counts, and only for a team that can be called.
+	/// </summary>
+	static void CallMonsterTeam(BTL_CHARA_INFO actor)
+	{
+		int idx = System.Array.IndexOf(DQCmdBattleMan.member, (int)actor.scene_id, 0, DQCmdBattleMan.member_num);
+		int team = (idx >= 0) ? DQCmdBattleMan.call_team[idx] : -1;
+		if (team < 0 || DQCmdBattleMan.calling_team >= 0 || !dq_main.SaveData.MonsterTeam.EnableCallTeam(team)) {
+			BattleDebug.Log("call: no team comes");
+			return;
+		}
+		DQCmdBattleMan.calling_team = team;
+		BattleDebug.Log(string.Format("call: {0} calls team {1}", actor.scene_id, team));
 	}
 
 	/// <summary>
@@ -679,7 +775,8 @@ public static class battle_cmd
 		user.Money = System.Math.Min(CUserData.MONEY_MAX, user.Money + s_gold);
 		List<int> alive = new List<int>();
 		for (int i = 0; i < 4; i++) {
-			BTL_CHARA_INFO inf = dq_battle.btlChrMan.GetCharaInfoPtrScene(i);
+			// A member put aside while a monster team fights shares in the team's win.
+			BTL_CHARA_INFO inf = dq_battle.btlChrMan.GetCharaInfoPtrScene(i) ?? btl_monsterteam.GetPlayersInfo(i);
 			if (inf != null && inf.IsAlive() && user.CheckCharaNowParty(i)) {
 				alive.Add(i);
 			}

@@ -243,11 +243,19 @@ public static class mloop
 		}
 	}
 
-	/// <summary>The test-play battle mode: a new adventure's party meets the monsters of the test tile.</summary>
+	/// <summary>
+	/// The test-play battle mode: the party of the first adventure log, when the data folder has
+	/// one, else a new adventure's, meets the monsters of the test tile.
+	/// </summary>
 	static void StartTestPlayBattle()
 	{
 		Debug.Log("[mloop] test-play battle mode");
-		dq_main.SaveData.Initialize();
+		CDqSaveData backup = null;
+		if (!dq_main.SaveData.Load(eSaveCommonProcess.Slot01, ref backup) || dq_main.SaveData.Empty) {
+			dq_main.SaveData.Initialize();
+		} else {
+			Debug.Log("[mloop] test-play battle: the party of the first adventure log");
+		}
 		Encount(TESTPLAY_BTL_TILE);
 	}
 

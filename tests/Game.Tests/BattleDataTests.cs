@@ -189,5 +189,50 @@ namespace Game.Tests
 			tin.SetState((long)STATE_E.STATE_CONFUSE);
 			for (int n = 0; n < 100; n++) Assert.Null(tech.DecideTeamTechAction(new[] { tin, tin2 }, 2, 0));
 		}
+
+		/// <summary>The first adventure log with team 0 of stock monsters 503, 504 and 501 (Triple Crash), made by the game's classes.</summary>
+		static string TeamSave()
+		{
+			Play boot = new Play(frames: 30);
+			CDqSaveData s = dq_main.SaveData;
+			s.Initialize();
+			s.Scenario.SetBitFlag(175, true);
+			foreach (int id in new[] { 501, 502, 503, 504 }) s.MonsterTeam.AddStock(id);
+			s.MonsterTeam.InitTeamMate(0);
+			foreach (int id in new[] { 503, 504, 501 }) s.MonsterTeam.AddTeamMate(0, id);
+			s.MonsterTeam.SetTeamName(0, "Rockers");
+			Assert.True(s.Save(eSaveCommonProcess.Slot01, null));
+			return boot.Data;
+		}
+
+		[Fact]
+		public void ACalledTeamFightsItsRoundsInThePartysPlaceWithItsTechniqueThenLeaves()
+		{
+			Utility.SetRandomSeed(1);
+			Play p = new Play("TestPlayBattle", data: TeamSave(), frames: 200);
+			// The monsters hold out, so the team fights all its rounds.
+			foreach (BTL_CHARA_INFO m in dq_battle.btlChrMan.GetCharaInfoPtr())
+				if (m.IsEnable() && m.IsSide() == GROUP_ABSID.MONSTER) m.sts_param.hp[0] = m.sts_param.hp[1] = 999;
+			BattleTests.Wait(p);
+			p.Run("click BattleGUIMain/BattleTop_New/Fight", "frames 2", "click BattleGUIMain/CommandSelect_New/Ability", "frames 15",
+				"touch 230 470", "frames 3", "touch 230 470", "frames 15", "touch 860 360", "frames 3", "touch 860 360", "frames 10");
+			for (int i = 0; i < 3; i++) p.Run("click BattleGUIMain/CommandSelect_New/Guard", "frames 2");
+			for (int i = 0; i < 100 && !p.Text.Contains("team leaves"); i++) p.Run("frames 30");
+
+			Assert.Contains("message: Aldo calls the monster team!", p.Text);
+			// Its members carry Triple Crash's and Flare Dance's bonuses: MP +30, power x2, agility +30.
+			Assert.Contains("monster team 0: 160 503 HP 80 MP 30/30 power 48 agility 34", p.Text);
+			Assert.Matches(@"team technique 2 Triple Crash: 602 by 160\n(.*\n)*.*message: Rockers crash in from three sides!", p.Text);
+			// Four rounds (its round count) without the party, then the party takes the battle back.
+			Assert.DoesNotMatch(@"round 1:(.*\n)*\[battle\] action \d+: [0-3] (.*\n)*round 5:", p.Text);
+			Assert.Contains("team leaves\n[battle] round 5: choose commands", p.Text);
+			BattleTests.Wait(p);
+			p.Run("click BattleGUIMain/BattleTop_New/Fight", "frames 2");
+			Assert.Equal(0, battle_cmd.DQCmdBattleMan.GetNowMember().scene_id);
+			CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
+			Assert.True(team.GetTeamMateInfo(501).IsDead());
+			Assert.Equal(255, team.GetTeamMateInfo(503).mp);
+			Assert.InRange(team.GetTeamMateInfo(504).mp, 1, 254);
+		}
 	}
 }
