@@ -131,6 +131,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheFieldLoadsItsAreaAndMapDrawsThePartsNearItsCharacterAndUnloadsThemAtItsEnd()
+		{
+			Play p = new Play(frames: 400).Run("click TaptoStart", "frames 60", "click btn_02_2", "frames 60", "click Row1", "frames 120");
+			Assert.Contains("[field] world area world01 loaded", p.Text);
+			UnityCharacter chara = main.instance.transform.Find("p000").GetComponent<UnityCharacter>();
+			Assert.NotNull(chara.transform.Find("p000(Clone)/Head"));
+			Renderer well = GameObject.Find("Map/map000/parts0/well").GetComponent<Renderer>();
+			Renderer bridge = GameObject.Find("Map/map000/parts0/bridge").GetComponent<Renderer>();
+			Assert.True(well.enabled && !bridge.enabled);
+
+			// An event moves the control character 200 units away: the far part comes on, the others go off.
+			p.Run("open field/FieldTask", "open field/ev011", "frames 2");
+			Assert.True(bridge.enabled && !well.enabled);
+			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(0f, 0f, -200f)), chara.transform.position);
+
+			p.Run("click MenuBtn", "frames 30", "click BtnSuspend", "frames 30", "click Yes", "frames 150", "click No", "frames 100", "click MessageWindow(Clone)/Frame", "frames 100");
+			Assert.Contains("[field] end", p.Text);
+			Assert.Equal(0, UnityMain.instance.mapManager.mapRoot.childCount);
+			Assert.True(chara == null);
+			Assert.Null(mloop.GetMainScene().GetCharacter(0));
+		}
+
+		[Fact]
 		public void SceneObjectsTurnFadeScrollQueueAndFollowAsTheirCodeComputes()
 		{
 			Play p = new Play(frames: 30);
