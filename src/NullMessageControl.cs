@@ -3,14 +3,14 @@ using UnityEngine;
 /// <summary>
 /// The control of a message with no window of its own (the menu messages, whose text the menu
 /// reads back): it keeps the page text it is given and shows nothing, so every page counts as
-/// drawn at once.
+/// drawn at once. The other windowless controls (a label's, a page collector's) start from it.
 /// </summary>
 public class NullMessageControl : IMessageControl
 {
 	string _text = string.Empty;
-	bool _opened;
+	protected bool _opened;
 
-	public string Text
+	public virtual string Text
 	{
 		get { return GetText(); }
 		set { _text = value ?? string.Empty; }
@@ -20,7 +20,7 @@ public class NullMessageControl : IMessageControl
 	public int DrawCount { get; set; }
 	public CMessage Owner { get; set; }
 
-	public void Open(CMessage owner)
+	public virtual void Open(CMessage owner)
 	{
 		Owner = owner;
 		_opened = true;
@@ -31,14 +31,14 @@ public class NullMessageControl : IMessageControl
 		return _opened;
 	}
 
-	public void Close()
+	public virtual void Close()
 	{
 		_text = string.Empty;
 		Owner = null;
 		_opened = false;
 	}
 
-	public void Reset()
+	public virtual void Reset()
 	{
 		_text = string.Empty;
 		NowPage = 0;
@@ -65,14 +65,14 @@ public class NullMessageControl : IMessageControl
 	}
 
 	// The owner keeps the pages.
-	public bool AddPage(string msg)
+	public virtual bool AddPage(string msg)
 	{
 		return false;
 	}
 
-	public void GoNextPage() {}
+	public virtual void GoNextPage() {}
 
-	public int GetPageNum()
+	public virtual int GetPageNum()
 	{
 		return 0;
 	}
@@ -82,7 +82,7 @@ public class NullMessageControl : IMessageControl
 		return true;
 	}
 
-	public string GetText()
+	public virtual string GetText()
 	{
 		return _text;
 	}

@@ -76,7 +76,6 @@ public static class NGUITools
 		if (go != null) go.transform.parent = null;
 		UnityEngine.Object.Destroy(obj);
 	}
-	public static void DestroyImmediate(UnityEngine.Object obj) { if (obj != null) UnityEngine.Object.DestroyImmediate(obj); }
 
 	public static void SetLayer(GameObject go, int layer)
 	{
@@ -87,18 +86,6 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent)
 	{
 		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			go.transform.parent = parent.transform;
-			go.transform.localPosition = Vector3.zero; go.transform.localRotation = Quaternion.identity; go.transform.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
-	}
-
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
-	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
 		if (parent != null)
 		{
 			go.transform.parent = parent.transform;
@@ -131,23 +118,5 @@ public static class NGUITools
 			if (c != null) return c;
 		}
 		return null;
-	}
-
-	public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
-	public static void SetActiveSelf(GameObject go, bool state) { if (go != null) go.SetActive(state); }
-	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-	public static void SetActiveChildren(GameObject go, bool state) { foreach (Transform t in go.transform) t.gameObject.SetActive(state); }
-	public static void MakePixelPerfect(Transform t) { }
-	public static AudioSource PlaySound(AudioClip clip) { return null; }
-	public static AudioSource PlaySound(AudioClip clip, float volume) { return null; }
-	public static Color ParseColor(string text, int offset)
-	{
-		int r = Convert.ToInt32(text.Substring(offset, 2), 16), g = Convert.ToInt32(text.Substring(offset + 2, 2), 16), b = Convert.ToInt32(text.Substring(offset + 4, 2), 16);
-		return new Color(r / 255f, g / 255f, b / 255f);
-	}
-	public static string EncodeColor(Color c)
-	{
-		Color32 k = c;
-		return k.r.ToString("X2") + k.g.ToString("X2") + k.b.ToString("X2");
 	}
 }

@@ -20,11 +20,11 @@ namespace UnityEngine
 		static readonly HashSet<GameObject> s_keep = new HashSet<GameObject>();
 		static readonly List<KeyValuePair<string, bool>> s_levelQueue = new List<KeyValuePair<string, bool>>();
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
-		static readonly Dictionary<string, MethodInfo[]> s_methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 
 		/// <summary>Builds a scene by name; set by the Player. Returns false when no such scene exists.</summary>
 		public static Func<string, bool> SceneBuilder;
-		/// <summary>Called after every frame's OnGUI pass (the Player collects IMGUI output).</summary>
+		/// <summary>The name of the scene last loaded (not additively).</summary>
 		public static string loadedLevelName = "";
 
 		class InvokeEntry
@@ -366,7 +366,7 @@ namespace UnityEngine
 
 		static MethodInfo[] Methods(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			var key = (type, name);
 			MethodInfo[] ms;
 			if (s_methods.TryGetValue(key, out ms)) return ms;
 			List<MethodInfo> list = new List<MethodInfo>();
