@@ -152,9 +152,9 @@ public class CampaignTest : MonoBehaviour
 					authResult = "Error";
 				}
 				errorCode = gameObject.GetComponent<CampaignWrapper>().GetError();
-				// STATE_GET_AUTHRESULT has no handler in Update, so the flow waits there until
-				// something else sets a new state.
-				state = State.STATE_GET_AUTHRESULT;
+				// An accepted code goes on to the system save and the choice of a slot for its
+				// reward; a refused one stays on its result.
+				state = errorCode == CampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NONE ? State.STATE_START_SYSTEM_SAVE : State.STATE_GET_AUTHRESULT;
 			}
 			
 			break;

@@ -1,5 +1,6 @@
 // Plain stand-in for the building of the monsters' models (the original renderer's model build): it reads each monster's model file and puts a character for it in its scene slot; nothing is drawn.
 using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
 /// Builds the battle's monster models: Load queues the read of each monster's model file
@@ -17,14 +18,15 @@ public static class buildMonster
 		}
 
 		List<Entry> entries = new List<Entry>();
+		/// <summary>The object of each model read, by its file: the monsters of the model show clones of it.</summary>
+		Dictionary<string, CCharacter> origins = new Dictionary<string, CCharacter>();
 		bool loaded;
 		bool done;
 
+		/// <summary>Empties the builder, origins left by a battle that did not end included.</summary>
 		public void Init()
 		{
-			entries.Clear();
-			loaded = false;
-			done = false;
+			DeleteOriginAll();
 		}
 
 		/// <summary>Queues the model reads of the monsters (and guests) in the battle.</summary>
@@ -57,7 +59,10 @@ public static class buildMonster
 			return loaded && !dq_main.dqReadBGSync();
 		}
 
-		/// <summary>Builds the monsters whose files are read; done once all are built.</summary>
+		/// <summary>
+		/// Builds the monsters whose files are read; done once all are built. Each monster's object
+		/// is a clone of its model's origin.
+		/// </summary>
 		public void Step(dqCScene scene, mgCStack read_stack)
 		{
 			if (!IsLoad()) {
@@ -70,6 +75,9 @@ public static class buildMonster
 				BG_READ_INFO info = @file.GetReadBGFile(e.file);
 				FileBytePtr pack = info != null ? info.GetFileBytePtr() : (FileBytePtr)BytePtr.Null;
 				scene.LoadChara(e.scene_id, pack, mloop._chara_build_cfgname, read_stack);
+				CCharacter2 chara = scene.GetCharacter(e.scene_id);
+				chara.unityCharacter = App.unityMain.CharaClone(chara, Origin(e.file));
+				UIDebug.Log("[battle] monster " + e.scene_id + ": a clone of " + chara.unityCharacter.name);
 				e.built = true;
 			}
 			done = true;
@@ -80,9 +88,38 @@ public static class buildMonster
 			return done;
 		}
 
-		/// <summary>Drops the models the monsters were built from.</summary>
+		/// <summary>
+		/// The origin of a model: loaded the first time (its body chara/NAME.unity3d and its motions
+		/// chara/NAME_m00.unity3d, NAME the model file's), not shown itself.
+		/// </summary>
+		CCharacter Origin(string file)
+		{
+			CCharacter origin;
+			if (origins.TryGetValue(file, out origin)) {
+				return origin;
+			}
+			string name = "chara/" + Path.GetFileNameWithoutExtension(file);
+			LoadChrInfo info = new LoadChrInfo();
+			info.unity.flag = LoadChrInfo.Unity.Flag.Model | LoadChrInfo.Unity.Flag.Motion;
+			info.unity.model = name + ".unity3d";
+			info.unity.motions.Add(name + "_m00.unity3d");
+			origin = new CCharacter();
+			App.unityMain.CharaModelLoadModel(origin, info);
+			App.unityMain.CharaMotionLoadModel(origin, info, 0);
+			origin.unityCharacter.gameObject.SetActive(false);
+			origins.Add(file, origin);
+			UIDebug.Log("[battle] model " + name + " loading");
+			return origin;
+		}
+
+		/// <summary>Drops the models the monsters were built from, and their origins' objects.</summary>
 		public void DeleteOriginAll()
 		{
+			foreach (CCharacter origin in origins.Values) {
+				UnityCharacter.BuildData data = origin.unityCharacter.buildData;
+				App.unityMain.RemoveList(ref data);
+			}
+			origins.Clear();
 			entries.Clear();
 			loaded = false;
 			done = false;

@@ -162,10 +162,15 @@ public class dqCScene
 		charaActive[id] = set_active;
 	}
 
+	/// <summary>Empties slot id; the character's object, if it has one, goes with it.</summary>
 	public void DeleteChara(int id)
 	{
 		if (id < 0 || id >= CHARA_NUM) {
 			return;
+		}
+		if (charas[id] != null && charas[id].unityCharacter) {
+			UnityCharacter.BuildData data = charas[id].unityCharacter.buildData;
+			App.unityMain.RemoveList(ref data);
 		}
 		SetCharacter(id, null);
 	}

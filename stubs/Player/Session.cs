@@ -241,8 +241,9 @@ namespace Player
 
 		/// <summary>
 		/// What a person would see: every active object under the scene's roots that shows
-		/// something (a label's text, a sprite's name, a button that takes a press), indented by
-		/// depth, the text of the immediate-mode GUI, and the textures drawn directly (GL).
+		/// something (a label's text, a sprite's name, a button that takes a press, a 3D mesh or
+		/// camera with its place, the motions of an animation), indented by depth, the text of the
+		/// immediate-mode GUI, and the textures drawn directly (GL).
 		/// </summary>
 		public string Screen()
 		{
@@ -263,6 +264,12 @@ namespace Player
 				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
 				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
 			}
+			Renderer mesh = go.GetComponent<Renderer>();
+			if (mesh != null && mesh.enabled) shows.Add("mesh" + Place(t) + Materials(mesh));
+			Animation anim = go.GetComponent<Animation>();
+			if (anim != null && anim.GetClipCount() > 0) shows.Add("motions" + Motions(anim));
+			Camera cam = go.GetComponent<Camera>();
+			if (cam != null && cam.enabled && !cam.orthographic) shows.Add("camera" + Place(t));
 			Collider col = go.GetComponent<Collider>();
 			if (col != null && col.enabled && (go.GetComponent("UIButtonInvoke") != null || go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIImageButton>() != null))
 				shows.Add("[button]");
@@ -273,6 +280,48 @@ namespace Player
 				next = depth + 1;
 			}
 			foreach (Transform c in t) Describe(c, next, sb);
+		}
+
+		static string N(float f) { return (Mathf.Round(f * 100f) / 100f + 0f).ToString("0.##", CultureInfo.InvariantCulture); }
+
+		/// <summary>Where a 3D object stands in the world, and how it is turned when it is.</summary>
+		static string Place(Transform t)
+		{
+			Vector3 p = t.position, e = t.eulerAngles;
+			string s = " at " + N(p.x) + " " + N(p.y) + " " + N(p.z);
+			if (Mathf.Round(e.x) % 360 != 0 || Mathf.Round(e.y) % 360 != 0 || Mathf.Round(e.z) % 360 != 0)
+				s += " turned " + N(Mathf.Round(e.x)) + " " + N(Mathf.Round(e.y)) + " " + N(Mathf.Round(e.z));
+			return s;
+		}
+
+		/// <summary>A mesh's materials: the name, then what differs from a plain opaque one.</summary>
+		static string Materials(Renderer r)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (Material m in r.sharedMaterials)
+			{
+				if (m == null) continue;
+				sb.Append(" [").Append(m.name.Replace(" (Instance)", ""));
+				if (m.color.a < 1f) sb.Append(" alpha ").Append(N(m.color.a));
+				Vector2 off = m.mainTextureOffset;
+				if (off != Vector2.zero) sb.Append(" offset ").Append(N(off.x)).Append(' ').Append(N(off.y));
+				if (m.renderQueue != 2000) sb.Append(" queue ").Append(m.renderQueue);
+				if (m.mainTexture is RenderTexture) sb.Append(" render texture");
+				sb.Append(']');
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>The motions an Animation holds, with the speed of those not at 1.</summary>
+		static string Motions(Animation anim)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (AnimationState st in anim)
+			{
+				sb.Append(' ').Append(st.name);
+				if (st.speed != 1f) sb.Append(" x").Append(N(st.speed));
+			}
+			return sb.ToString();
 		}
 
 		static string PathOf(Transform t)

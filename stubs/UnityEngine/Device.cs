@@ -44,11 +44,12 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Types into the open keyboard (for the Player and tests); '\b' deletes a character, and a
-		/// line break (or the two characters \n, as a script writes it) is the Done key.
+		/// line break (or the two characters \n, as a script writes it) is the Done key. With no
+		/// keyboard open the keys go to the next immediate-mode text field.
 		/// </summary>
 		public static void Type(string keys)
 		{
-			if (!visible || s_current.done) return;
+			if (!visible || s_current.done) { GUI.Type(keys); return; }
 			foreach (char c in keys.Replace("\\n", "\n"))
 			{
 				if (c == '\n') { PressDone(); return; }

@@ -45,6 +45,7 @@ namespace UnityEngine
 	{
 		static readonly List<string> s_drawn = new List<string>(), s_last = new List<string>();
 		static readonly List<string> s_presses = new List<string>();
+		static string s_typed;
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static GUISkin skin = new GUISkin();
@@ -56,7 +57,13 @@ namespace UnityEngine
 		/// <summary>Presses the button with this text on the next OnGUI pass ("\n" in it stands for a line break).</summary>
 		public static void Press(string text) { s_presses.Add(text.Replace("\\n", "\n")); }
 
-		internal static void Reset() { s_drawn.Clear(); s_last.Clear(); s_presses.Clear(); }
+		/// <summary>
+		/// Text typed while no software keyboard is open: the next text field drawn takes it as its
+		/// text (on a device a touch on the field opens the keyboard over it).
+		/// </summary>
+		internal static void Type(string text) { s_typed = text; }
+
+		internal static void Reset() { s_drawn.Clear(); s_last.Clear(); s_presses.Clear(); s_typed = null; }
 		internal static void BeginFrame() { s_drawn.Clear(); }
 		internal static void EndFrame()
 		{
@@ -83,7 +90,12 @@ namespace UnityEngine
 		}
 		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, text); }
 		public static bool Button(Rect r, GUIContent c) { return Button(r, c.text); }
-		public static string TextField(Rect r, string text) { s_drawn.Add("field \"" + text + "\""); return text; }
+		public static string TextField(Rect r, string text)
+		{
+			if (s_typed != null) { text = s_typed; s_typed = null; }
+			s_drawn.Add("field \"" + text + "\"");
+			return text;
+		}
 		public static string TextField(Rect r, string text, int max) { return TextField(r, text); }
 		public static string TextArea(Rect r, string text) { s_drawn.Add("text \"" + text + "\""); return text; }
 		public static string TextArea(Rect r, string text, GUIStyle style) { return TextArea(r, text); }

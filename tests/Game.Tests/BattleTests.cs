@@ -10,7 +10,7 @@ namespace Game.Tests
 		const string Top = "BattleGUIMain/BattleTop_New/Fight";
 		const string Cmd = "BattleGUIMain/CommandSelect_New/";
 		const string Win = "BattleGUIMain/ListAndCharaSelect/Window/ListAndCharaSelect2(Clone)/";
-		static readonly string[] Attack = { "click " + Cmd + "Attack", "frames 2", "click BattleGUIMain/BattleMonstrSelector/Target0", "frames 2" };
+		public static readonly string[] Attack = { "click " + Cmd + "Attack", "frames 2", "click BattleGUIMain/BattleMonstrSelector/Target0", "frames 2" };
 		static readonly string[] Guard = { "click " + Cmd + "Guard", "frames 2" };
 
 		/// <summary>The test-play battle mode from its start, its dice fixed by the seed.</summary>

@@ -151,16 +151,14 @@ namespace Game.Tests
 			Auth(p, "D001");
 			string code = Shown("field \"");
 			Assert.StartsWith("C001GIFT", code);
-			string reward = Shown("box \"{");
-			Assert.Equal("{\"item\":\"13\",\"num\":\"1\"}", "{" + reward);
+			Assert.Equal("{\"item\":\"13\",\"num\":\"1\"}", Shown("box \"item : "));
 			Assert.Contains("Error : CAMPAIGN_ERROR_NONE", p.Screen());
 
-			// The communication screen's steps: the code into the system save, the reward into slot 1.
+			// The accepted code is in the system save; its reward goes into the slot chosen, which
+			// marks it used there.
+			p.Run("click Save Slot 0", "frames 4");
+			Assert.Contains("State : STATE_FINISH_SAVE", p.Screen());
 			CCampaignItem item = new CCampaignItem();
-			item.LoadSaveData();
-			Assert.False(item.IsUsedCode(code));
-			Assert.True(item.SaveGetCode(code, "{" + reward));
-			Assert.True(item.AddItemAndSave("{" + reward, eSaveCommonProcess.Slot01, code));
 			item.LoadSaveData();
 			Assert.True(item.IsUsedCode(code));
 			Assert.True(item.IsUsedCodeSave(0, code));
@@ -171,6 +169,9 @@ namespace Game.Tests
 
 			Auth(p, null);
 			Assert.Contains("Error : CAMPAIGN_ERROR_AUTH_USED", p.Screen());
+			p.Run("type C001NOPE0000ABCD");
+			Auth(p, null);
+			Assert.Contains("Error : CAMPAIGN_ERROR_AUTH_UNEXIST", p.Screen());
 			// A members-only campaign hands nothing out: its error text is checked as the code.
 			Auth(p, "M001");
 			Assert.Equal("Dist code error", Shown("field \""));

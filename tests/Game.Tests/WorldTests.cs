@@ -90,44 +90,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ACharacterObjectLoadsItsBodyAndMotionsFollowsItsCharacterIsClonedAndRemoved()
+		public void TheBattleShowsEachMonsterAsACloneOfItsModelAndRemovesThemAtItsEnd()
 		{
-			Play p = new Play(frames: 30);
-			UnityMain um = UnityMain.instance;
-			CCharacter chara = new CCharacter();
-			LoadChrInfo info = new LoadChrInfo();
-			info.unity.flag = LoadChrInfo.Unity.Flag.Model | LoadChrInfo.Unity.Flag.Motion;
-			info.unity.model = "chara/p000.unity3d";
-			info.unity.motions.Add("chara/p000_m00.unity3d");
-			info.unity.motions.Add("chara/p999_m00.unity3d");
-			UnityCharacter uc = um.CharaModelLoadModel(chara, info);
-			Assert.Same(uc, um.CharaMotionLoadModel(chara, info, 0));
-			Assert.Equal("p000", uc.name);
-			Assert.Same(main.instance.transform, uc.transform.parent);
-			Assert.Equal(UnityCharacter.BuildData.State.Loading, uc.buildData.state);
+			Play p = BattleTests.Battle(1);
+			dqCScene scene = mloop.GetMainScene();
+			UnityCharacter[] shown = Enumerable.Range(128, 32).Select(i => scene.GetCharacter(i)).Where(c => c != null).Select(c => c.unityCharacter).ToArray();
+			Assert.Equal(2, shown.Length);
+			foreach (UnityCharacter uc in shown) {
+				Assert.True(uc.gameObject.activeSelf);
+				Assert.NotNull(uc.transform.Find(uc.name + "(Clone)"));
+				Assert.NotNull(uc.animation["wait"].clip);
+				Assert.Equal(Conversion.DQ8ToUnityPos(uc.chara.GetPosition()), uc.transform.position);
+			}
+			// Besides them, one origin of the model, not shown.
+			UnityCharacter[] all = main.instance.GetComponentsInChildren<UnityCharacter>(true);
+			Assert.Single(all.Except(shown));
+			Assert.False(all.Except(shown).First().gameObject.activeSelf);
 
-			chara.SetPosition(new Vector3(40f, 0f, 20f));
-			p.Run("frames 3");
-			Assert.Equal(UnityCharacter.BuildData.State.Update, uc.buildData.state);
-			Assert.NotNull(uc.transform.Find("p000(Clone)/Head"));
-			Assert.Equal(2, uc.animation.GetClipCount());
-			Assert.NotNull(uc.animation["walk"].clip);
-			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(40f, 0f, 20f)), uc.transform.position);
-
-			CCharacter twin = new CCharacter();
-			UnityCharacter copy = um.CharaClone(twin, chara);
-			twin.SetPosition(new Vector3(-20f, 0f, 0f));
-			p.Run("frames 3");
-			Assert.NotNull(copy.transform.Find("p000(Clone)"));
-			Assert.Equal(2, copy.animation.GetClipCount());
-			Assert.Equal(Conversion.DQ8ToUnityPos(new Vector3(-20f, 0f, 0f)), copy.transform.position);
-
-			UnityCharacter.BuildData data = uc.buildData;
-			um.RemoveList(ref data);
-			p.Run("frames 1");
-			Assert.Null(data);
-			Assert.True(uc == null);
-			Assert.True(copy != null);
+			for (int r = 0; r < 10 && !p.Text.Contains("battle ends"); r++) BattleTests.Round(p, BattleTests.Attack);
+			Assert.Empty(main.instance.GetComponentsInChildren<UnityCharacter>(true));
 		}
 
 		[Fact]
@@ -140,6 +121,13 @@ namespace Game.Tests
 			Renderer well = GameObject.Find("Map/map000/parts0/well").GetComponent<Renderer>();
 			Renderer bridge = GameObject.Find("Map/map000/parts0/bridge").GetComponent<Renderer>();
 			Assert.True(well.enabled && !bridge.enabled);
+			// The map's objects: a billboard and an upright one turned to the camera (at 0 0 0), the
+			// river's texture scrolling, the house's lamp hidden beyond 4 from the camera.
+			string screen = p.Screen();
+			Assert.Contains("map000/parts0/flag: mesh at -1 1 2 turned 336 333 0 [flag]", screen);
+			Assert.Contains("map000/parts0/tree: mesh at 2 0 -1 turned 0 180 0 [tree]", screen);
+			Assert.Matches(@"river: mesh at 1 0 3 \[water offset 0 -\d", screen);
+			Assert.DoesNotContain("lamp", screen);
 
 			// An event moves the control character 200 units away: the far part comes on, the others go off.
 			p.Run("open field/FieldTask", "open field/ev011", "frames 2");
@@ -154,16 +142,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SceneObjectsTurnFadeScrollQueueAndFollowAsTheirCodeComputes()
+		public void SceneObjectsFadeTurnQueueScrollAndFollowAsTheirCodeComputes()
 		{
-			Play p = new Play(frames: 30);
-			GameObject board = new GameObject("board", typeof(Billboard));
-			GameObject boardY = new GameObject("boardY", typeof(BillboardY));
-			board.transform.position = new Vector3(0f, 0f, 50f);
-			p.Run("frames 1");
-			Transform cam = App.cameraManager.GetActiveUnityCamera().transform;
-			Assert.Equal(Quaternion.LookRotation(board.transform.position - cam.position).eulerAngles, board.transform.rotation.eulerAngles);
-			Assert.Equal(180f + cam.rotation.eulerAngles.y, boardY.transform.rotation.eulerAngles.y, 2);
+			Play p = new Play("SetCharacterAlpha", frames: 2).Run("touch 240 100");
+			Assert.Contains("Body/Head: mesh at 0 0 0 [head alpha 0.25]", p.Screen());
+			Assert.Contains("TweakAnimationSpeed: motions walk x1.5", new Play("TweakAnimationSpeed", frames: 2).Screen());
 
 			new Play("SkyFade", frames: 10);
 			Renderer sky0 = GameObject.Find("sky0").GetComponent<Renderer>(), sky1 = GameObject.Find("sky1").GetComponent<Renderer>();
