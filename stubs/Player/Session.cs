@@ -265,7 +265,7 @@ namespace Player
 				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
 			}
 			Renderer mesh = go.GetComponent<Renderer>();
-			if (mesh != null && mesh.enabled) shows.Add("mesh" + Place(t) + Materials(mesh));
+			if (mesh != null && mesh.enabled) shows.Add("mesh" + Place(t) + Shape(go.GetComponent<MeshFilter>()) + Materials(mesh));
 			Animation anim = go.GetComponent<Animation>();
 			if (anim != null && anim.GetClipCount() > 0) shows.Add("motions" + Motions(anim));
 			Camera cam = go.GetComponent<Camera>();
@@ -292,6 +292,14 @@ namespace Player
 			if (Mathf.Round(e.x) % 360 != 0 || Mathf.Round(e.y) % 360 != 0 || Mathf.Round(e.z) % 360 != 0)
 				s += " turned " + N(Mathf.Round(e.x)) + " " + N(Mathf.Round(e.y)) + " " + N(Mathf.Round(e.z));
 			return s;
+		}
+
+		/// <summary>How many vertices a built mesh has and how high they lie (in its own space).</summary>
+		static string Shape(MeshFilter f)
+		{
+			if (f == null || f.mesh == null || f.mesh.vertexCount == 0) return "";
+			float lo = f.mesh.vertices.Min(v => v.y), hi = f.mesh.vertices.Max(v => v.y);
+			return ", " + f.mesh.vertexCount + " vertices at y " + N(lo) + (hi > lo ? " to " + N(hi) : "");
 		}
 
 		/// <summary>A mesh's materials: the name, then what differs from a plain opaque one.</summary>

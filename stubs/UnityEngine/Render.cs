@@ -268,7 +268,51 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = -1) { hit = new RaycastHit(); return false; }
+		/// <summary>
+		/// The nearest box collider the ray meets within distance (of an active object, enabled, not a
+		/// trigger, on a layer of the mask); a box is taken as not turned.
+		/// </summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = -1)
+		{
+			hit = new RaycastHit();
+			bool found = false;
+			foreach (Object o in Object.FindObjectsOfType(typeof(BoxCollider)))
+			{
+				BoxCollider c = (BoxCollider)o;
+				float t;
+				Vector3 n;
+				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0 || !Enter(ray, c.bounds, out t, out n) || t > distance) continue;
+				distance = t;
+				found = true;
+				hit = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = c };
+			}
+			return found;
+		}
+
+		/// <summary>Where a ray from outside enters a box (slab test), and the side it enters by.</summary>
+		static bool Enter(Ray ray, Bounds b, out float enter, out Vector3 normal)
+		{
+			float tmin = 0f, tmax = float.PositiveInfinity;
+			Vector3 mn = b.min, mx = b.max;
+			enter = 0f;
+			normal = Vector3.zero;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], d = ray.direction[i];
+				if (Mathf.Abs(d) < 1e-8f)
+				{
+					if (o < mn[i] || o > mx[i]) return false;
+					continue;
+				}
+				float t1 = (mn[i] - o) / d, t2 = (mx[i] - o) / d;
+				if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+				if (t1 > tmin) { tmin = t1; normal = Vector3.zero; normal[i] = d > 0f ? -1f : 1f; }
+				tmax = Mathf.Min(tmax, t2);
+				if (tmin > tmax) return false;
+			}
+			enter = tmin;
+			return true;
+		}
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return new RaycastHit[0]; }
 	}
 

@@ -176,6 +176,9 @@ namespace Game.Tests
 			p.Run("frames 30");
 			Assert.Equal(6f, wheel.transform.position.y, 1);
 
+			// The bird's shadow lies on the ground (y 0) and on the step (y 0.5) half a unit above each.
+			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", new Play("bird_shadow", frames: 2).Screen());
+
 			new Play("CharacterShadow", frames: 2);
 			Transform shadow = GameObject.Find("Shadow").transform;
 			Assert.Equal(new Vector3(3f, 1.1f, 2f), shadow.position);
