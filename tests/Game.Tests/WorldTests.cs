@@ -158,12 +158,9 @@ namespace Game.Tests
 			new Play("RotateObjects", frames: 30);
 			Assert.Equal(90f, GameObject.Find("Wheel").transform.eulerAngles.y, 1);
 
-			p = new Play("RenderQueueChanger", frames: 1);
-			RenderQueueChanger.Setting[] queues = GameObject.Find("RenderQueueChanger").GetComponent<RenderQueueChanger>().queueSettings;
-			Assert.Equal(new[] { 2900, 3100 }, queues.Select(s => s.material.renderQueue));
-			p = new Play("RenderQueueSetter", frames: 1);
-			Assert.Null(GameObject.Find("RenderQueueSetter"));
-			Assert.Equal(2010, Engine.Roots().First(g => g.name == "RenderQueueSetter").GetComponent<RenderQueueSetter>().offsets[0].material.renderQueue);
+			Assert.Contains("Cloud: mesh at 0 0 0 [cloud queue 3100]", new Play("RenderQueueChanger", frames: 1).Screen());
+			Assert.Contains("Effect: mesh at 0 0 0 [effect queue 2010]", new Play("RenderQueueSetter", frames: 1).Screen());
+			Assert.Null(GameObject.Find("Setter"));
 
 			new Play("SeaTextureScroll", frames: 2);
 			Assert.IsType<RenderTexture>(GameObject.Find("Sea").GetComponent<Renderer>().sharedMaterials[0].mainTexture);
