@@ -1,4 +1,4 @@
-// Plain stand-in for the building of the monsters' models (the original renderer's model build): it reads each monster's model file and puts a character for it in its scene slot; nothing is drawn.
+// Plain stand-in for the building of the monsters' models (the original renderer's model build): it reads each monster's model file, puts a character for it in its scene slot and gives it a clone of its model's object; nothing is drawn.
 using System.Collections.Generic;
 using System.IO;
 
