@@ -142,8 +142,10 @@ public class RouletteWheel : MonoBehaviour
 			SetCameraEnabled( false );
 		}
 
-		// The ball runs only while the wheel is active.
+		// The ball runs, and the wheel camera moves from its start pose to its end pose, only while
+		// the wheel is active.
 		_ball.Action = active;
+		_wheelCamera.GetComponent<WheelCamera>().Action = active;
 	}
 
 	public void SetNumberActive(int no, bool active)

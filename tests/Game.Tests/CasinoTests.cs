@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,10 @@ namespace Game.Tests
 			Random.seed = 16;
 			p.Run(YES, "frames 400");
 			Assert.Contains("[roulette] number 7: bets pay 84", p.Text);
+			// The wheel's camera has moved from its start pose towards its end pose while the ball ran.
+			Transform wheel = Engine.Roots().First(g => g.name == "Roulette").transform.Find("Wheel");
+			Vector3 start = wheel.Find("CameraStart").position, end = wheel.Find("CameraEnd").position, cam = wheel.Find("WheelCamera").position;
+			Assert.InRange(cam.y, end.y + 0.1f, start.y - 0.1f);
 			Assert.Equal(86, Coin);
 			// The table's sounds (EN_900: cursor, coin up, start, ball in) and the small fanfare.
 			foreach (string s in new[] { "se 0 of snd2/mon/EN_900.snd", "se 1 of", "se 2 of", "se 4 of", "[sound] play ME 58" }) {

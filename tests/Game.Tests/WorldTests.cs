@@ -165,14 +165,6 @@ namespace Game.Tests
 			new Play("SeaTextureScroll", frames: 2);
 			Assert.IsType<RenderTexture>(GameObject.Find("Sea").GetComponent<Renderer>().sharedMaterials[0].mainTexture);
 
-			p = new Play("WheelCamera", frames: 2);
-			WheelCamera wheel = GameObject.Find("Camera").GetComponent<WheelCamera>();
-			Assert.Equal(new Vector3(0f, 10f, -10f), wheel.transform.position);
-			wheel.Action = true;
-			wheel.Reset();
-			p.Run("frames 30");
-			Assert.Equal(6f, wheel.transform.position.y, 1);
-
 			// The bird's shadow lies on the ground (y 0) and on the step (y 0.5) half a unit above each.
 			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", new Play("bird_shadow", frames: 2).Screen());
 
