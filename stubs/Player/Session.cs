@@ -114,6 +114,9 @@ namespace Player
 				case "open":
 					Open(rest);
 					return true;
+				case "preload":
+					Preload(rest);
+					return true;
 				case "type":
 					TouchScreenKeyboard.Type(rest);
 					Out.WriteLine("[player] type \"" + rest + "\"");
@@ -229,6 +232,22 @@ namespace Player
 			go.name = prefab.name;
 			Out.WriteLine("[player] open " + assetPath);
 			RunFrames(1);
+		}
+
+		/// <summary>
+		/// Loads the bundles the setting file at asset path PATH names through the game's
+		/// AssetBundleAnalysisObject, as its caller (not in this code) would; runs frames until
+		/// they are in.
+		/// </summary>
+		void Preload(string path)
+		{
+			string file = Path.Combine(Application.dataPath, "Data", path);
+			AssetBundleAnalysisObject setting = new AssetBundleAnalysisObject(file);
+			if (!File.Exists(file) || !setting.LoadAsync(false)) { Out.WriteLine("[player] preload " + path + ": not a setting file"); return; }
+			int frames = 0;
+			for (; setting.IsLoadBusy() && !Quit; frames++) RunFrames(1);
+			setting.ReleaseDeleteLock();
+			Out.WriteLine("[player] preload " + path + ": loaded after " + frames + " frames");
 		}
 
 		void DoQuit()
