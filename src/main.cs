@@ -23,8 +23,9 @@ public class main : MonoBehaviour
 
 	IEnumerator Start()
 	{
-		// The game starts with no event and no message.
+		// The game starts with no event, no message and no file read under way.
 		dq_main.Init();
+		@file.ClearReadBG();
 		MessageWindowUtility.Init();
 		MessageWindowManager.Init();
 
