@@ -333,7 +333,7 @@ namespace Player
 				Vector2 off = m.mainTextureOffset;
 				if (off != Vector2.zero) sb.Append(" offset ").Append(N(off.x)).Append(' ').Append(N(off.y));
 				if (m.renderQueue != 2000) sb.Append(" queue ").Append(m.renderQueue);
-				if (m.mainTexture is RenderTexture) sb.Append(" render texture");
+				if (m.mainTexture is RenderTexture) sb.Append(" render texture").Append(((RenderTexture)m.mainTexture).contents == null ? "" : " of " + ((RenderTexture)m.mainTexture).contents.Replace(" (Instance)", ""));
 				sb.Append(']');
 			}
 			return sb.ToString();

@@ -65,6 +65,8 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
+		/// <summary>What was last drawn into it (GL), for the Player's screen.</summary>
+		public string contents;
 		public RenderTextureFormat format;
 		public int depth;
 		bool m_created;
@@ -461,9 +463,20 @@ namespace UnityEngine
 		public static void LoadPixelMatrix() { }
 		public static void LoadPixelMatrix(float l, float r, float b, float t) { }
 		public static void Viewport(Rect r) { }
-		public static void Begin(int mode) { }
+		static Vector2? s_firstUV;
+		public static void Begin(int mode) { s_firstUV = null; }
+		/// <summary>
+		/// A draw into the active render texture is kept as that texture's contents (the pass's
+		/// material and the first vertex's texture coordinates); one to the screen by its texture.
+		/// </summary>
 		public static void End()
 		{
+			if (RenderTexture.active != null)
+			{
+				Vector2 uv = s_firstUV ?? Vector2.zero;
+				RenderTexture.active.contents = (s_pass == null ? "" : s_pass.name) + " at uv " + uv.x.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + " " + uv.y.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+				return;
+			}
 			Texture t = s_pass == null ? null : s_pass.mainTexture;
 			if (t != null && !s_drawn.Contains(t.name)) s_drawn.Add(t.name);
 		}
@@ -471,7 +484,7 @@ namespace UnityEngine
 		public static void Vertex(Vector3 v) { }
 		public static void Vertex3(float x, float y, float z) { }
 		public static void TexCoord(Vector3 v) { }
-		public static void TexCoord2(float x, float y) { }
+		public static void TexCoord2(float x, float y) { if (s_firstUV == null) s_firstUV = new Vector2(x, y); }
 		public static void MultMatrix(Matrix4x4 m) { }
 		public static void Clear(bool depth, bool color, Color c) { }
 	}

@@ -162,8 +162,9 @@ namespace Game.Tests
 			Assert.Contains("Effect: mesh at 0 0 0 [effect queue 2010]", new Play("RenderQueueSetter", frames: 1).Screen());
 			Assert.Null(GameObject.Find("Setter"));
 
-			new Play("SeaTextureScroll", frames: 2);
-			Assert.IsType<RenderTexture>(GameObject.Find("Sea").GetComponent<Renderer>().sharedMaterials[0].mainTexture);
+			// The sea scrolls a tenth a frame into its icon's texture; a tap stops it.
+			p = new Play("SeaTextureScroll", frames: 3).Run("touch 10 10", "frames 3");
+			Assert.Contains("Sea: mesh at 0 0 0 [noIcon render texture of SeaTextureScroll at uv 0 0.3]", p.Screen());
 
 			// The bird's shadow lies on the ground (y 0) and on the step (y 0.5) half a unit above each.
 			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", new Play("bird_shadow", frames: 2).Screen());
