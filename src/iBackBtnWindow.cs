@@ -29,7 +29,13 @@ public class iBackBtnWindow : ShopCmnBtnWindow, IControlPhysicalButton, IPhysica
 	/// <summary>戻るボタンを押した</summary>
 	public void PressBackBtn()
 	{
-		dataBtn = nameShop.ePressCmnBtn.Back;
+		PressCmnBtn( nameShop.ePressCmnBtn.Back );
+	}
+
+	/// <summary>Keeps the button pressed and locks input until the window closes.</summary>
+	protected void PressCmnBtn( nameShop.ePressCmnBtn btn )
+	{
+		dataBtn = btn;
 		EnableObjectCollider( this.gameObject, false );
 		UICamera.LockInput( GetType().FullName );
 	}
