@@ -246,8 +246,8 @@ public static class FieldMenuScene
 		App.unityMain.mapManager.Delete(fieldMap);
 		App.unityMain.mapManager.WorldAreaDelete();
 		UIDebug.Log("[field] character " + charaID + " " + charaBuild.controller.name + " removed");
-		App.unityMain.RemoveList(ref charaBuild);
 		mloop.GetMainScene().DeleteChara(charaID);
+		charaBuild = null;
 		fieldMap = null;
 		worldArea = null;
 		mapParts = null;
