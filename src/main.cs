@@ -72,6 +72,9 @@ public class main : MonoBehaviour
 		}
 		dq_sound.Init(soundSystem);
 
+		TouchGUILocalization.ChangeLanguage(lang_func.GetLanguageCode());
+		Debug.Log("[main] interface language " + Localization.instance.currentLanguage);
+
 		Debug.Log("[main] resident interface");
 		LoadingSlime.IsLoadOK = true;
 		yield return StartCoroutine(NGUIResidentResource.Load());

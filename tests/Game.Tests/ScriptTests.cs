@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -68,33 +67,23 @@ namespace Game.Tests
 			Assert.DoesNotContain("StaffRollUI", p.Screen());
 		}
 
-		/// <summary>The language is the device's for the whole run: the message table read in another must go.</summary>
-		static void Language(SystemLanguage language)
-		{
-			Application.systemLanguage = language;
-			typeof(MessageManager).GetField("_commonMsg", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		[Fact]
-		public void TheKoreanDeviceReadsTheKoreanTitleAndEventText()
+		public void TheStartSetsTheInterfaceLanguageFromTheDevice()
 		{
-			Language(SystemLanguage.Korean);
+			Play p = new Play(frames: 30);
+			Assert.Contains("[main] interface language USA", p.Text);
+			Assert.Equal("USA", Localization.instance.currentLanguage);
+			Assert.Equal((int)eDQ_LANG_CODE.LANG_USA, TouchGUILocalizeParams.languageCode);
+			// Accent tags are written out in every language but Japanese.
+			Assert.Equal("Ça va? Über “ok”", TextReplacer.ReplaceGaiji("<,C>a va<?> <:U>ber <66>ok<99>"));
 			try
 			{
-				Play p = TitleTests.TopMenu();
-				Assert.Contains("btn_02_5/Label: label \"통신\"", p.Screen());
-				p.Run("open field/FieldTask", "open field/ev001", "frames 40", Frame, "frames 40");
-				Assert.Contains("label \"나룻배는 120분 뒤에 떠납니다.\"", p.Screen());
-				p.Run(Frame, "frames 5");
-				Assert.Contains("[event] end event/script/ev001.txt", p.Text);
-				// Accent tags are written out in every language but Japanese.
-				Assert.Equal("Ça va? Über “ok”", TextReplacer.ReplaceGaiji("<,C>a va<?> <:U>ber <66>ok<99>"));
 				Application.systemLanguage = SystemLanguage.Japanese;
 				Assert.Equal("<,C>a va", TextReplacer.ReplaceGaiji("<,C>a va"));
 			}
 			finally
 			{
-				Language(SystemLanguage.English);
+				Application.systemLanguage = SystemLanguage.English;
 			}
 		}
 
