@@ -41,6 +41,8 @@ namespace Player
 			Application.SetFolders(Path.Combine(root, "Assets"), dataFolder);
 			Engine.SceneBuilder = BuildScene;
 			Out.WriteLine("[player] data folder " + dataFolder);
+			// A scene started by name finds the system save on the device, as after the game's start.
+			dq_main.SystemSaveData.Load();
 			Engine.LoadLevelNow(scene, false);
 		}
 

@@ -176,6 +176,18 @@ namespace Game.Tests
 			Auth(p, "M001");
 			Assert.Equal("Dist code error", Shown("field \""));
 			Assert.Contains("Error : CAMPAIGN_ERROR_AUTH_UNEXIST", p.Screen());
+
+			// A second run, in a new process on the same device, keeps the user and both codes.
+			string user = dq_main.SystemSaveData.UserID;
+			dq_main.SystemSaveData.Initialize();
+			p = new Play("CampaignTest", data: boot.Data, frames: 2).Run("type C001HERB2024ABCD");
+			Auth(p, null);
+			Assert.Equal(user, dq_main.SystemSaveData.UserID);
+			p.Run("click Save Slot 1", "frames 4");
+			item.LoadSaveData();
+			Assert.True(item.IsUsedCodeSave(0, code));
+			Assert.False(item.IsUsedCodeSave(0, "C001HERB2024ABCD"));
+			Assert.True(item.IsUsedCodeSave(1, "C001HERB2024ABCD"));
 		}
 
 		[Fact]
