@@ -17,7 +17,13 @@ namespace Player
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data") data = args[++i];
-				else if (args[i] == "--lang") UnityEngine.Application.systemLanguage = (UnityEngine.SystemLanguage)Enum.Parse(typeof(UnityEngine.SystemLanguage), args[++i]);
+				else if (args[i] == "--lang")
+				{
+					// Only a language whose message files are all here runs every screen.
+					if (args[++i] == "English") continue;
+					Console.Error.WriteLine("[player] --lang " + args[i] + " refused: the game's message files are here for English only");
+					return 1;
+				}
 				else if (positional++ == 0) scene = args[i];
 				else script = args[i];
 			}
