@@ -3,8 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The field control of the player: how the field is viewed, the navigation buffer of what the
 /// player carries, the barrel held, the party's run motion, and the navigation of a frame
-/// (NaviStep: the balloons and prompts near the control character, and talking to a villager
-/// whose balloon is pressed).
+/// (NaviStep: the balloons and prompts near the control character, and what a pressed one does).
 /// </summary>
 public static class dq_ctrl
 {
@@ -44,7 +43,8 @@ public static class dq_ctrl
 	/// <summary>
 	/// The navigation of a frame: cNaviWin.Update for the control character (moving when its
 	/// position changed since the last frame). A pressed villager balloon closes the windows and
-	/// boots the villager's talk. Returns cNaviWin.Update's result.
+	/// boots the villager's talk, a pressed function point's balloon its event (event script of
+	/// its event number). Returns cNaviWin.Update's result.
 	/// </summary>
 	public static int NaviStep(dqCScene scene)
 	{
@@ -72,6 +72,10 @@ public static class dq_ctrl
 			ev.action = (vinfo != null) ? vinfo.script.action : 0;
 			cNaviWin.NaviWinClean();
 			dq_main.EvBoot.SetTalkTask(ev);
+		}
+		if (info.obj_type == eNaviObj.MAPEVENT && ret == 1) {
+			cNaviWin.NaviWinClean();
+			dq_main.EvBoot.SetBootTask(1, info.edata.param.no);
 		}
 		return ret;
 	}

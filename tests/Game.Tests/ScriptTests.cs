@@ -31,9 +31,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BalloonsOverAVillagerAndADoorOpenTheTalkAndCloseWhenThePlayerWalksAway()
+		public void BalloonsTalkToAVillagerRunADoorsEventAndCloseWhenThePlayerWalksAway()
 		{
-			Play p = Field("ev010", 10);
+			Play p = TownTests.Adventure().Run("open field/FieldTask", "open field/ev010", "frames 10");
 			string s = p.Screen();
 			Assert.Contains("Set0/TalkNormal: sprite balloon_talk [button]", s);
 			Assert.Contains("Set0/TalkNormal/Label: label \"Talk\"", s);
@@ -48,6 +48,12 @@ namespace Game.Tests
 			p.Run(Frame, "frames 40");
 			Assert.Contains("[event] end event/script/vill001.txt", p.Text);
 			Assert.Contains("Set0/TalkNormal: sprite balloon_talk [button]", p.Screen());
+
+			// The door's balloon runs the door's event (its event number's script).
+			p.Run("click FieldTask/Balloon/Set1/Other", "frames 15");
+			Assert.Contains("label \"The inn's door is locked for the night.\"", p.Screen());
+			p.Run(Frame, "frames 40");
+			Assert.Contains("[event] end event/script/ev200.txt", p.Text);
 
 			p.Run("open field/ev011", "frames 15");
 			Assert.DoesNotContain("balloon", p.Screen());
