@@ -125,7 +125,8 @@ public static class FieldMenuScene
 
 	/// <summary>
 	/// No map data of parts exists in this port: the map's parts are the objects its scene holds,
-	/// each at its place; they are attached to the map, which is then placed.
+	/// each at its place; they are attached to the map, which is then placed and becomes the
+	/// scene's main map (the navigation looks for its parts there).
 	/// </summary>
 	static void PlaceMap()
 	{
@@ -147,6 +148,10 @@ public static class FieldMenuScene
 			fieldMap.AddAndAttachParts(parts);
 		}
 		fieldMap.InitWorld(Vector3.zero);
+		CMap map = new CMap();
+		map.mapNo = fieldMap.mapID;
+		map.parts.AddRange(mapParts);
+		mloop.GetMainScene().AddMap(map, true);
 		UIDebug.Log("[field] map " + fieldMap.mapName + " loaded: " + mapParts.Length + " parts");
 	}
 
@@ -244,6 +249,7 @@ public static class FieldMenuScene
 		// The maps and the control character go with the field.
 		UIDebug.Log("[field] map " + fieldMap.mapName + " and world area " + worldArea.mapName + " deleted");
 		App.unityMain.mapManager.Delete(fieldMap);
+		mloop.GetMainScene().DeleteMap(mloop.GetMainScene().GetMainMap());
 		App.unityMain.mapManager.WorldAreaDelete();
 		UIDebug.Log("[field] character " + charaID + " " + charaBuild.controller.name + " removed");
 		mloop.GetMainScene().DeleteChara(charaID);

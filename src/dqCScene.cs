@@ -299,6 +299,15 @@ public class dqCScene
 		}
 	}
 
+	/// <summary>Takes a map out of the scene (the main map with it).</summary>
+	public void DeleteMap(CMap map)
+	{
+		maps.Remove(map);
+		if (ReferenceEquals(mainMap, map)) {
+			mainMap = null;
+		}
+	}
+
 	public CMap GetMainMap()
 	{
 		return mainMap;

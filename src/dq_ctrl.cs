@@ -44,7 +44,9 @@ public static class dq_ctrl
 	/// The navigation of a frame: cNaviWin.Update for the control character (moving when its
 	/// position changed since the last frame). A pressed villager balloon closes the windows and
 	/// boots the villager's talk, a pressed function point's balloon its event (event script of
-	/// its event number). Returns cNaviWin.Update's result.
+	/// its event number). A pressed barrel's (pot's, watering can's) balloon lifts it: it is held
+	/// (navi_use 103) and the throw prompt shows until its OK, or a tap anywhere, throws it.
+	/// Returns cNaviWin.Update's result.
 	/// </summary>
 	public static int NaviStep(dqCScene scene)
 	{
@@ -76,6 +78,25 @@ public static class dq_ctrl
 		if (info.obj_type == eNaviObj.MAPEVENT && ret == 1) {
 			cNaviWin.NaviWinClean();
 			dq_main.EvBoot.SetBootTask(1, info.edata.param.no);
+		}
+		if ((info.kind == eNaviKind.TARU || info.kind == eNaviKind.TSUBO || info.kind == eNaviKind.JYORO) && ret == 1) {
+			// The part leaves its place for the player's hands; the throw prompt opens next frame.
+			CTaru taru = new CTaru();
+			taru.status = CTaru.BRL.BRL_HOLD;
+			SetActiveTaru(taru);
+			naviInfo_buf = info;
+			info.mparts.Show(false);
+			cNaviWin.NaviWinClean();
+			cNaviWin.navi_use = 103;
+			Debug.Log("[field] " + info.mparts.GetPartsName() + " lifted");
+		} else if (ret == 2 && cNaviWin.navi_use == 103) {
+			// Thrown, the part breaks: it stays off the map.
+			Debug.Log("[field] " + naviInfo_buf.mparts.GetPartsName() + " thrown");
+			activeTaru.status = CTaru.BRL.BRL_NULL;
+			SetActiveTaru(null);
+			naviInfo_buf = default(sNaviInfo);
+			cNaviWin.navi_use = 0;
+			cNaviWin.NaviWinClean();
 		}
 		return ret;
 	}

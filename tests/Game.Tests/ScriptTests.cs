@@ -31,7 +31,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BalloonsTalkToAVillagerRunADoorsEventAndCloseWhenThePlayerWalksAway()
+		public void BalloonsTalkToAVillagerRunADoorsEventLiftABarrelAndCloseWhenThePlayerWalksAway()
 		{
 			Play p = TownTests.Adventure().Run("open field/FieldTask", "open field/ev010", "frames 10");
 			string s = p.Screen();
@@ -39,6 +39,7 @@ namespace Game.Tests
 			Assert.Contains("Set0/TalkNormal/Label: label \"Talk\"", s);
 			Assert.Contains("Set1/Other: sprite balloon_other [button]", s);
 			Assert.Contains("Set1/Other/Label: label \"Check\"", s);
+			Assert.Contains("Set2/Other: sprite balloon_other [button]", s);
 
 			p.Run("click FieldTask/Balloon/Set0/TalkNormal", "frames 15");
 			Assert.Contains("[field] navigation 1: NPC chara 64", p.Text);
@@ -54,6 +55,18 @@ namespace Game.Tests
 			Assert.Contains("label \"The inn's door is locked for the night.\"", p.Screen());
 			p.Run(Frame, "frames 40");
 			Assert.Contains("[event] end event/script/ev200.txt", p.Text);
+
+			// The barrel's balloon lifts it: the throw prompt; a tap anywhere throws it.
+			p.Run("click FieldTask/Balloon/Set2/Other", "frames 20");
+			Assert.Equal(CTaru.BRL.BRL_HOLD, dq_ctrl.pGetActiveTaru().GetStatus());
+			Assert.Contains("Window/Label: label \"Tap to throw it.\"", p.Screen());
+			Assert.DoesNotContain("p_taru01", p.Screen());
+			p.Run("click FieldTask/AnyTouch", "frames 3");
+			Assert.Contains("[field] p_taru01 thrown", p.Text);
+			Assert.Null(dq_ctrl.pGetActiveTaru());
+			Assert.Equal(0, cNaviWin.navi_use);
+			Assert.DoesNotContain("Tap to throw it.", p.Screen());
+			Assert.False(GameObject.Find("FieldTask/AnyTouch").GetComponent<BoxCollider>().enabled);
 
 			p.Run("open field/ev011", "frames 15");
 			Assert.DoesNotContain("balloon", p.Screen());
