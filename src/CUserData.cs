@@ -220,7 +220,7 @@ public class CUserData : CppClass
 	}
 
 	/// <summary>type 0: the stored level (0 is level 1); type 1: the level as shown.</summary>
-	public int GetLevel(int unit_id, int type = 0)
+	public int GetLevel(int unit_id, int type = 1)
 	{
 		if (!IsUnit(unit_id)) {
 			return 0;

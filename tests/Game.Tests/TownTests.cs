@@ -121,7 +121,7 @@ namespace Game.Tests
 			Assert.Equal(30, User.GetHp(1, GETUSER_PARAM.GETUSER_PARAM_NOW));
 			Assert.Equal(0, User.CheckStatusInfo(2, 0x600000L));
 			Assert.Equal(0, user_param.NowCurseEquipAll(3));
-			Assert.Equal(105, User.Money);	// 10 + 5 + level 0 x 30
+			Assert.Equal(75, User.Money);	// 10 + 5 + level 1 x 30
 		}
 
 		[Fact]
@@ -144,10 +144,12 @@ namespace Game.Tests
 			p.Run("open NGUI/Church/ChurchUI", "frames 10", MENU + "PrayBtn", "frames 10");
 			Assert.True(Shows(p, "2. Empty"));
 			p.Run(CHURCH + "Pray/WritingOfAdventure(Clone)/list02_pos/save_data02/btn_02", "frames 10");
-			Assert.True(Shows(p, "2. Aldo"));
+			Assert.True(Shows(p, "2. Aldo") && Shows(p, "Lv 1"));
 			User.Money = 1;	// only the file holds 777 now
 
-			Play next = new Play(data: p.Data, frames: 400).Run("click TaptoStart", "frames 60", "click btn_02_2", "frames 60", "click Row2", "frames 100");
+			Play next = new Play(data: p.Data, frames: 400).Run("click TaptoStart", "frames 60", "click btn_02_2", "frames 60");
+			Assert.True(Shows(next, "Aldo  Lv 1  0:00"));
+			next.Run("click Row2", "frames 100");
 			Assert.Contains("title: LOAD Slot02", next.Text);
 			Assert.Equal(777, User.Money);
 		}
