@@ -67,7 +67,7 @@ public class SlotController : MonoBehaviour
 		case State.PAYOUT:
 			// The counter has counted up to the payout: the coins go to the player.
 			if (coinCounter.IsAllStop()) {
-				CasinoCommon.Coin += _payout;
+				CasinoCommon.Coin = Mathf.Min(CasinoCommon.Coin + _payout, CasinoCommon.COIN_MAX);
 				CasinoCommon.SetCoinNumToSaveData();
 				Debug.Log("[slot] " + _payout + " coins paid: " + CasinoCommon.Coin + " held");
 				coinCounter.AddCasinoBetCoin(-coinCounter.slot_bet_coin, COUNT_FRAMES, 1);

@@ -101,6 +101,12 @@ namespace Game.Tests
 			Assert.Contains("[slot] result 2 2 2 +20 (bet 1, pays 20)", p.Text);
 			Assert.Equal(0, SlotController.Instance.coinCounter.slot_bet_coin);
 			Assert.Equal(24, Coin);
+			// A win at the cap keeps to it.
+			CasinoCommon.Coin = CasinoCommon.COIN_MAX - 1;
+			p.Run("click Slot/BetBtn", "frames 2");
+			Random.seed = 1;
+			p.Run("click Slot/StartBtn", "frames 300");
+			Assert.Equal(CasinoCommon.COIN_MAX, Coin);
 			Assert.Contains("se 0 of snd2/mon/EN_902.snd", p.Text);	// the bet
 			Assert.Contains("[sound] play ME 58", p.Text);
 		}
