@@ -173,7 +173,7 @@ public static class battle_cmd
 	static void UseCommandItem(BTL_CHARA_INFO actor, ACTION_DATA data)
 	{
 		BTL_STS_PARAM sts = actor.sts_param;
-		if (sts.use_item_no <= 0 || (data.actionRadius & ACTION_RADIUS.CONSUME_ON_BATTLE) == 0) {
+		if (!mloop.IsBattle() || sts.use_item_no <= 0 || (data.actionRadius & ACTION_RADIUS.CONSUME_ON_BATTLE) == 0) {
 			return;
 		}
 		CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;

@@ -44,15 +44,14 @@ namespace Game.Tests
 		[Fact]
 		public void AHerbUsedOnAHurtMemberHealsItAndIsUsedUp()
 		{
-			Play p = Items(u => u.AddHp(2, -12));
+			Play p = Items(u => { u.AddHp(2, -12); u.GetItem(0, 10, 1); });
 			CUserData user = dq_main.SaveData.UserData;
 			p.Run(Row(2)).Run("click BtnUse", "frames 20").Run(Pick(2)).Run("frames 60");
 			Match heal = Regex.Match(p.Text, @"message: Cora recovers (\d+) HP");
 			Assert.True(heal.Success, p.Text);
 			p.Run("touch 480 560", "frames 20");
 			Assert.Equal(6 + int.Parse(heal.Groups[1].Value), user.GetHp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
-			Assert.Equal(2, user.PartyItemData.CountNumChara(0));
-			Assert.DoesNotContain("Healing herb", p.Screen());
+			Assert.Equal(3, user.PartyItemData.CountNumChara(0));	// one of Aldo's two herbs
 		}
 
 		[Fact]
