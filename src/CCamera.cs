@@ -26,7 +26,7 @@ public class CCamera : mgCCamera
 	{
 		Vector3 wpos = transMatrix.MultiplyPoint(pos);
 		Vector3 wref = transMatrix.MultiplyPoint(refPos);
-		Vector3 dir = wref - wpos;
+		Vector3 dir = wpos - wref;
 		SetPose(wpos, dir.sqrMagnitude > 0.0f ? dir.normalized : GetCameraDir(), GetUnityRoll());
 	}
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A scene camera's pose in game coordinates: position, viewing direction and roll.
+/// A scene camera's pose in game coordinates: position, direction (from the look point to the
+/// camera; the camera manager negates it to look) and roll.
 /// </summary>
 public class mgCCamera : CCameraControl
 {

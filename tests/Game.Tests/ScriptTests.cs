@@ -21,6 +21,7 @@ namespace Game.Tests
 			Play p = Field("ev001", 40);
 			Assert.Contains("ev001.txt:13 _GET_CAMERA_POS -> $cx=0 $cy=60 $cz=-120", p.Text);
 			Assert.Contains("ev001.txt:16 _CHECK_RUN_MOTION -> $run=1", p.Text);
+			Assert.Contains("MainCamera: camera at 0 3 6 turned 18 180 0", p.Screen());	// down at its look point 0 0.5 -1.5
 			Assert.Contains("label \"Welcome to the lake village.", p.Screen());
 			p.Run(Frame, "frames 40");
 			Assert.Contains("label \"The ferry leaves in 120 minutes.\"", p.Screen());
