@@ -25,6 +25,7 @@ public class UIAreaItemPanelRadioButton : UIAreaItemPanelRadioButtonBase
 			return;
 		}
 		activeFirstButton = listItems[index];
+		ClearTouchInfo();
 		SettingActiveFirstButton();
 	}
 
@@ -47,6 +48,11 @@ public class UIAreaItemPanelRadioButton : UIAreaItemPanelRadioButtonBase
 	{
 		if (target != null)
 		{
+			// One row of a single-select list carries the mark.
+			for (int i = 0; sw && !multiSelectFlag && i < listItems.Length; i++)
+			{
+				if (listItems[i] != null && listItems[i] != target) listItems[i].SetChecked(false);
+			}
 			target.SetChecked(sw);
 		}
 	}

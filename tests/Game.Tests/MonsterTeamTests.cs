@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -62,7 +64,14 @@ namespace Game.Tests
 		{
 			Play p = FieldMenuTests.Menu(Stock).Run("click BtnRecord", "frames 60");
 			Assert.Contains("Label03: label \"Battles  12\"", p.Screen());
-			p.Run("click btn_02_1", "frames 40", "click btn_Important", "frames 20");
+			foreach (short i in new short[] { 5, 6, 8, 9, 13 }) dq_main.SaveData.UserData.SetBitGotItem(i, 1);
+			// Thirteen items, two pages: the sort shows. The touched Leather hat is row 6 by number and by name, and carries the one mark.
+			p.Run("click btn_02_1", "frames 40", "touch 580 294", "frames 10");
+			Assert.Equal(new[] { "Line6" }, Regex.Matches(p.Screen(), @"(Line\d+)/Check").Select(m => m.Groups[1].Value));
+			p.Run("click btn_11b", "frames 40");
+			Assert.Contains("Line0/Name: label \"Antidote leaf\"", p.Screen());
+			Assert.Equal(new[] { "Line6" }, Regex.Matches(p.Screen(), @"(Line\d+)/Check").Select(m => m.Groups[1].Value));
+			p.Run("click btn_Important", "frames 20");
 			Assert.Contains("Line0/Name: label \"Old key\"", p.Screen());
 			p.Run("click btn_back", "frames 40", "click btn_02_2", "frames 40", "click btn_all", "frames 40");
 			Assert.Contains("Label00: label \"No.101  Puddle Jelly\"", p.Screen());
