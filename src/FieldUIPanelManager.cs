@@ -33,6 +33,12 @@ public class FieldUIPanelManager : MonoBehaviour
 		instance = this;
 	}
 
+	/// <summary>Each panel is hidden until its flow runs (after the view's objects have awoken).</summary>
+	void Start()
+	{
+		foreach (GameObject p in panels) if (p != null) p.SetActive(false);
+	}
+
 	void OnDestroy()
 	{
 		if (instance == this) {

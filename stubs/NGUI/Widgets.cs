@@ -93,7 +93,13 @@ public class UISprite : UIWidget
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? ""; } }
 	public UIAtlas.Sprite sprite
 	{
-		get { return atlas == null ? null : atlas.GetSprite(mSpriteName); }
+		get
+		{
+			if (atlas == null) return null;
+			// A sprite with no name takes the atlas's first.
+			if (mSpriteName.Length == 0 && atlas.spriteList.Count > 0) mSpriteName = atlas.spriteList[0].name;
+			return atlas.GetSprite(mSpriteName);
+		}
 		set { mSpriteName = value == null ? "" : value.name; }
 	}
 	public virtual Type type { get { return Type.Simple; } }

@@ -278,8 +278,11 @@ namespace Player
 			GameObject go = t.gameObject;
 			if (!go.activeInHierarchy) return;
 			List<string> shows = new List<string>();
+			// A widget is drawn by its panel, and with the panel's alpha.
+			UIPanel panel = UIPanel.Find(t);
 			foreach (Component c in go.GetComponents<Component>())
 			{
+				if (panel != null && panel.alpha <= 0f) break;
 				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
 				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
 			}

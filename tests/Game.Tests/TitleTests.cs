@@ -66,16 +66,16 @@ namespace Game.Tests
 		public void TheTeamScreenBringsInItsTitleAndBackgroundAndBackTakesThemOut()
 		{
 			Play p = TopMenu().Run("click btn_02_2", "frames 10", "click Row1", "frames 60", "click MenuBtn", "frames 30");
-			Assert.DoesNotContain("FieldBanner: sprite", p.Screen());
-			Assert.False(BackGroundUI.Instance._panel.gameObject.activeSelf);
+			Assert.DoesNotContain("FieldBanner", p.Screen());
+			Assert.DoesNotContain("BackGround", p.Screen());
 
 			p.Run("click BtnTeam", "frames 40");
-			Assert.Contains("FieldBanner: sprite _title_bar\n    FieldMenuUI/TitleBar/Title_screen(Clone)/FieldBanner/Label: label \"Monster Team\"", p.Screen());
-			Assert.True(BackGroundUI.Instance._panel.gameObject.activeSelf);
+			Assert.Contains("FieldBanner/Bar: sprite _title_bar\n  FieldMenuUI/TitleBar/Title_screen(Clone)/FieldBanner/Label: label \"Monster Team\"", p.Screen());
+			Assert.Contains("FieldMenuUI/Team/BackGround/UISprite: sprite _team_bg", p.Screen());
 
 			p.Run("click btn_back", "frames 40");
-			Assert.DoesNotContain("FieldBanner: sprite", p.Screen());
-			Assert.False(BackGroundUI.Instance._panel.gameObject.activeSelf);
+			Assert.DoesNotContain("FieldBanner", p.Screen());
+			Assert.DoesNotContain("BackGround", p.Screen());
 		}
 	}
 }
