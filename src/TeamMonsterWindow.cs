@@ -258,6 +258,8 @@ public class TeamMonsterWindow : GUIDelayWindow
 		GetSortWindow().SetActive(sw);
 		if (hideColliderObject != null) {
 			EnableObjectCollider(hideColliderObject, !sw);
+			// The list may sit inside that window (the organize screen): its own buttons stay on.
+			EnableObjectCollider(windowInstance, true);
 		}
 	}
 

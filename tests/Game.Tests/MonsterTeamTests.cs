@@ -32,7 +32,11 @@ namespace Game.Tests
 			Assert.Contains("Monster04/Name: label \"Flick\"", p.Screen());
 			p.Run("click Monster01", "frames 5", "click Monster02", "frames 5", "click Monster04", "frames 5");
 			Assert.Contains("Count: label \"Members  3/3\"", p.Screen());
-			p.Run("click Slot3", "frames 5", "click btn_done", "frames 30");
+			// The sort window inside the details window takes presses while the details' own are off.
+			p.Run("click Slot3", "frames 5", "click btn_sort", "click btn_done", "click Sort154", "frames 5");
+			Assert.Contains("click btn_done: refused", p.Text);
+			Assert.Contains("Monster01/Name: label \"Mossy\"", p.Screen());
+			p.Run("click btn_done", "frames 30");
 			Assert.Equal(new[] { 501, 502, 0 }, Team());
 			MONSTER_TECH_DATA tech = mons_tech.MonsterTech.GetTeamTech(new[] { 501, 502 }, 2);
 			Assert.Contains("Tech: label \"Technique  " + tech.tech_name + "\"", p.Screen());
