@@ -57,7 +57,8 @@ public class main : MonoBehaviour
 		soundSystem.Initialize();
 
 		Debug.Log("[main] save files");
-		if (!SaveDataAccessor.is_created()) {
+		// Made here on a first start only: a file missing later is found and made again by the title.
+		if (!SaveDataAccessor.ForSystem.exist()) {
 			Debug.Log("[main] creating the save files");
 			if (!SaveDataAccessor.create()) {
 				Debug.LogError("[main] the save files could not be created");

@@ -18,6 +18,13 @@ namespace Game.Tests
 			Assert.DoesNotContain("creating the save files", second.Text);
 			Assert.Contains("[main] system save loaded", second.Text);
 			Assert.Contains("[main] started", second.Text);
+
+			// A log file lost later is the title's to find: it says so and makes the files again.
+			File.Delete(Path.Combine(first.Data, "savedata4.bin"));
+			Play third = new Play(data: first.Data, frames: 100);
+			Assert.Contains("The save files could not be found.", third.Screen());
+			third.Run("click Frame", "frames 5");
+			Assert.True(File.Exists(Path.Combine(first.Data, "savedata4.bin")));
 		}
 
 		[Fact]
