@@ -254,6 +254,8 @@ namespace Player
 		{
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 				Engine.SendTo((Component)o, "OnApplicationQuit", null);
+			// Then, as the engine does, every object of the scene is destroyed (OnDisable, OnDestroy).
+			foreach (GameObject r in Engine.Roots()) Engine.DestroyNow(r);
 			Quit = true;
 			Out.WriteLine("[player] quit");
 		}

@@ -30,7 +30,7 @@ namespace Game.Tests
 		[Fact]
 		public void ResidentViewsAreCountedAndReleased()
 		{
-			new Play(frames: 30);
+			Play p = new Play(frames: 30);
 			Assert.True(NGUIResidentResource.IsLoaded);
 			NGUIResource res = NGUIResource.Instance;
 			Assert.True(res.IsLoaded("NGUI/Common/Money"));
@@ -39,6 +39,12 @@ namespace Game.Tests
 			Assert.True(res.IsLoaded("NGUI/Common/Money"));
 			res.Unload("NGUI/Common/Money");
 			Assert.False(res.IsExistFile("NGUI/Common/Money"));
+
+			// Quitting destroys the scene, and with it the resident views are released.
+			p.Run("quit");
+			Assert.Contains("NGUIResidentResource.Unload()", p.Text);
+			Assert.False(NGUIResidentResource.IsLoaded);
+			Assert.False(res.IsExistFile("NGUI/Common/Title_screen"));
 		}
 	
 		[Fact]
