@@ -237,7 +237,8 @@ namespace Player
 		/// <summary>
 		/// Loads the bundles the setting file at asset path PATH names through the game's
 		/// AssetBundleAnalysisObject, as its caller (not in this code) would; runs frames until
-		/// they are in.
+		/// they are in, or until the asset manager has nothing more to read (a file that could not
+		/// be read, after the loader's own error), and names the files that did not load.
 		/// </summary>
 		void Preload(string path)
 		{
@@ -245,9 +246,15 @@ namespace Player
 			AssetBundleAnalysisObject setting = new AssetBundleAnalysisObject(file);
 			if (!File.Exists(file) || !setting.LoadAsync(false)) { Out.WriteLine("[player] preload " + path + ": not a setting file"); return; }
 			int frames = 0;
-			for (; setting.IsLoadBusy() && !Quit; frames++) RunFrames(1);
+			for (; setting.IsLoadBusy() && App.assetManager.isLoading && !Quit; frames++) RunFrames(1);
 			setting.ReleaseDeleteLock();
-			Out.WriteLine("[player] preload " + path + ": loaded after " + frames + " frames");
+			List<string> missing = new List<string>();
+			foreach (string l in File.ReadAllLines(file).Skip(2))
+			{
+				AssetAccessor a = l.Length == 0 ? null : App.assetManager.LoadDataAsync(l.Replace("\\", "/"), true);
+				if (l.Length > 0 && (a == null || !a.isLoaded)) missing.Add(l);
+			}
+			Out.WriteLine("[player] preload " + path + (missing.Count == 0 ? ": loaded" : ": stopped") + " after " + frames + " frames" + (missing.Count == 0 ? "" : ", did not load " + string.Join(", ", missing)));
 		}
 
 		void DoQuit()

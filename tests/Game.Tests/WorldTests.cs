@@ -191,6 +191,11 @@ namespace Game.Tests
 			string bad = Path.Combine(p.Data, "bad.txt");
 			File.WriteAllText(bad, "<Other File>\r\nx\r\nNGUI/Title/TitleTop.unity3d\r\n");
 			Assert.False(new AssetBundleAnalysisObject(bad).LoadAsync(false));
+			// A file it names that cannot be read stops the Player's preload, which names it.
+			File.WriteAllText(bad, "<Touch Setting File>\nx\nNGUI/Title/TitleTop.unity3d\nmessage/none.txt\n");
+			p.Run("preload " + bad);
+			Assert.Contains("Couldn't open file", p.Text);
+			Assert.Contains("did not load message/none.txt", p.Text);
 
 			p = new Play("AssetBundleDownloader", frames: 2).Run("click Download", "frames 2");
 			Assert.Contains("gui label \"main asset type: UnityEngine.GameObject name: pinetree4\"", p.Screen());
