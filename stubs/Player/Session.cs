@@ -117,6 +117,15 @@ namespace Player
 				case "preload":
 					Preload(rest);
 					return true;
+				case "rightclick":
+					Input.ClickMouseButton(1);
+					Out.WriteLine("[player] right click");
+					RunFrames(2);
+					return true;
+				case "send":
+					string[] a = rest.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+					Send(a[0], a[1], a.Length > 2 ? a[2].Trim() : "");
+					return true;
 				case "type":
 					TouchScreenKeyboard.Type(rest);
 					Out.WriteLine("[player] type \"" + rest + "\"");
@@ -184,6 +193,19 @@ namespace Player
 				string why = UICamera.Click(go);
 				Out.WriteLine("[player] click " + path + (why == null ? "" : ": refused, " + why));
 			}
+			RunFrames(1);
+		}
+
+		/// <summary>
+		/// Sends a named message with a text to an object, as the device's native side does
+		/// (UnitySendMessage); one frame runs after it.
+		/// </summary>
+		void Send(string path, string method, string text)
+		{
+			GameObject go = FindObject(path);
+			if (go == null) { Out.WriteLine("[player] send " + path + ": no such object"); return; }
+			Out.WriteLine("[player] send " + method + " to " + path);
+			go.SendMessage(method, text);
 			RunFrames(1);
 		}
 
@@ -292,7 +314,7 @@ namespace Player
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				if (panel != null && panel.alpha <= 0f) break;
-				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
+				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"" + Replaced(((UILabel)c).font));
 				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
 			}
 			Renderer mesh = go.GetComponent<Renderer>();
@@ -311,6 +333,12 @@ namespace Player
 				next = depth + 1;
 			}
 			foreach (Transform c in t) Describe(c, next, sb);
+		}
+
+		/// <summary>The font a label is drawn in when its own font has a replacement.</summary>
+		static string Replaced(UIFont font)
+		{
+			return font == null || font.replacement == null ? "" : " in " + font.replacement.name;
 		}
 
 		static string N(float f) { return (Mathf.Round(f * 100f) / 100f + 0f).ToString("0.##", CultureInfo.InvariantCulture); }

@@ -63,21 +63,23 @@ namespace Game.Tests
 			Assert.Contains("SALT[", p.Text);
 
 			// The device's native side calls PrintOK by name.
-			p = new Play("CallMethodScript", frames: 1);
-			GameObject.Find("CallMethodScript").SendMessage("PrintOK");
+			p = new Play("CallMethodScript", frames: 1).Run("send CallMethodScript PrintOK");
 			Assert.Contains("CallMethodScript: sprite Light", p.Screen());
 
 			// A right click drops the map scene there is and loads scene B (a map) beside it.
 			UnityMain.instance = null;
-			p = new Play("DebugDirectChangeDebug", frames: 1);
-			Input.ClickMouseButton(1);
-			p.Run("frames 2");
+			p = new Play("DebugDirectChangeDebug", frames: 1).Run("rightclick");
 			Assert.Equal(1, Count("B"));
 			GameObject first = GameObject.Find("B");
-			Input.ClickMouseButton(1);
-			p.Run("frames 2");
+			p.Run("rightclick");
 			Assert.True(first == null);
 			Assert.Equal(1, Count("B"));
+
+			// A right click puts the replacement font in, the next takes it out.
+			p = new Play("FontReplaceTest", frames: 1).Run("rightclick");
+			Assert.Contains("label \"Font replacement\" in FontX32_KOR_Font", p.Screen());
+			p.Run("rightclick");
+			Assert.DoesNotContain(" in FontX32_KOR_Font", p.Screen());
 		}
 
 		[Fact]
