@@ -119,6 +119,15 @@ namespace Player
 				case "preload":
 					Preload(rest);
 					return true;
+				case "rightclick":
+					Input.ClickMouseButton(1);
+					Out.WriteLine("[player] right click");
+					RunFrames(2);
+					return true;
+				case "send":
+					string[] a = rest.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+					Send(a[0], a[1], a.Length > 2 ? a[2].Trim() : "");
+					return true;
 				case "type":
 					TouchScreenKeyboard.Type(rest);
 					Out.WriteLine("[player] type \"" + rest + "\"");
@@ -189,6 +198,19 @@ namespace Player
 			RunFrames(1);
 		}
 
+		/// <summary>
+		/// Sends a named message with a text to an object, as the device's native side does
+		/// (UnitySendMessage); one frame runs after it.
+		/// </summary>
+		void Send(string path, string method, string text)
+		{
+			GameObject go = FindObject(path);
+			if (go == null) { Out.WriteLine("[player] send " + path + ": no such object"); return; }
+			Out.WriteLine("[player] send " + method + " to " + path);
+			go.SendMessage(method, text);
+			RunFrames(1);
+		}
+
 		/// <summary>Holds a press on an object for some frames, then releases it.</summary>
 		void Hold(string path, int frames)
 		{
@@ -239,7 +261,8 @@ namespace Player
 		/// <summary>
 		/// Loads the bundles the setting file at asset path PATH names through the game's
 		/// AssetBundleAnalysisObject, as its caller (not in this code) would; runs frames until
-		/// they are in.
+		/// they are in, or until the asset manager has nothing more to read (a file that could not
+		/// be read, after the loader's own error), and names the files that did not load.
 		/// </summary>
 		void Preload(string path)
 		{
@@ -247,15 +270,23 @@ namespace Player
 			AssetBundleAnalysisObject setting = new AssetBundleAnalysisObject(file);
 			if (!File.Exists(file) || !setting.LoadAsync(false)) { Out.WriteLine("[player] preload " + path + ": not a setting file"); return; }
 			int frames = 0;
-			for (; setting.IsLoadBusy() && !Quit; frames++) RunFrames(1);
+			for (; setting.IsLoadBusy() && App.assetManager.isLoading && !Quit; frames++) RunFrames(1);
 			setting.ReleaseDeleteLock();
-			Out.WriteLine("[player] preload " + path + ": loaded after " + frames + " frames");
+			List<string> missing = new List<string>();
+			foreach (string l in File.ReadAllLines(file).Skip(2))
+			{
+				AssetAccessor a = l.Length == 0 ? null : App.assetManager.LoadDataAsync(l.Replace("\\", "/"), true);
+				if (l.Length > 0 && (a == null || !a.isLoaded)) missing.Add(l);
+			}
+			Out.WriteLine("[player] preload " + path + (missing.Count == 0 ? ": loaded" : ": stopped") + " after " + frames + " frames" + (missing.Count == 0 ? "" : ", did not load " + string.Join(", ", missing)));
 		}
 
 		void DoQuit()
 		{
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 				Engine.SendTo((Component)o, "OnApplicationQuit", null);
+			// Then, as the engine does, every object of the scene is destroyed (OnDisable, OnDestroy).
+			foreach (GameObject r in Engine.Roots()) Engine.DestroyNow(r);
 			Quit = true;
 			Out.WriteLine("[player] quit");
 		}
@@ -280,9 +311,12 @@ namespace Player
 			GameObject go = t.gameObject;
 			if (!go.activeInHierarchy) return;
 			List<string> shows = new List<string>();
+			// A widget is drawn by its panel, and with the panel's alpha.
+			UIPanel panel = UIPanel.Find(t);
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
+				if (panel != null && panel.alpha <= 0f) break;
+				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).color.a > 0f) shows.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"" + Replaced(((UILabel)c).font));
 				else if (c is UISprite && ((UISprite)c).enabled && ((UISprite)c).color.a > 0f && ((UISprite)c).spriteName.Length > 0) shows.Add("sprite " + ((UISprite)c).spriteName);
 			}
 			Renderer mesh = go.GetComponent<Renderer>();
@@ -301,6 +335,12 @@ namespace Player
 				next = depth + 1;
 			}
 			foreach (Transform c in t) Describe(c, next, sb);
+		}
+
+		/// <summary>The font a label is drawn in when its own font has a replacement.</summary>
+		static string Replaced(UIFont font)
+		{
+			return font == null || font.replacement == null ? "" : " in " + font.replacement.name;
 		}
 
 		static string N(float f) { return (Mathf.Round(f * 100f) / 100f + 0f).ToString("0.##", CultureInfo.InvariantCulture); }

@@ -18,12 +18,19 @@ namespace Game.Tests
 			Assert.DoesNotContain("creating the save files", second.Text);
 			Assert.Contains("[main] system save loaded", second.Text);
 			Assert.Contains("[main] started", second.Text);
+
+			// A log file lost later is the title's to find: it says so and makes the files again.
+			File.Delete(Path.Combine(first.Data, "savedata4.bin"));
+			Play third = new Play(data: first.Data, frames: 100);
+			Assert.Contains("The save files could not be found.", third.Screen());
+			third.Run("click Frame", "frames 5");
+			Assert.True(File.Exists(Path.Combine(first.Data, "savedata4.bin")));
 		}
 
 		[Fact]
 		public void ResidentViewsAreCountedAndReleased()
 		{
-			new Play(frames: 30);
+			Play p = new Play(frames: 30);
 			Assert.True(NGUIResidentResource.IsLoaded);
 			NGUIResource res = NGUIResource.Instance;
 			Assert.True(res.IsLoaded("NGUI/Common/Money"));
@@ -32,6 +39,12 @@ namespace Game.Tests
 			Assert.True(res.IsLoaded("NGUI/Common/Money"));
 			res.Unload("NGUI/Common/Money");
 			Assert.False(res.IsExistFile("NGUI/Common/Money"));
+
+			// Quitting destroys the scene, and with it the resident views are released.
+			p.Run("quit");
+			Assert.Contains("NGUIResidentResource.Unload()", p.Text);
+			Assert.False(NGUIResidentResource.IsLoaded);
+			Assert.False(res.IsExistFile("NGUI/Common/Title_screen"));
 		}
 	
 		[Fact]
