@@ -336,7 +336,7 @@ public static class battle_cmd
 			// The party's run is tried first, by the member at the head of the party.
 			BTL_CHARA_INFO top = man.GetCharaInfoPtrScene(user_param.GetPartyLiveTop());
 			if (top != null) {
-				SetAction(top, ACTION_LIST_E.RUNAWAY_P, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P) ?? new ACTION_DATA(), null);
+				SetAction(top, ACTION_LIST_E.RUNAWAY_P, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P), null);
 				BTL_ORDER_INFO run = new BTL_ORDER_INFO();
 				run.actor = top;
 				run.action_id = ACTION_LIST_E.RUNAWAY_P;
@@ -710,6 +710,13 @@ public static class battle_cmd
 		float chance = monster <= 0 ? 1f : System.Math.Max(0.5f, System.Math.Min(1f, (float)party / monster));
 		bool ok = !dq_ctrl_ext.IsRunEventBattle() && s_rand.Judge(chance);
 		vis.end_status = ok ? BTL_END_STAT.OK : BTL_END_STAT.NG;
+		// The runner is the run's one target: its result picks the message (blocked: the failure's).
+		BTL_ACTION_TARGETINFO tgt = vis.target_info[vis.target_idnum++];
+		tgt.Clear();
+		tgt.target_scene_id = vis.p_chara_info.scene_id;
+		tgt.target_unit_id = vis.p_chara_info.unit_id;
+		tgt.p_chara_info = vis.p_chara_info;
+		tgt.msg_info.is_success = ok;
 		if (ok) {
 			for (int i = 0; i < infs.Length; i++) {
 				if (infs[i].IsEnable() && infs[i].IsSide() == GROUP_ABSID.PLAYER) {

@@ -551,6 +551,7 @@ public class CBattleMotionInfoManager
 		for(int i=0; i<BTL_MOT_INFO_NUM; i++) {
 			m_unique_id[i] = -1;
 			m_btl_motinfo[i] = new BTL_MOTION_INFO();
+			m_btl_motinfo[i].id = -1;
 		}
 		for(int i=0;i<4;i++) {
 			m_pc_motinfo[i] = new BTL_MOTION_INFO();
