@@ -189,7 +189,7 @@ public class CBtlActionAnalyze
 			return dealt > 0;
 		}
 		if (act.IsHealAction()) {
-			int lost = before.GetMaxHP() - before.GetHP();
+			int lost = before.IsDead() ? 0 : before.GetMaxHP() - before.GetHP();
 			int value = act.IsHealFullAction() ? lost : System.Math.Min(rnd.GetValue(low, high), lost);
 			one.heal = new brsCHeal(value);
 			after.SetHP(before.GetHP() + value);

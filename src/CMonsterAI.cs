@@ -148,7 +148,7 @@ public class CMonsterAI
 			switch (data.effectType) {
 			case ACTION_EFFECT_E.KAIFUKU:
 			case ACTION_EFFECT_E.ZENKAIFUKU:
-				if (t.GetHp() < t.GetHpMax()) return true;
+				if (t.IsAlive() && t.GetHp() < t.GetHpMax()) return true;
 				break;
 			case ACTION_EFFECT_E.MP_ADD:
 			case ACTION_EFFECT_E.MAHOAGERU:

@@ -79,6 +79,10 @@ namespace Game.Tests
 			cora.sts_param.hp[1] = 0;
 			cora.alive = false;
 			AssertChoice(ACTION_LIST_E.ZAORAL, cora, AI(dane, PLAYER_AI_TYPE.BALANCE).CalcBestAct2(dane));
+			// Without the MP to revive, the herb goes to the member below half HP, not to the fallen one.
+			dane.sts_param.mp[1] = 0;
+			brin.sts_param.hp[1] = (short)(brin.GetHpMax() / 2 - 1);
+			AssertChoice((ACTION_LIST_E)113, brin, AI(dane, PLAYER_AI_TYPE.BALANCE).CalcBestAct2(dane));
 			cora.alive = true;
 
 			// Cora has no heal: under LIFE she may guard (one time in ten) below a tenth of her HP, never above.
