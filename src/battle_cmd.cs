@@ -675,6 +675,12 @@ public static class battle_cmd
 			changed = was_alive && !target.IsAlive();
 		} else if (one.status_onoff) {
 			changed = after.GetStatus() != before.GetStatus();
+			// A raise or lower of defence that lands changes it; the reaction carries the points.
+			if (after.GetDefensePts() != before.GetDefensePts()) {
+				dq_battle.monsterAI.statTurnOn(target, one.GetActionID(), tgt.msg_info.default_effect, ACTION_SUBEFFECT_E.NULL, null);
+				tgt.add_point = one.status_onoff.GetChgDef();
+				changed = true;
+			}
 			if (changed) {
 				tgt.reaction = BTL_DMG_REACT.STATUS_CHNG;
 				tgt.react_status = 1;

@@ -87,6 +87,17 @@ namespace Game.Tests
 			Play p = Battle(2);
 			CUserData user = dq_main.SaveData.UserData;
 			int money = user.Money;
+			// A guarding party of 600 HP each, until a Sticky Splash lands: each one lowers its target's defence by half of its base, and says so.
+			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 600;
+			for (int r = 0; r < 10 && !Regex.IsMatch(p.Text, @"message: \w+'s defence falls!"); r++) Round(p, Guard);
+			int falls = 0;
+			for (int i = 0; i < 4; i++) {
+				int n = Regex.Matches(p.Text, "message: " + user.GetName(i) + "'s defence falls!").Count;
+				BTL_STS_PARAM sts = dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param;
+				Assert.Equal(sts.defence[0] * (100 - 50 * n) / 100, sts.defence[1]);
+				falls += n;
+			}
+			Assert.NotEqual(0, falls);
 			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 1;
 			for (int r = 0; r < 10 && !Ended(p); r++) Round(p, Guard);
 
