@@ -9,7 +9,8 @@ using System.Collections.Generic;
 /// <item>weapon damage (NORMAL): attack power times [0] percent, less half the target's defence;</item>
 /// <item>spell damage (SPELL), heal and MP: a roll from [0] to [1], damage lessened by a third per
 /// resistance level ([3]);</item>
-/// <item>either damage multiplied by the actor's tension (btl_calc) when the action takes tension;</item>
+/// <item>either damage multiplied by the actor's tension (btl_calc) when the action takes tension,
+/// and halved on a target on guard (STATE_GUARD);</item>
 /// <item>death and status: chance [2] percent, lessened by a third per resistance level;</item>
 /// <item>raise and lower of defence: the percent btl_act gives, of the target's base defence;</item>
 /// <item>revival: the chance and HP rate of CActionData.GetRevivalActionParam;</item>
@@ -181,6 +182,9 @@ public class CBtlActionAnalyze
 			}
 			if (act.GetTameEffect() == ACTION_TAME.EFFECTIVE) {
 				value *= btl_calc.baclMonsterTameMulDamage(actor.GetEffectiveTameLevel(), calc.GetTarget().GetTameDefense());
+			}
+			if ((before.GetStatus() & (long)STATE_E.STATE_GUARD) != 0) {
+				value /= 2;
 			}
 			int origin = (value > 0f) ? (int)value : 0;
 			int dealt = System.Math.Min(origin, before.GetHP());

@@ -12,6 +12,7 @@ public enum STATE_E : long
 	STATE_BIKILT		= 1L << 9,
 	STATE_FUBAHA		= 1L << 10,
 	STATE_ACCUMULATE	= 1L << 12,
+	STATE_GUARD			= 1L << 13,
 	STATE_MAHOTON		= 1L << 15,
 	STATE_CONFUSE		= 1L << 18,
 	STATE_SKIPTURN		= 1L << 19,

@@ -349,13 +349,23 @@ public static class battle_cmd
 			order.action_id = kv.Value.ai_params.action_id;
 			s_orders.Add(order);
 		}
-		// A member acting by its tactic may guard from the round's start (the reserve guard).
+		// A member acting by its tactic may guard from the round's start (the reserve guard); all who
+		// guard are on guard from then.
 		foreach (BTL_ORDER_INFO order in s_orders) {
 			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(order.actor)) {
 				SetPlayerAIArgs(order.actor);
 				SetPlayerAIAction(order.actor, s_player_ai.CalcReserveAct(order.actor));
 				order.action_id = order.actor.ai_params.action_id;
 			}
+			SetGuard(order);
+		}
+	}
+
+	/// <summary>A character that guards is on guard (STATE_GUARD: half damage) until the round ends.</summary>
+	static void SetGuard(BTL_ORDER_INFO order)
+	{
+		if (order.action_id == ACTION_LIST_E.GUARD) {
+			order.actor.SetState(order.actor.GetState() | (long)STATE_E.STATE_GUARD);
 		}
 	}
 
@@ -459,7 +469,7 @@ public static class battle_cmd
 		BattleDebug.Log(string.Format("player AI: {0} ({1}) {2} -> {3}-{4} score {5}", actor.scene_id, actor.ai_params.playerAIType, think.action_id, think.target_group_id, think.target_group_list_id, think.score));
 	}
 
-	/// <summary>Carries out the round's actions one by one until the round or the battle ends.</summary>
+	/// <summary>Carries out the round's actions one by one until the round or the battle ends; then the guards end.</summary>
 	static void CarryOutRound()
 	{
 		CBtlActionAnalyze analyzer = new CBtlActionAnalyze();
@@ -473,6 +483,7 @@ public static class battle_cmd
 			}
 			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(actor)) {
 				DecidePlayerAIAction(order);
+				SetGuard(order);
 			}
 			VIS_COMMAND_OBJ vis = NewVis(actor, order.action_id);
 			if (order.action_id == ACTION_LIST_E.RUNAWAY_P) {
@@ -484,8 +495,11 @@ public static class battle_cmd
 			}
 			AddVis(vis);
 			if (CheckBattleEnd()) {
-				return;
+				break;
 			}
+		}
+		foreach (BTL_ORDER_INFO order in s_orders) {
+			order.actor.SetState(order.actor.GetState() & ~(long)STATE_E.STATE_GUARD);
 		}
 	}
 

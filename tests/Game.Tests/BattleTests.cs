@@ -98,8 +98,10 @@ namespace Game.Tests
 				falls += n;
 			}
 			Assert.NotEqual(0, falls);
-			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 1;
-			for (int r = 0; r < 10 && !Ended(p); r++) Round(p, Guard);
+			// Then monsters of power 400: every hit on the guarding party is halved, at most half of a shell bash's 600.
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) c.sts_param.power[1] = 400;
+			for (int r = 0; r < 20 && !Ended(p); r++) Round(p, Guard);
+			Assert.All(Regex.Matches(p.Text, @"message: (?:Aldo|Brin|Cora|Dane) takes (\d+) damage!"), m => Assert.InRange(int.Parse(m.Groups[1].Value), 1, 300));
 
 			Assert.Contains("[mloop] battle ends: LOSE", p.Text);
 			Assert.Equal(4, Regex.Matches(p.Text, @"message: \w+ has fallen!").Count);
