@@ -145,6 +145,10 @@ namespace Game.Tests
 			Play p = new Play("TestStrangeStatus", frames: 3);
 			TestStrangeStatus scene = (TestStrangeStatus)Object.FindObjectOfType(typeof(TestStrangeStatus));
 			Assert.Equal(1, gl.GetPrimCount());
+			// The scene steps its sleep particles, and its quad is drawn with the scene's material.
+			STATUS_EFFECT_PARAM first = scene.m_param[0];
+			Assert.Equal("70 0.6", first.m_life_count + " " + first.m_pos.y.ToString("0.##"));
+			Assert.Contains("drawn status", p.Screen());
 			p.Run("touch 480 320", "frames 1", "touch 480 320", "frames 1");
 			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[0].m_type);
 			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[1].m_type);
