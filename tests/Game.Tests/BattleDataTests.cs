@@ -81,7 +81,7 @@ namespace Game.Tests
 			AssertChoice(ACTION_LIST_E.ZAORAL, cora, AI(dane, PLAYER_AI_TYPE.BALANCE).CalcBestAct2(dane));
 			// Without the MP to revive, the herb goes to the member below half HP, not to the fallen one.
 			dane.sts_param.mp[1] = 0;
-			brin.sts_param.hp[1] = (short)(brin.GetHpMax() / 2 - 1);
+			brin.sts_param.hp[1] = brin.GetHpMax() / 2 - 1;
 			AssertChoice((ACTION_LIST_E)113, brin, AI(dane, PLAYER_AI_TYPE.BALANCE).CalcBestAct2(dane));
 			cora.alive = true;
 
