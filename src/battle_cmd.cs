@@ -336,7 +336,7 @@ public static class battle_cmd
 			// The party's run is tried first, by the member at the head of the party.
 			BTL_CHARA_INFO top = man.GetCharaInfoPtrScene(user_param.GetPartyLiveTop());
 			if (top != null) {
-				SetAction(top, ACTION_LIST_E.RUNAWAY_P, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P) ?? new ACTION_DATA(), null);
+				SetAction(top, ACTION_LIST_E.RUNAWAY_P, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.RUNAWAY_P), null);
 				BTL_ORDER_INFO run = new BTL_ORDER_INFO();
 				run.actor = top;
 				run.action_id = ACTION_LIST_E.RUNAWAY_P;
@@ -349,13 +349,23 @@ public static class battle_cmd
 			order.action_id = kv.Value.ai_params.action_id;
 			s_orders.Add(order);
 		}
-		// A member acting by its tactic may guard from the round's start (the reserve guard).
+		// A member acting by its tactic may guard from the round's start (the reserve guard); all who
+		// guard are on guard from then.
 		foreach (BTL_ORDER_INFO order in s_orders) {
 			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(order.actor)) {
 				SetPlayerAIArgs(order.actor);
 				SetPlayerAIAction(order.actor, s_player_ai.CalcReserveAct(order.actor));
 				order.action_id = order.actor.ai_params.action_id;
 			}
+			SetGuard(order);
+		}
+	}
+
+	/// <summary>A character that guards is on guard (STATE_GUARD: half damage) until the round ends.</summary>
+	static void SetGuard(BTL_ORDER_INFO order)
+	{
+		if (order.action_id == ACTION_LIST_E.GUARD) {
+			order.actor.SetState(order.actor.GetState() | (long)STATE_E.STATE_GUARD);
 		}
 	}
 
@@ -459,7 +469,7 @@ public static class battle_cmd
 		BattleDebug.Log(string.Format("player AI: {0} ({1}) {2} -> {3}-{4} score {5}", actor.scene_id, actor.ai_params.playerAIType, think.action_id, think.target_group_id, think.target_group_list_id, think.score));
 	}
 
-	/// <summary>Carries out the round's actions one by one until the round or the battle ends.</summary>
+	/// <summary>Carries out the round's actions one by one until the round or the battle ends; then the guards end.</summary>
 	static void CarryOutRound()
 	{
 		CBtlActionAnalyze analyzer = new CBtlActionAnalyze();
@@ -473,6 +483,7 @@ public static class battle_cmd
 			}
 			if (order.action_id == ACTION_LIST_E.NULL && IsAIMember(actor)) {
 				DecidePlayerAIAction(order);
+				SetGuard(order);
 			}
 			VIS_COMMAND_OBJ vis = NewVis(actor, order.action_id);
 			if (order.action_id == ACTION_LIST_E.RUNAWAY_P) {
@@ -484,8 +495,11 @@ public static class battle_cmd
 			}
 			AddVis(vis);
 			if (CheckBattleEnd()) {
-				return;
+				break;
 			}
+		}
+		foreach (BTL_ORDER_INFO order in s_orders) {
+			order.actor.SetState(order.actor.GetState() & ~(long)STATE_E.STATE_GUARD);
 		}
 	}
 
@@ -675,6 +689,12 @@ public static class battle_cmd
 			changed = was_alive && !target.IsAlive();
 		} else if (one.status_onoff) {
 			changed = after.GetStatus() != before.GetStatus();
+			// A raise or lower of defence that lands changes it; the reaction carries the points.
+			if (after.GetDefensePts() != before.GetDefensePts()) {
+				dq_battle.monsterAI.statTurnOn(target, one.GetActionID(), tgt.msg_info.default_effect, ACTION_SUBEFFECT_E.NULL, null);
+				tgt.add_point = one.status_onoff.GetChgDef();
+				changed = true;
+			}
 			if (changed) {
 				tgt.reaction = BTL_DMG_REACT.STATUS_CHNG;
 				tgt.react_status = 1;
@@ -710,6 +730,13 @@ public static class battle_cmd
 		float chance = monster <= 0 ? 1f : System.Math.Max(0.5f, System.Math.Min(1f, (float)party / monster));
 		bool ok = !dq_ctrl_ext.IsRunEventBattle() && s_rand.Judge(chance);
 		vis.end_status = ok ? BTL_END_STAT.OK : BTL_END_STAT.NG;
+		// The runner is the run's one target: its result picks the message (blocked: the failure's).
+		BTL_ACTION_TARGETINFO tgt = vis.target_info[vis.target_idnum++];
+		tgt.Clear();
+		tgt.target_scene_id = vis.p_chara_info.scene_id;
+		tgt.target_unit_id = vis.p_chara_info.unit_id;
+		tgt.p_chara_info = vis.p_chara_info;
+		tgt.msg_info.is_success = ok;
 		if (ok) {
 			for (int i = 0; i < infs.Length; i++) {
 				if (infs[i].IsEnable() && infs[i].IsSide() == GROUP_ABSID.PLAYER) {

@@ -69,6 +69,16 @@ namespace Game.Tests
 			}
 			p.Run("frames 100");
 			Assert.Equal(2, Regex.Matches(p.Text, @"\[mloop\] battle begins").Count);
+
+			// The next battle's monsters outrun the party: a run is blocked at times and the battle goes on, until one gets away.
+			foreach (BTL_CHARA_INFO m in dq_battle.btlChrMan.GetCharaInfoPtr())
+				if (m.IsEnable() && m.IsSide() == GROUP_ABSID.MONSTER) m.sts_param.agility[1] = 999;
+			for (int r = 0; r < 10 && !p.Text.Contains("battle ends: ESCAPE"); r++) {
+				for (int i = 0; i < 400 && !(dq_battle.btlMainInfo.progress == 21 && !dq_battle.btlMainInfo.cmd_turn_end); i++) p.Run("frames 5");
+				p.Run("click BattleGUIMain/BattleTop_New/Run", "frames 30");
+			}
+			Assert.Matches(@"run: blocked(.*\n)*.*message: Aldo runs away!\n\[battle\] message: But the monsters block the way!\n\[battle\] message: \w+ \w+ [A-C] ", p.Text);
+			Assert.Matches(@"run: got away(.*\n)*.*message: Aldo runs away!\n(.*\n){0,3}\[mloop\] battle ends: ESCAPE", p.Text);
 		}
 
 		[Fact]
@@ -77,8 +87,21 @@ namespace Game.Tests
 			Play p = Battle(2);
 			CUserData user = dq_main.SaveData.UserData;
 			int money = user.Money;
-			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 1;
-			for (int r = 0; r < 10 && !Ended(p); r++) Round(p, Guard);
+			// A guarding party of 600 HP each, until a Sticky Splash lands: each one lowers its target's defence by half of its base, and says so.
+			for (int i = 0; i < 4; i++) dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param.hp[1] = 600;
+			for (int r = 0; r < 10 && !Regex.IsMatch(p.Text, @"message: \w+'s defence falls!"); r++) Round(p, Guard);
+			int falls = 0;
+			for (int i = 0; i < 4; i++) {
+				int n = Regex.Matches(p.Text, "message: " + user.GetName(i) + "'s defence falls!").Count;
+				BTL_STS_PARAM sts = dq_battle.btlChrMan.GetCharaInfoPtrScene(i).sts_param;
+				Assert.Equal(sts.defence[0] * (100 - 50 * n) / 100, sts.defence[1]);
+				falls += n;
+			}
+			Assert.NotEqual(0, falls);
+			// Then monsters of power 400: every hit on the guarding party is halved, at most half of a shell bash's 600.
+			foreach (BTL_CHARA_INFO c in dq_battle.btlChrMan.GetCharaInfoPtr()) c.sts_param.power[1] = 400;
+			for (int r = 0; r < 20 && !Ended(p); r++) Round(p, Guard);
+			Assert.All(Regex.Matches(p.Text, @"message: (?:Aldo|Brin|Cora|Dane) takes (\d+) damage!"), m => Assert.InRange(int.Parse(m.Groups[1].Value), 1, 300));
 
 			Assert.Contains("[mloop] battle ends: LOSE", p.Text);
 			Assert.Equal(4, Regex.Matches(p.Text, @"message: \w+ has fallen!").Count);
@@ -122,6 +145,10 @@ namespace Game.Tests
 			Play p = new Play("TestStrangeStatus", frames: 3);
 			TestStrangeStatus scene = (TestStrangeStatus)Object.FindObjectOfType(typeof(TestStrangeStatus));
 			Assert.Equal(1, gl.GetPrimCount());
+			// The scene steps its sleep particles, and its quad is drawn with the scene's material.
+			STATUS_EFFECT_PARAM first = scene.m_param[0];
+			Assert.Equal("70 0.6", first.m_life_count + " " + first.m_pos.y.ToString("0.##"));
+			Assert.Contains("drawn status", p.Screen());
 			p.Run("touch 480 320", "frames 1", "touch 480 320", "frames 1");
 			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[0].m_type);
 			Assert.Equal(STATUS_EFF.SLEEP, scene.effList[1].m_type);
