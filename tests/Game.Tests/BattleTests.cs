@@ -70,13 +70,18 @@ namespace Game.Tests
 			p.Run("frames 100");
 			Assert.Equal(2, Regex.Matches(p.Text, @"\[mloop\] battle begins").Count);
 
-			// The next battle's monsters outrun the party: a run is blocked at times and the battle goes on, until one gets away.
-			foreach (BTL_CHARA_INFO m in dq_battle.btlChrMan.GetCharaInfoPtr())
-				if (m.IsEnable() && m.IsSide() == GROUP_ABSID.MONSTER) m.sts_param.agility[1] = 999;
-			for (int r = 0; r < 10 && !p.Text.Contains("battle ends: ESCAPE"); r++) {
+			// A run in an event battle is blocked and the battle goes on; from monsters with no agility it gets away.
+			System.Action run = () => {
 				for (int i = 0; i < 400 && !(dq_battle.btlMainInfo.progress == 21 && !dq_battle.btlMainInfo.cmd_turn_end); i++) p.Run("frames 5");
-				p.Run("click BattleGUIMain/BattleTop_New/Run", "frames 30");
-			}
+				p.Run("frames 20", "click BattleGUIMain/BattleTop_New/Run", "frames 30");
+			};
+			dq_ctrl_ext.SetRunEventBtlInfo(new EV_BTL_INFO_SET());
+			run();
+			dq_ctrl_ext.SetRunEventBtlInfo(null);
+			foreach (BTL_CHARA_INFO m in dq_battle.btlChrMan.GetCharaInfoPtr())
+				if (m.IsEnable() && m.IsSide() == GROUP_ABSID.MONSTER) m.sts_param.agility[1] = 0;
+			run();
+			p.Run("frames 100");
 			Assert.Matches(@"run: blocked(.*\n)*.*message: Aldo runs away!\n\[battle\] message: But the monsters block the way!\n\[battle\] message: \w+ \w+ [A-C] ", p.Text);
 			Assert.Matches(@"run: got away(.*\n)*.*message: Aldo runs away!\n(.*\n){0,3}\[mloop\] battle ends: ESCAPE", p.Text);
 		}
