@@ -565,7 +565,9 @@ public static class battle_cmd
 		}
 		actor.sts_param.mp[1] = (short)(actor.GetMp() - use_mp);
 		UseCommandItem(actor, data);
-		RetargetGone(actor, data);
+		if (mloop.IsBattle()) {
+			RetargetGone(actor, data);
+		}
 
 		brsCActionResult result = new brsCActionResult();
 		ActionEtcResult etc = new ActionEtcResult();
@@ -625,7 +627,7 @@ public static class battle_cmd
 	}
 
 	/// <summary>
-	/// A target that fell before the actor's turn (or, for a revival, that stands) gives way to
+	/// In battle, a target that fell before the actor's turn (or, for a revival, that stands) gives way to
 	/// another of its group: its place is forgotten and the action's targeting takes the group.
 	/// </summary>
 	static void RetargetGone(BTL_CHARA_INFO actor, ACTION_DATA data)

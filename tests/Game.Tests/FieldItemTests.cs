@@ -44,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void AHerbUsedOnAHurtMemberHealsItAndIsUsedUp()
 		{
-			Play p = Items(u => { u.AddHp(2, -12); u.GetItem(0, 10, 1); });
+			Play p = Items(u => { u.AddHp(2, -12); u.GetItem(0, 10, 1); u.AddHp(0, -5); u.AddHp(3, -99); });
 			CUserData user = dq_main.SaveData.UserData;
 			p.Run(Row(2)).Run("click BtnUse", "frames 20").Run(Pick(2)).Run("frames 60");
 			Match heal = Regex.Match(p.Text, @"message: Cora recovers (\d+) HP");
@@ -52,6 +52,11 @@ namespace Game.Tests
 			p.Run("touch 480 560", "frames 20");
 			Assert.Equal(6 + int.Parse(heal.Groups[1].Value), user.GetHp(2, GETUSER_PARAM.GETUSER_PARAM_NOW));
 			Assert.Equal(3, user.PartyItemData.CountNumChara(0));	// one of Aldo's two herbs
+			// Aimed at fallen Dane, the other herb stays on him: it does nothing, and hurt Aldo is not healed.
+			int aldo = user.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW);
+			p.Run(Row(2)).Run("click BtnUse", "frames 20").Run(Pick(3)).Run("frames 60");
+			Assert.Contains("But nothing happens to Dane.", p.Screen());
+			Assert.Equal(aldo, user.GetHp(0, GETUSER_PARAM.GETUSER_PARAM_NOW));
 		}
 
 		[Fact]
