@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The interface of a casino game's scene. Its set-up is done once the message window the games
-/// talk through has been made (MessageWindowUtility makes it once a frame until it is).
+/// talk through has been made (MessageWindowUtility makes it once a frame until it is). When the
+/// game asks for the casino to close (casino.Close), the scene's interface goes.
 /// </summary>
 public class CasinoNGUI : MonoBehaviour
 {
@@ -11,6 +12,15 @@ public class CasinoNGUI : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		casino.Close = false;
+	}
+
+	void Update()
+	{
+		if (casino.Close) {
+			casino.Close = false;
+			Destroy(gameObject);
+		}
 	}
 
 	void OnDestroy()

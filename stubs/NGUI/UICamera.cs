@@ -37,18 +37,28 @@ public class UICamera : MonoBehaviour
 	static readonly List<SystemBlock> s_systemLocks = new List<SystemBlock>();
 	static readonly List<Component> s_blocked = new List<Component>();
 	static readonly List<object> s_interfaces = new List<object>();
+	static int s_backFrame = -1;
 
 	void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }
 
 	void Update()
 	{
 		if (fallThrough != null) fallThrough.SendMessage("OnBeginInputUpdate", SendMessageOptions.DontRequireReceiver);
+		// The device's back key (Escape), once a frame and not while input is locked: to the
+		// battle's menu while its button is on, else to the screen on top of the interface stack.
+		if (Input.GetKeyDown(KeyCode.Escape) && s_backFrame != Time.frameCount && !IsInputLocked)
+		{
+			s_backFrame = Time.frameCount;
+			IPhysicalBackButton top = TopInterface as IPhysicalBackButton;
+			if (BattleGUIMenu.Get().IsPhysicalButtonManager()) BattleGUIMenu.Get().PhysicalBackButton();
+			else if (top != null) top.OnClickPhysicalBackButton();
+		}
 	}
 
 	/// <summary>Clears the static state (tests start each from nothing).</summary>
 	public static void ResetState()
 	{
-		s_locks.Clear(); s_systemLocks.Clear(); s_blocked.Clear(); s_interfaces.Clear();
+		s_locks.Clear(); s_systemLocks.Clear(); s_blocked.Clear(); s_interfaces.Clear(); s_backFrame = -1;
 		fallThrough = null; currentTouch = new MouseOrTouch(); currentCamera = null; isBlockInputLog = false;
 	}
 

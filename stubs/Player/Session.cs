@@ -85,6 +85,7 @@ namespace Player
 				catch (Engine.EngineQuit)
 				{
 					Quit = true;
+					Out.WriteLine("[player] the game quit");
 				}
 			}
 		}
@@ -123,6 +124,16 @@ namespace Player
 					Input.ClickMouseButton(1);
 					Out.WriteLine("[player] right click");
 					RunFrames(2);
+					return true;
+				case "back":
+					// The device's back key, Escape as the engine reports it: down one frame, up the next.
+					Input.PressKey(KeyCode.Escape);
+					Out.WriteLine("[player] back key");
+					RunFrames(2);
+					return true;
+				case "pause":
+				case "resume":
+					Pause(w[0] == "pause");
 					return true;
 				case "send":
 					string[] a = rest.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -281,12 +292,17 @@ namespace Player
 			Out.WriteLine("[player] preload " + path + (missing.Count == 0 ? ": loaded" : ": stopped") + " after " + frames + " frames" + (missing.Count == 0 ? "" : ", did not load " + string.Join(", ", missing)));
 		}
 
+		/// <summary>The device sends the game to the background (or brings it back): every script gets OnApplicationPause, as the engine sends it.</summary>
+		void Pause(bool pause)
+		{
+			Out.WriteLine("[player] " + (pause ? "pause" : "resume"));
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+				Engine.SendTo((Component)o, "OnApplicationPause", pause);
+		}
+
 		void DoQuit()
 		{
-			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-				Engine.SendTo((Component)o, "OnApplicationQuit", null);
-			// Then, as the engine does, every object of the scene is destroyed (OnDisable, OnDestroy).
-			foreach (GameObject r in Engine.Roots()) Engine.DestroyNow(r);
+			Engine.Quit();
 			Quit = true;
 			Out.WriteLine("[player] quit");
 		}

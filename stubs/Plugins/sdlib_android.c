@@ -48,8 +48,8 @@ int SdSoundSystem_Initialize(const char *config)
 void SdSoundSystem_Terminate(void) { g_initialized = 0; say("terminate"); }
 void SdSoundSystem_StartTimerMSEC(int intervalMsec, int priority) { g_timerMsec = intervalMsec; }
 void SdSoundSystem_StartTimerVSYNC(int intervalMsec, int priority) { g_timerMsec = intervalMsec; }
-int SdSoundSystem_Suspend(void) { g_suspended = 1; return 0; }
-int SdSoundSystem_Resume(void) { g_suspended = 0; return 0; }
+int SdSoundSystem_Suspend(void) { g_suspended = 1; say("suspend"); return 0; }
+int SdSoundSystem_Resume(void) { g_suspended = 0; say("resume"); return 0; }
 
 int SdSoundSystem_AddData(const void *scdBin)
 {

@@ -38,6 +38,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear();
 			s_destroyQueue.Clear(); s_keep.Clear(); s_levelQueue.Clear();
+			s_quit = false;
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();
@@ -67,6 +68,18 @@ namespace UnityEngine
 			ProcessDestroys();
 			ProcessLevels();
 			Input.EndFrame();
+			if (s_quit) { s_quit = false; Quit(); throw new EngineQuit(); }
+		}
+
+		static bool s_quit;
+		/// <summary>Application.Quit: the game ends when the frame is over.</summary>
+		internal static void RequestQuit() { s_quit = true; }
+
+		/// <summary>The game's end: every script gets OnApplicationQuit, then every object of the scene is destroyed (OnDisable, OnDestroy).</summary>
+		public static void Quit()
+		{
+			foreach (Object o in FindObjectsOfType(typeof(MonoBehaviour))) SendTo((Component)o, "OnApplicationQuit", null);
+			foreach (GameObject r in Roots()) DestroyNow(r);
 		}
 
 		/// <summary>

@@ -87,7 +87,7 @@ namespace UnityEngine
 			File.WriteAllBytes(Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename), new byte[0]);
 		}
 		public static void OpenURL(string url) { Debug.Log("[engine] OpenURL " + url); }
-		public static void Quit() { Debug.Log("[engine] Application.Quit"); throw new Engine.EngineQuit(); }
+		public static void Quit() { Debug.Log("[engine] Application.Quit"); Engine.RequestQuit(); }
 	}
 
 	public static class Debug

@@ -121,7 +121,10 @@ namespace Game.Tests
 			Play p = Battle(1);
 			int herbs = dq_main.SaveData.UserData.CountNumItemNo(3, 10);
 			Wait(p);
-			p.Run("click " + Top, "frames 2", "click " + Cmd + "Spell", "frames 15");
+			// The back key while Brin chooses goes back to Aldo.
+			p.Run("click " + Top, "frames 2", "click " + Cmd + "Guard", "frames 2", "back", "frames 2");
+			Assert.Contains(@"Who/Name: label ""Aldo""", p.Screen());
+			p.Run("click " + Cmd + "Spell", "frames 15");
 			Assert.Contains(@"Row0/Name: label ""Heal""", p.Screen());
 			p.Run("touch 230 520", "frames 3", "touch 230 520", "frames 10", "touch 380 100", "frames 3", "touch 380 100", "frames 15");
 			Assert.Contains("command: 0 HOIMI -> 1", p.Text);

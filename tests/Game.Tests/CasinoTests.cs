@@ -87,6 +87,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyStepsBackFromABetThenClosesTheTable()
+		{
+			Play p = Table(5).Run("touch 380 300", "frames 5", TABLE + "PlaceBet", "frames 20", TABLE + "BetWindow/Plus", "back", "frames 10");
+			Assert.True(TownTests.Shows(p, "Touch the table where you want to bet."));
+			Assert.Contains("TableCamera/TotalBet: label \"0\"", p.Screen());
+			p.Run("back", "frames 10");
+			Assert.Contains("TableCamera/CloseBtn: sprite _btn_close [button]", p.Screen());
+			p.Run("back", "frames 10");
+			Assert.DoesNotContain("Roulette/", p.Screen());
+			Assert.Equal(5, Coin);
+		}
+
+		[Fact]
 		public void SlotStopsOnTheDrumTilesAndCountsThePayout()
 		{
 			Play p = TownTests.Adventure();

@@ -17,8 +17,9 @@ namespace Game.Tests
 		public Play(string scene = "DebugMain", string data = null, int frames = 0)
 		{
 			Engine.ThrowExceptions = true;
-			// A test-play battle's mode is static: each run starts in the normal mode, as the program does.
+			// A test-play battle's mode and the battle's back key are static: each run starts out of battle, as the program does.
 			mloop_sub.SetGameShowMode(eTESTPLAY_MODE.TESTPLAY_NONE);
+			BattleGUIMenu.Get().TermPhysicalButtonManager();
 			while (!NoColliderInput.EnableInput) NoColliderInput.UnlockInput();
 			Data = data ?? Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N").Substring(0, 8));
 			System.Console.SetOut(Log);

@@ -40,6 +40,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyOnTheTopMenuEndsTheGameThroughItsExit()
+		{
+			Play p = TopMenu().Run("back", "frames 30");
+			Assert.Contains("[mloop] title: QUIT", p.Text);
+			// The game's exit runs: the main object's and the sound's OnApplicationQuit, then the scene goes.
+			Assert.Contains("[main] exit", p.Text);
+			Assert.Contains("NGUIResidentResource.Unload()", p.Text);
+			Assert.True(p.Session.Quit);
+		}
+
+		[Fact]
 		public void ABrokenLogIsReportedAndCannotBeChosenWhileAnEmptyOneStartsANewGame()
 		{
 			Play first = new Play(frames: 30);
