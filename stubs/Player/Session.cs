@@ -296,8 +296,7 @@ namespace Player
 		void Pause(bool pause)
 		{
 			Out.WriteLine("[player] " + (pause ? "pause" : "resume"));
-			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-				Engine.SendTo((Component)o, "OnApplicationPause", pause);
+			Engine.SendToScripts("OnApplicationPause", pause);
 		}
 
 		void DoQuit()

@@ -78,8 +78,14 @@ namespace UnityEngine
 		/// <summary>The game's end: every script gets OnApplicationQuit, then every object of the scene is destroyed (OnDisable, OnDestroy).</summary>
 		public static void Quit()
 		{
-			foreach (Object o in FindObjectsOfType(typeof(MonoBehaviour))) SendTo((Component)o, "OnApplicationQuit", null);
+			SendToScripts("OnApplicationQuit", null);
 			foreach (GameObject r in Roots()) DestroyNow(r);
+		}
+
+		/// <summary>Sends an application message (OnApplicationQuit, OnApplicationPause) to every script of the scene.</summary>
+		public static void SendToScripts(string name, object value)
+		{
+			foreach (Object o in FindObjectsOfType(typeof(MonoBehaviour))) SendTo((Component)o, name, value);
 		}
 
 		/// <summary>
