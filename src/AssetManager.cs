@@ -223,12 +223,9 @@ public class AssetManager
 				// at most refCnt references. Example: refCnt 0 frees only unreferenced entries.
 				if (refCnt < 0 || (refCnt >= 0 && asset.referenceCounter <= refCnt))
 				{
-					bool flag2 = this.assetList.Remove(key2);
-					if (flag2)
-					{
-						asset.Destroy();
-						flag = true;
-					}
+					// As for a single loader: a queued or downloading one is cancelled first.
+					this.RemoveAsset(asset);
+					flag = true;
 				}
 			}
 		}
