@@ -1026,7 +1026,7 @@ public class  CCalcStack
 	{ 
 		var ret=m_pGetCharInfo.CheckState(512L)?1:0;
 		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_BAIKIRUTO {0} = {1}\n",m_ValueID,ret));
-		return 1;
+		return ret;
 	}
 	//スカラ
 	public VARIANT_DATA _PLAYERAI_VALUE_SUKARA()
