@@ -317,7 +317,7 @@ public class CMonsterTeamData
 	{
 		for (int i = 0; i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; ++i)
 		{
-			if (1 < getNowTeamID(team_id, (i)))
+			if (0 < getNowTeamID(team_id, (i)))
 			{
 				continue;
 			}
