@@ -13,7 +13,7 @@ public class CMonsterTech
     {
         int size;
         // If the file is missing, the table stays null, but the text load below still runs.
-        // GetData then returns null and LoadTechInfoText would dereference it.
+        // GetData then returns null and LoadTechInfoText skips that entry.
         if (@file.LoadFile2("mos_tec_6.bin", ref read_buff, out size))
         {
             // The file has to fit the shared read buffer, which is assumed to be under 40960
@@ -270,9 +270,9 @@ public class CMonsterTech
                     BTL_CHARA_INFO member = null;
                     for (int member_idx = 0; member_idx < member_num; member_idx++)
                     {
-                        // Assumes member_list has no null within member_num. Null entries were
-                        // skipped when the candidates were built, but not here.
-                        if (member_id == member_list[member_idx].unit_id)
+                        // Null entries are skipped here, as they were when the candidates were
+                        // built.
+                        if ((member_list[member_idx] != null) && (member_id == member_list[member_idx].unit_id))
                         {
                             member = member_list[member_idx];
                             break;
@@ -642,6 +642,10 @@ public class CMonsterTech
             // Each text element's index is a tech_id. lines[0] is the tech name and lines[1] is
             // the team caption.
             MONSTER_TECH_DATA tech_data = GetData(form.index);
+            if (tech_data == null)
+            {
+                continue;
+            }
             tech_data.tech_name = form.lines[0];
             tech_data.team_caption = form.lines[1];
         }
