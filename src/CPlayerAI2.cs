@@ -95,6 +95,7 @@ public class CPlayerAI2 {
         // 初期化処理。登録＜キャラクター＞分の情報を作成
         // -------------------------------------------------------
         // 現在の状況を調べる
+        pActCharInfo = pCharInfo;
         CalcSituationTurn();
 
         // 通常攻撃IDをプレイヤーAIデータからひっぱる
@@ -287,13 +288,16 @@ public class CPlayerAI2 {
             ai_info.can_action = pCharInfo.CanAction(false, true);
         }
 
-        // This recomputes the flag over table entries from party_num upward. It stays true when no
+        // This recomputes the flag over the enemy entries of the table. It stays true when no
         // entry is checked, for example when there are no enemies. A monster without a parameter
         // entry counts as not metal.
         is_only_metal = true;
-        for (int i = party_num; i < ai_char_num; ++i) {
+        for (int i = 0; i < ai_char_num; ++i) {
             AI_CHAR_INFO ai_info = GetAICharInfo(i);
             BTL_CHARA_INFO pCharInfo = ai_info.pCharInfo;
+            if (pCharInfo.IsSide() == GROUP_ABSID.PARTY_CHARA) {
+                continue;
+            }
             int id = pCharInfo.unit_id;
             BTL_MONSTER_PARAM monster_param = btl_act.bactGetMonsterParam(id);
             bool metal = false;
