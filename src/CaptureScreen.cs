@@ -157,6 +157,7 @@ public class CaptureScreen : MonoBehaviour
 	public void StartCapture()
 	{
 		capturing = true;
+		screenshotCount = 0;
 		// The capture area follows the event camera's pixel rect at the time of the start.
 		screenRect = App.cameraManager.eventCamera.pixelRect;
 		
@@ -235,6 +236,7 @@ public class CaptureScreen : MonoBehaviour
 				{
 					string path = Application.dataPath + "/" + outPath + String.Format( "{0:D04}",i ) + ".png";
 					System.IO.File.WriteAllBytes( path, textureList[ i ].EncodeToPNG() );
+					Destroy( textureList[ i ] );
 				}
 				
 				textureList.Clear();
