@@ -71,7 +71,7 @@ public class FieldMagicTopWindow : ListPartySelectWindowBase
 		// between pages.
 		base.ChangeCurrentUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
 		base.InitDisplayTagIndex();
-		this.circularManager.SetPhysicalPageNum(1);
+		this.circularManager.SetPhysicalPageNum(2);
 		// Build the list for the tab the flow already has selected, so the shown member matches
 		// the flow state.
 		this.SetItemList(StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().selectedTab);
