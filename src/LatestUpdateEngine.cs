@@ -81,7 +81,7 @@ public static class LatestUpdateEngine
 					updater_list.Remove( node );
 				}
 			}
-			if( updater_list.Count <= 0 )
+			if( updater_list.Count <= 0 && now_list_node.List == s_updater_list )
 			{
 				s_updater_list.Remove( now_list_node );
 			}
