@@ -122,6 +122,7 @@ public class MakeCaptureTexture : MonoBehaviour
 			capturedBg = new RenderTexture ( Screen.width, Screen.height, 1,RenderTextureFormat.ARGB32 );
 			// targetTexture を一度作成して、その後にnullにすると、カメラの描画順番が狂うため
 			captureCamera.targetTexture = capturedBg;
+			captureCamera.gameObject.SetActive(true);
 		}
 		else
 		{
