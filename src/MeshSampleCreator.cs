@@ -53,6 +53,9 @@ public class MeshSampleCreator : MonoBehaviour
 		{
 			// メッシュデータ初期化
 			this.sampleMesh.Clear();
+			this.sampleMesh.vertices = this.vertices;
+			this.sampleMesh.uv = uvs;
+			this.sampleMesh.triangles = triangles;
 		}
 	}
 	

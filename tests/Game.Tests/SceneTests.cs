@@ -111,11 +111,11 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(110f, 310f, 500f), Engine.Roots().Last(g => g.name == "Cube(Clone)").transform.position);
 
 			new Play("drawDamageMeshTest", frames: 2);
-			// Its Update clears the mesh it made each frame; Delete lets it go.
+			// Its Update refills the mesh it made each frame; Delete lets it go.
 			p = new Play("MeshSampleCreator", frames: 1).Run("click Create");
 			MeshSampleCreator creator = GameObject.Find("MeshSampleCreator").GetComponent<MeshSampleCreator>();
 			Assert.Equal(0.707f, Field<Vector3[]>(creator, "vertices")[4].x, 3);
-			Assert.Empty(Field<Mesh>(creator, "sampleMesh").vertices);
+			Assert.Equal(5, Field<Mesh>(creator, "sampleMesh").vertices.Length);
 			p.Run("click Delete");
 			Assert.Null(Field<Mesh>(creator, "sampleMesh"));
 		}
