@@ -13,9 +13,9 @@ public class MobileKeyboard
 	public void Open( TouchScreenKeyboardType type )
 	{
 		openEnd = false;
-		// A second Open while a keyboard is held is ignored, including the type change, but
+		// A second Open while an active, unfinished keyboard is held is ignored, including the type change, but
 		// openEnd is still reset.
-		if( keyboard == null ) {
+		if( keyboard == null || keyboard.done || !keyboard.active ) {
 			keyboard = TouchScreenKeyboard.Open( "Test Keyboard", type );
 			Debug.Log( "MobileKeyboard : Open" );
 		}
