@@ -52,12 +52,10 @@ public class MobileKeyboardTester : MonoBehaviour
 		}
 
 		// Once done, the text goes to Result. Until then, the in-progress text goes to Typing.
-		if( keyboard.IsOpen() ) {
-			if( keyboard.IsDone() ) {
-				Result.text = keyboard.GetInputResult();
-			} else {
-				Typing.text = keyboard.GetInputResult();
-			}
+		if( keyboard.IsDone() ) {
+			Result.text = keyboard.GetInputResult();
+		} else if( keyboard.IsOpen() ) {
+			Typing.text = keyboard.GetInputResult();
 		}
 	}
 }
