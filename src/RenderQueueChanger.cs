@@ -34,7 +34,9 @@ public class RenderQueueChanger : MonoBehaviour {
 	void Start () {
 		// Sets absolute queue values once, at start.
 		foreach (Setting s in queueSettings) {
-			s.material.renderQueue = s.queue;
+			if (s.material != null) {
+				s.material.renderQueue = s.queue;
+			}
 		}
 	}
 	
