@@ -19,9 +19,9 @@ public class RenderQueueSetter : MonoBehaviour {
 		if (offsets != null) {
 			foreach (OffsetList o in offsets) {
 				if (o.material) {
-					// The offset is added to the shared material's current queue, so every Start
-					// adds it again.
-					o.material.renderQueue += o.offset;
+					// The offset is applied to the shader's default queue, so every Start
+					// yields the same queue.
+					o.material.renderQueue = o.material.shader.renderQueue + o.offset;
 				}
 			}
 		}

@@ -83,7 +83,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
-		public Shader shader;
+		public Shader shader = new Shader();
 		int m_queue = -1;
 		/// <summary>The material's own queue once set, else its shader's (2000 without one).</summary>
 		public int renderQueue
