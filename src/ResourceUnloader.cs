@@ -60,7 +60,7 @@ public static class ResourceUnloader
 		
 		// アンロード処理中断チェック(高負荷時進行が非常に遅い時があるらしい)
 		#if UNITY_IOS
-		if(sAsyncOp.progress == 0){
+		if(sAsyncOp.progress == 0 && sCallTimer >= 60.0f){
 			// アンロード処理中断　再度呼び出し
 			sAsyncOp = null;
 			sRequest = true;
