@@ -83,7 +83,7 @@ public class SdSoundSystem : MonoBehaviour
 			int msec = 0;
 			// The native timer ticks once per frame: at 30 fps it is 1000/30 = 33 ms; with no
 			// target rate the current frame time is used.
-			if (Application.targetFrameRate != 0)
+			if (Application.targetFrameRate > 0)
 			{
 				msec = 1000 / Application.targetFrameRate;
 			}
