@@ -146,12 +146,12 @@ public class TalkBalloonControl : MonoBehaviour
         {
             this.callDelayTime += GameDeltaFrame.GetDeltaTime();
             // The delegate fires only once CALL_DELAY_TIME has built up, for example 0.15 s is
-            // about 9 frames at 60 fps, so the click animation can play first. While the slot has
-            // no delegate, isCallDelegate stays true and later taps are ignored.
+            // about 9 frames at 60 fps, so the click animation can play first. If the slot has
+            // no delegate, the pending call is simply cleared.
             if( this.callDelayTime >= CALL_DELAY_TIME ) {
+                this.isCallDelegate = false;
                 if (this.mParam[this.pressIndex].pressDelegate != null) {
                     this.mParam[this.pressIndex].pressDelegate();
-                    this.isCallDelegate = false;
                 }
             }
         }
@@ -195,8 +195,7 @@ public class TalkBalloonControl : MonoBehaviour
     //
     public int GetBalloonIndex(int player_near_no = -1, int camera_near_no = -1)
     {
-        // If every slot is displayed, useIndex stays -1 and the writes below throw
-        // IndexOutOfRangeException.
+        // If every slot is displayed, useIndex stays -1 and -1 is returned.
         int useIndex = -1;
         for (int i = 0; i < this.mParam.Length; ++i)
         {
@@ -209,6 +208,11 @@ public class TalkBalloonControl : MonoBehaviour
                 useIndex = i;
                 break;
             }
+        }
+
+        if (useIndex == -1)
+        {
+            return useIndex;
         }
 
         this.mParam[useIndex].playerNearNo = player_near_no;
