@@ -48,9 +48,9 @@ public static class TouchGUICommon
 	public static void RotationMirror(Transform t)
 	{
 		Quaternion q = t.rotation;
-		// This writes raw quaternion components without normalising, so it does not mean a 180
-		// degree turn.
-		q.y = ( q.y == 0.0f ) ? 180 : 0;
-		t.rotation = q;
+		// Toggles the Euler Y angle between 0 and 180 degrees.
+		Vector3 e = q.eulerAngles;
+		e.y = ( e.y == 0.0f ) ? 180 : 0;
+		t.rotation = Quaternion.Euler(e);
 	}
 }
