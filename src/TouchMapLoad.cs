@@ -40,7 +40,7 @@ public class TouchMapLoad : MonoBehaviour {
         {
         case LOAD_STEP.NONE:
             // 入力待ち
-			if(Input.anyKey)
+			if(Input.anyKey && m_www.isDone && m_www.error == null && m_www.assetBundle != null)
             {
                 // アセットバンドルを調べる
                 if (m_www.assetBundle.Contains(bundleName) == true)
@@ -78,8 +78,7 @@ public class TouchMapLoad : MonoBehaviour {
             break;
 
         case LOAD_STEP.GOAL: // sleep
-            // Going back to NONE lets a later key press load and instantiate the map once more.
-            loadStep = LOAD_STEP.NONE;
+            // Stay in GOAL so the map is loaded and instantiated only once.
             break;
         }
     }
