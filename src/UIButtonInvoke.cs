@@ -157,17 +157,21 @@ public class UIButtonInvoke : MonoBehaviour
 	/// </param>
 	private void OnBlockInput(bool block)
 	{
+		bool wasBlocked = mBlockInputCounter.IsBlock;
 		mBlockInputCounter.Block(block);
 		
 		var collider = GetComponent<BoxCollider>();
 		if(block)
 		{
-			// The collider state at block time is saved and put back on unblock; hits are off
+			// The collider state at the first block is saved and put back on the last unblock; hits are off
 			// meanwhile.
-			mIsColliderEnabledSave = collider.enabled;
+			if(!wasBlocked)
+			{
+				mIsColliderEnabledSave = collider.enabled;
+			}
 			collider.enabled = false;
 		}
-		else
+		else if(!mBlockInputCounter.IsBlock)
 		{
 			collider.enabled = mIsColliderEnabledSave;
 		}
