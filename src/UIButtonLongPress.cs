@@ -191,9 +191,9 @@ public class UIButtonLongPress : MonoBehaviour {
 	private bool UpdateOnPress(Vector2 touchPos) {
 		Rect realRect;
 		if(isDirectCoordMode) {
-			// Here the offset is treated as the top-right corner, so the rect spans from offset
-			// minus size up to offset.
-			realRect = new Rect(touchAreaOffset.x - size.x + _posOffset.x, touchAreaOffset.y - size.y + _posOffset.y, size.x, size.y);							
+			// Here the offset is the centre stored by SetArea, so the rect spans half the size
+			// on each side of it.
+			realRect = new Rect(touchAreaOffset.x - (size.x / 2) + _posOffset.x, touchAreaOffset.y - (size.y / 2) + _posOffset.y, size.x, size.y);							
 		}
 		else {
             Vector3 pos = new Vector3(
