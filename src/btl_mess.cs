@@ -1168,7 +1168,7 @@ public static class btl_mess {
 				if (str != null)
 				{
 					len = str.Length;
-					if (entry.str.IndexOf(src[pos], 0, len) == 0)
+					if (string.CompareOrdinal(src, pos, entry.str, 0, len) == 0)
 					{
 						code = entry;
 						code_len = len;
@@ -1183,9 +1183,10 @@ public static class btl_mess {
 				if (refer_str != null)
 				{
 					len = refer_str.Length;
-					if (refer_entry.str.IndexOf(src[pos], 0, len) == 0)
+					if (string.CompareOrdinal(src, pos, refer_entry.str, 0, len) == 0)
 					{
 						refer_name = refer_entry;
+						code = null;
 						code_len = len;
 						break;
 					}
@@ -1236,7 +1237,7 @@ public static class btl_mess {
 				NameCatSubID(ref inf.dstName, refer_name.replaceInfo.sub_id);
 			}
 		}
-		inf.codeLength = src.Length - inf.beginSrc.Length + 1;
+		inf.codeLength = pos + 1;
 		return 0;
 	}
 
@@ -1381,7 +1382,7 @@ public static class btl_mess {
 				GERMAN_MACRO_ARGUMENT german_arg = new GERMAN_MACRO_ARGUMENT();
 				// The German macro entry has no fixed text. Its output and extra length come from
 				// BtlGermanMacroConvert, which reads the code letters after "<#G#".
-				if (s.IndexOf("<#G#", 0, 4) == 0)
+				if (replace_table[i].str == "<#G#")
 				{
 					german_arg.beginSrc = s.Substring(pos + 4);
 					GERMAN_REFER_NAME[] refer_table = new GERMAN_REFER_NAME[4]
