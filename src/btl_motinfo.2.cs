@@ -271,7 +271,7 @@ public class CBattleMotionInfoManager
 		}
 		foreach (BTL_MOTION_INFO mot_info in m_btl_motinfo)
 		{
-			if (mot_info == null)
+			if (mot_info == null || mot_info.command == null)
 			{
 				continue;
 			}
