@@ -350,6 +350,10 @@ public static class cNaviWin
 			return 1;
 		}
 		sNaviSrchInfo = default(sNaviSrchInfo);
+		if (num > NaviSrchTbl.Length)
+		{
+			num = NaviSrchTbl.Length;
+		}
 		// The first selection sort puts hits in order of distance from the player before the list
 		// is cut to 8. So the nearest objects win a slot whatever their kind.
 		for (int i = 0; i < num - 1; i++)
@@ -886,9 +890,11 @@ public static class cNaviWin
 				{
 					near = 0;
 				}
-				SetNaviWinTbl(nw_n, eNaviKind.PUSH, eNaviObj.PUSH, ldis, near, position, dq_ctrl_ext.MapPartsList[i]);
 				// The suffix marks the entry's name as coming from the push search.
-				NaviSrchTbl[nw_n].info.obj_name = text + "(obj2)";
+				if (SetNaviWinTbl(nw_n, eNaviKind.PUSH, eNaviObj.PUSH, ldis, near, position, dq_ctrl_ext.MapPartsList[i]))
+				{
+					NaviSrchTbl[nw_n].info.obj_name = text + "(obj2)";
+				}
 				nw_n++;
 			}
 		}
@@ -971,9 +977,11 @@ public static class cNaviWin
 				{
 					near = 0;
 				}
-				SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, position);
-				NaviSrchTbl[nw_n].info.npc_id = num;
-				NaviSrchTbl[nw_n].info.counter = counter;
+				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, position))
+				{
+					NaviSrchTbl[nw_n].info.npc_id = num;
+					NaviSrchTbl[nw_n].info.counter = counter;
+				}
 				nw_n++;
 				result = true;
 			}
@@ -1951,14 +1959,16 @@ public static class cNaviWin
 				int near = 1;
 				int npc_id = talkPartyMember.edataPT[i].charaID;
 				int counter = 0;
-				SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, num, near, charaPos);
-				NaviSrchTbl[nw_n].info.npc_id = npc_id;
-				NaviSrchTbl[nw_n].info.counter = counter;
-				if (talkPartyMember.IsRidingHorse && talkPartyMember.RidingHorseTorodeIndex == i)
+				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, num, near, charaPos))
 				{
-					ridingHorseTordeNaviIndex = nw_n;
+					NaviSrchTbl[nw_n].info.npc_id = npc_id;
+					NaviSrchTbl[nw_n].info.counter = counter;
+					if (talkPartyMember.IsRidingHorse && talkPartyMember.RidingHorseTorodeIndex == i)
+					{
+						ridingHorseTordeNaviIndex = nw_n;
+					}
+					NaviSrchTbl[nw_n].partyTalkIndex = talkPartyMember.edataPT[i].charIndex;
 				}
-				NaviSrchTbl[nw_n].partyTalkIndex = talkPartyMember.edataPT[i].charIndex;
 				nw_n++;
 				result = true;
 			}
