@@ -536,8 +536,7 @@ public static class dq_battle
 		btl_ext_func.InitBtlHitEffect();
 		dq_btleffect.InitCharaWing();
 		btl_playdata.InitLvUpInfo();
-		// The loop assumes that character slots 0..3 exist. GetFrame is called even when the null
-		// check above fails.
+		// The loop visits character slots 0..3 and skips any slot that has no scene character.
 		CBtlTurnHead[] btl_turn_head = btl_turnhead.btl_turn_head;
 		for (int hid = 0; hid < 4; hid++)
 		{
@@ -546,7 +545,7 @@ public static class dq_battle
 			{
 				character2.TexAnimeAllOff();
 			}
-			mgCFrame frame = character2.GetFrame();
+			mgCFrame frame = (character2 != null) ? character2.GetFrame() : null;
 			if (frame != null)
 			{
 				// Slot 1 hides its "obj3" frame during battle. BattleLoopExit shows it again.
@@ -3663,13 +3662,16 @@ public static class dq_battle
 	}
 
 	/// <summary>
-	/// Rebuilds ext motions for a single character. The shared common stack is cleared as well, so
-	/// only this character's common motions stay built.
+	/// Rebuilds ext motions for a single character. The shared common stack is cleared only for the
+	/// first party member, so members built after it add their common motions to it.
 	/// </summary>
 	public static void BuildLoadBgPcExtMot(dqCScene scene, int cid)
 	{
 		string filename = string.Empty;
-		btlMainInfo.stack_extmotcom.Clear();
+		if (cid == dq_main.SaveData.UserData.GetPartyOrder(0))
+		{
+			btlMainInfo.stack_extmotcom.Clear();
+		}
 		btlMainInfo.stack_extmot[cid].Clear();
 		CCharacter2 character = scene.GetCharacter(cid);
 		if (character != null)
