@@ -851,7 +851,7 @@ public class	BTL_MOTION_PARAM : CppClass
 	/*
 	 *	被弾時に後ろにのけぞるアニメを使用するか。
 	 */
-	public	bool			IsImpactRot()		{ return( ( ( flg & dq_battle_data.BTL_MPRM_FLAG_IMPACT_ROT ) == 0 ) ); }
+	public	bool			IsImpactRot()		{ return( ( ( flg & dq_battle_data.BTL_MPRM_FLAG_IMPACT_ROT ) != 0 ) ); }
 	/*
 	 *	エフェクトのクリップを解除するか。
 	 */
