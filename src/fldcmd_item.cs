@@ -2456,7 +2456,7 @@ public static int _EVM_FIELD_CMD_TRANSFER_ITEMHAND_ANIME(MEVENT_DRIVEN_ARG env, 
                 break;
             }
             _anime_prog = 10;
-            _anime_fcnt = 14;
+            _anime_fcnt = 0;
             break;
         }
         case 10:
