@@ -114,7 +114,7 @@ public class iCharaSelectWindow : ShopDelayWindow, IPartyPlayerWithBagTargetSele
 			j = pUserMan.GetPartyOrder(i);
 			if ( j >= 0 )
 			{
-				gbjlist[i].transform.position = poslist[i].position;
+				gbjlist[j].transform.position = poslist[i].position;
 			}
 		}
 
