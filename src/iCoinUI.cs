@@ -32,6 +32,8 @@ public class iCoinUI : StateFlowBaseTemplate<iCoinUI, eCoinUIStatus>, IControlPh
 	public int[] mMsgNo;	//メッセージ番号配列
 	public System.Collections.Generic.List<int> mMsgNoList;	//メッセージ番号リスト
 	CtrlCoinColculator	ctrlColculator;	//計算機
+	bool	mCreateStarted;	//生成開始済み
+	bool	mDestroyStarted;	//破棄開始済み
 
 	////////////////////////////////////////////////////////////////////////////
 	// System Default
@@ -128,15 +130,18 @@ public class iCoinUI : StateFlowBaseTemplate<iCoinUI, eCoinUIStatus>, IControlPh
 		}
 
 		//生成スタート
-		moneyWindow.CreateStart();
-		closeBtn.CreateStart();
-		colculatorWindow.CreateStart();
+		if( mCreateStarted == false ){
+			moneyWindow.CreateStart();
+			closeBtn.CreateStart();
+			colculatorWindow.CreateStart();
+			mCreateStarted = true;
+		}
 
 		//誰かがまだ生成中ならこの先にいってはならないので
 		//SetNextStatus()するな
-		while( moneyWindow.IsCreateWindow == false ){ }
-		while( closeBtn.IsCreateWindow == false ){ }
-		while( colculatorWindow.IsCreateWindow == false ){ }
+		if( moneyWindow.IsCreateWindow == false ){ return; }
+		if( closeBtn.IsCreateWindow == false ){ return; }
+		if( colculatorWindow.IsCreateWindow == false ){ return; }
 
 		SetNextStatus(eCoinUIStatus.InitBegin);
 	}
@@ -224,14 +229,17 @@ public class iCoinUI : StateFlowBaseTemplate<iCoinUI, eCoinUIStatus>, IControlPh
 			return;
 		}
 
-		closeBtn.Destroy();
-		moneyWindow.Destroy();
-		colculatorWindow.Destroy();
+		if( mDestroyStarted == false ){
+			closeBtn.Destroy();
+			moneyWindow.Destroy();
+			colculatorWindow.Destroy();
+			mDestroyStarted = true;
+		}
 
 		//破棄処理が終わるまで先にいってはならない
-		while( closeBtn.IsCreateWindow == true ){ }
-		while( moneyWindow.IsCreateWindow == true ){ }
-		while( colculatorWindow.IsCreateWindow == true ){ }
+		if( closeBtn.IsCreateWindow == true ){ return; }
+		if( moneyWindow.IsCreateWindow == true ){ return; }
+		if( colculatorWindow.IsCreateWindow == true ){ return; }
 
 		SetNextStatus(eCoinUIStatus.Term);
 	}
