@@ -207,7 +207,10 @@ public class iItemBuyWindow : ShopListDelayWindow
 		DispItemComment( item_no );
 
 		// 装備可能なアイテムの場合はステータス表示
-		pPartyItemWindow.SetPartyItemInfo( item_no );
+		if ( pPartyItemWindow != null )
+		{
+			pPartyItemWindow.SetPartyItemInfo( item_no );
+		}
 		// The status window is opened before the buy button state is set, and equippable items
 		// show their stats in the party window.
 		OpenDescriptWindow( -1, -1 );
