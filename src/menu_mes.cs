@@ -260,6 +260,7 @@ public static class menu_mes
 						// A comment on the last line without a newline ends the entry. The i < 0
 						// check below then stops the outer loop.
 						if (i < 0) break;
+						if (i + 1 < buffString.Length && buffString[i + 1] == '@') break;
 						// The continue still runs ++i, so the newline that ends the comment is
 						// itself skipped and is not added to the text.
 						continue;
@@ -345,9 +346,7 @@ public static class menu_mes
 			MES_STRING_VAR_TABLE mes_data = new MES_STRING_VAR_TABLE();
 			mes_data.num = p.GetInt32();
 			mes_data.len = p.GetInt32();
-			// The GetInt32 calls are followed by an explicit skip of 8 bytes, which matches a
-			// header made of num and len. This relies on GetInt32 reading without moving p.
-			p += 2 * 4;
+			// The GetInt32 calls advance p past the header made of num and len.
 			// The entry table is assumed to hold constructed objects before Load is called on each
 			// one.
 			mes_data.data = mg_memory.NEW_TABLE<MES_STRING_VAR>(null, mes_data.num);
@@ -813,12 +812,12 @@ public static class menu_mes
 		else
 			UIDebug.Log(string.Format("not make  {0}  !!", mes_no));
 
-		// Message 10 marks a full party wipe. The dereference after the call assumes mescls is not
-		// null in this case.
+		// Message 10 marks a full party wipe. The window position is set only when mescls exists.
 		if (mes_no == 10 /*MARK_DEAD*/)
 		{ /* PT全滅専用 */
 			dq_sound.SystemSePlay((short)SEQ_SE_SYSTEM.SYS_DEAD);
-			mescls.SetDQWinCP(0.850f, 0.635f);
+			if (mescls)
+				mescls.SetDQWinCP(0.850f, 0.635f);
 		}
 	}
 
