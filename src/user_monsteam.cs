@@ -114,7 +114,7 @@ public static class user_monsteam
 	//*==========================================*
 	public static string[] gMtName;
 
-	private static BATTLE_MONSTER_TEAM_INFO btlMonsterTeamInfo;
+	private static BATTLE_MONSTER_TEAM_INFO btlMonsterTeamInfo = new BATTLE_MONSTER_TEAM_INFO();
 
 	/// <summary>
 	/// Team names start as empty strings so that GetTeamName can pass them by ref to
