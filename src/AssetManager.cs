@@ -32,7 +32,7 @@ public class AssetManager
 		this.removeLists = new List<AssetLoader>();
 		this.loadThreadPrio = ThreadPriority.BelowNormal;
 		// Cache is on unless disabled by the debug define.
-		this.cacheEnable = ((!DebugDefs.UNITY_CACHE_DISABLE) ? true : false);
+		this.cacheEnable = !DebugDefs.UNITY_CACHE_DISABLE;
 		for (int i = 0; i < this.downloaders.Length; i++)
 		{
 			this.downloaders[i] = new AssetDownloader();
@@ -81,7 +81,7 @@ public class AssetManager
 		}
 		this.removeLists.Clear();
 		this.removeLists.TrimExcess();
-		bool flag = false;
+		bool busy = false;
 		// isLoading stays true while any slot is busy or a request was started this frame.
 		for (int j = 0; j < this.downloaders.Length; j++)
 		{
@@ -90,10 +90,10 @@ public class AssetManager
 				if (this.loadRequests.Count > 0)
 				{
 					// Requests are served first in, first out, one per free slot each frame.
-					AssetLoader assetLoader2 = this.loadRequests[0];
+					AssetLoader request = this.loadRequests[0];
 					this.loadRequests.RemoveAt(0);
-					this.downloaders[j].Start(assetLoader2.filepath, assetLoader2, this.loadThreadPrio, this.cacheEnable);
-					flag = true;
+					this.downloaders[j].Start(request.filepath, request, this.loadThreadPrio, this.cacheEnable);
+					busy = true;
 					if (this.loadRequests.Count == 0)
 					{
 						this.loadRequests.TrimExcess();
@@ -102,10 +102,10 @@ public class AssetManager
 			}
 			else
 			{
-				flag = true;
+				busy = true;
 			}
 		}
-		this.isLoading = flag;
+		this.isLoading = busy;
 	}
 
 	/// <summary>
@@ -195,8 +195,7 @@ public class AssetManager
 		// Keys are file names only, so two paths with the same file name in different folders
 		// share one entry.
 		string key = Path.GetFileName(loader.filepath).ToLower();
-		bool flag = this.assetList.Remove(key);
-		if (flag)
+		if (this.assetList.Remove(key))
 		{
 			loader.Destroy();
 		}
@@ -205,7 +204,7 @@ public class AssetManager
 	public void RemoveAsset(AssetManager.Group gp, int refCnt = -1)
 	{
 		List<string> list = new List<string>();
-		bool flag = false;
+		bool destroyed = false;
 		foreach (AssetLoader assetLoader in this.assetList.Values)
 		{
 			if (assetLoader.group == (int)gp)
@@ -225,13 +224,13 @@ public class AssetManager
 				{
 					// As for a single loader: a queued or downloading one is cancelled first.
 					this.RemoveAsset(asset);
-					flag = true;
+					destroyed = true;
 				}
 			}
 		}
 		// Unused resources are unloaded and memory collected only when something was actually
 		// destroyed.
-		if (flag)
+		if (destroyed)
 		{
 			ResourceUnloader.CallDirect();
 			GarbageCollectManager.CollectDirect();
@@ -291,11 +290,11 @@ public class AssetManager
 		string relativeBaseDirName = this.GetRelativeBaseDirName(filepath);
 		if (!string.IsNullOrEmpty(relativeBaseDirName))
 		{
-			// Assets under the "event" base folder always go to group 6, which is Event, whatever
-			// group is current.
+			// Assets under the "event" base folder always go to the Event group, whatever group is
+			// current.
 			if (relativeBaseDirName == "event")
 			{
-				assetLoader = new AssetLoader(filepath, flag, 6);
+				assetLoader = new AssetLoader(filepath, flag, (int)AssetManager.Group.Event);
 			}
 		}
 		if (assetLoader == null)
