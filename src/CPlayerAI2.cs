@@ -331,7 +331,7 @@ public class CPlayerAI2 {
 
         CCalcStack stack = new CCalcStack();
         // A calc result counts as true when it is any nonzero float, including negative ones.
-        bool bJudge = (float)0.0f != (float)stack.Calc(PlayerAICalc.data, PlayerAICalc.length, m_action_char_list, m_act_char, m_act_char, null).GetFloat() ? true : false;
+        bool bJudge = 0.0f != stack.Calc(PlayerAICalc.data, PlayerAICalc.length, m_action_char_list, m_act_char, m_act_char, null).GetFloat();
 
         return bJudge;
     }

@@ -303,7 +303,7 @@ public class ToolItemListPage : AbstractGetSetListPage
 				dat.optIndex = tusDat.list_pos;
 				
 				// 装備品印をつけるかどうか
-				dat.equip = tusDat.equip == 1 ? true : false;
+				dat.equip = tusDat.equip == 1;
 				
 				
 				result = true;

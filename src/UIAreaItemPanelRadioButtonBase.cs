@@ -1076,7 +1076,7 @@ public class UIAreaItemPanelRadioButtonBase  : MonoBehaviour
 		TouchInputEventBase.ConvertAxisGUIToUnity(ref tmpTouchBtnArea, tmpTouchBtnArea);
 		TouchInputEventBase.ConvertBaseToRealRect(ref tmpTouchBtnArea, tmpTouchBtnArea);
 
-		return (tmpTouchBtnArea.Contains(pos)) ? true : false;		//contains : 含む
+		return tmpTouchBtnArea.Contains(pos);		//contains : 含む
 	}
 
 	//選択したボタンのPTを使用する

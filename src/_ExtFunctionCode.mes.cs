@@ -116,7 +116,7 @@ public partial class ScriptExtFunctionCode
             throw new ScriptAssertException("_SET_MES_OKURI:No Message");
         }
         // Any nonzero script value turns the okuri display on.
-        m.DrawOkuri = (ScriptFunc.GetStackInt(stack++) != 0) ? true : false;
+        m.DrawOkuri = ScriptFunc.GetStackInt(stack++) != 0;
         return (true);
     }
 

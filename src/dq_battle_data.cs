@@ -887,7 +887,7 @@ public class	BTL_MOTION_PARAM : CppClass
 	 */
 	public	bool			GetBossFlag()
 	{
-		return boss != 0 ? true : false;
+		return boss != 0;
 	}
 	/**
 	 * 勝利SE.
