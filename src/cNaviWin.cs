@@ -903,19 +903,19 @@ public static class cNaviWin
 
 	private static bool SearchNpc(ref int nw_n, dqCScene scene, Vector3 pos, int chk_move)
 	{
-		int num = 0;
+		int npc_id = 0;
 		int counter = 0;
 		float ldis = 0f;
 		int near = 0;
 		bool result = false;
-		num = npcload.CheckNPCTalkID2(scene, 0f, out counter, 80f);
+		npc_id = npcload.CheckNPCTalkID2(scene, 0f, out counter, 80f);
 		if (npcload.NpcSearchList.Count > 0)
 		{
 			for (int i = 0; i < npcload.NpcSearchList.Count; i++)
 			{
-				num = npcload.NpcSearchList[i];
+				npc_id = npcload.NpcSearchList[i];
 				counter = npcload.NpcCounterList[i];
-				CCharacter2 character = scene.GetCharacter(num);
+				CCharacter2 character = scene.GetCharacter(npc_id);
 				if (character == null)
 				{
 					continue;
@@ -926,35 +926,35 @@ public static class cNaviWin
 				{
 					continue;
 				}
-				int num2 = scene.VillagerMan.ConvertCharaIDtoUniqueID(num);
-				CVillage_load_stateinfo villagerInfoUniqueID = scene.VillagerMan.GetVillagerInfoUniqueID(num2);
-				float num3 = -1f;
-				if (villagerInfoUniqueID != null)
+				int unique_id = scene.VillagerMan.ConvertCharaIDtoUniqueID(npc_id);
+				CVillage_load_stateinfo villager = scene.VillagerMan.GetVillagerInfoUniqueID(unique_id);
+				float talk_radius = -1f;
+				if (villager != null)
 				{
 					// autotalk_r is scaled by 20 into field units, so a radius of 1.75 becomes 35.
 					// A missing villager record or a non-positive value falls back to 35.
-					num3 = villagerInfoUniqueID.autotalk_r * 20f;
+					talk_radius = villager.autotalk_r * 20f;
 				}
-				if (num3 <= 0f)
+				if (talk_radius <= 0f)
 				{
-					num3 = 35f;
+					talk_radius = 35f;
 				}
-				if (ldis < num3)
+				if (ldis < talk_radius)
 				{
 					if (chk_move == 0)
 					{
-						if (villagerInfoUniqueID == null)
+						if (villager == null)
 						{
-							Debug.Log("Canot find unique_id=" + num2 + " : npc_id=" + num);
+							Debug.Log("Canot find unique_id=" + unique_id + " : npc_id=" + npc_id);
 							near = 1;
 						}
-						else if (villagerInfoUniqueID.VillTalkStat != null)
+						else if (villager.VillTalkStat != null)
 						{
-							if (villagerInfoUniqueID.VillTalkStat.kind != -1 && counter != 0)
+							if (villager.VillTalkStat.kind != -1 && counter != 0)
 							{
 								near = 1;
 							}
-							else if (villagerInfoUniqueID.VillTalkStat.kind == 3)
+							else if (villager.VillTalkStat.kind == 3)
 							{
 								near = 1;
 							}
@@ -979,7 +979,7 @@ public static class cNaviWin
 				}
 				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, position))
 				{
-					NaviSrchTbl[nw_n].info.npc_id = num;
+					NaviSrchTbl[nw_n].info.npc_id = npc_id;
 					NaviSrchTbl[nw_n].info.counter = counter;
 				}
 				nw_n++;
@@ -1955,11 +1955,11 @@ public static class cNaviWin
 					continue;
 				}
 				Vector3 charaPos = talkPartyMember.edataPT[i].charaPos;
-				float num = Vector3.Distance(pos, charaPos);
+				float ldis = Vector3.Distance(pos, charaPos);
 				int near = 1;
 				int npc_id = talkPartyMember.edataPT[i].charaID;
 				int counter = 0;
-				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, num, near, charaPos))
+				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, charaPos))
 				{
 					NaviSrchTbl[nw_n].info.npc_id = npc_id;
 					NaviSrchTbl[nw_n].info.counter = counter;
