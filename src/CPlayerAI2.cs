@@ -102,8 +102,6 @@ public class CPlayerAI2 {
         CCalcStack.normal_action_id = (ACTION_LIST_E)p_ai_param.action_id[0];
  
 
-        pActCharInfo = pCharInfo;
-
         // m_act_char is the actor's own node in the queue. The score and judge scripts use it as
         // the acting character.
         m_act_char = dq_player_ai.SearchActionCharList(m_action_char_list, pActCharInfo);
