@@ -1959,16 +1959,14 @@ public static class cNaviWin
 				int near = 1;
 				int npc_id = talkPartyMember.edataPT[i].charaID;
 				int counter = 0;
-				if (SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, charaPos))
+				SetNaviWinTbl(nw_n, eNaviKind.NPC, eNaviObj.MAPPARTS, ldis, near, charaPos);
+				NaviSrchTbl[nw_n].info.npc_id = npc_id;
+				NaviSrchTbl[nw_n].info.counter = counter;
+				if (talkPartyMember.IsRidingHorse && talkPartyMember.RidingHorseTorodeIndex == i)
 				{
-					NaviSrchTbl[nw_n].info.npc_id = npc_id;
-					NaviSrchTbl[nw_n].info.counter = counter;
-					if (talkPartyMember.IsRidingHorse && talkPartyMember.RidingHorseTorodeIndex == i)
-					{
-						ridingHorseTordeNaviIndex = nw_n;
-					}
-					NaviSrchTbl[nw_n].partyTalkIndex = talkPartyMember.edataPT[i].charIndex;
+					ridingHorseTordeNaviIndex = nw_n;
 				}
+				NaviSrchTbl[nw_n].partyTalkIndex = talkPartyMember.edataPT[i].charIndex;
 				nw_n++;
 				result = true;
 			}
