@@ -406,10 +406,9 @@ public class AppCameraManager : MonoBehaviour {
             float yMin = render_camera.rect.yMin;
             float yMax = render_camera.rect.yMax;
 
-            // The texture and color are assigned after SetPass has already bound the pass.
-            bgMaterial.SetPass(0);
             bgMaterial.mainTexture = bgTexture;
             bgMaterial.color = bgTextureColor;
+            bgMaterial.SetPass(0);
             GL.Begin(GL.QUADS);
 
             GL.TexCoord2(xMin, yMin);
