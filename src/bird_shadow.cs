@@ -49,14 +49,14 @@ public class bird_shadow : MonoBehaviour {
 				if (vGrHeight != float.NegativeInfinity) {
 
 					// Subtracting ground_height plus offset_y equals subtracting self_y, so the
-					// vertex lands at local ground height; where no ground is found the old y is
-					// kept and height is added again every frame.
+					// vertex lands at local ground height; where no ground is found the vertex
+					// keeps its y.
 					vertices[i].y = vGrHeight - ground_height - offset_y;
 
-				}
+					// メッシュに対し高さ調整を行う
+					vertices[i].y += height;
 
-				// メッシュに対し高さ調整を行う
-				vertices[i].y += height;
+				}
 
 			}
 

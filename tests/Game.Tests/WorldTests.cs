@@ -167,7 +167,11 @@ namespace Game.Tests
 			Assert.Contains("Sea: mesh at 0 0 0 [noIcon render texture of SeaTextureScroll at uv 0 0.3]", p.Screen());
 
 			// The bird's shadow lies on the ground (y 0) and on the step (y 0.5) half a unit above each.
-			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", new Play("bird_shadow", frames: 2).Screen());
+			Play bird = new Play("bird_shadow", frames: 2);
+			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", bird.Screen());
+			// With the ground narrowed to under the bird, the corners past it find none and stay where they were.
+			GameObject.Find("ground").GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 10f);
+			Assert.Contains("bird/grid: mesh at 0 1.5 0, 4 vertices at y -1 to -0.5", bird.Run("frames 3").Screen());
 
 			new Play("CharacterShadow", frames: 2);
 			Transform shadow = GameObject.Find("Shadow").transform;
