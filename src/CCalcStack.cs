@@ -591,7 +591,7 @@ public class  CCalcStack
 		case DQ_PLAYERAI_VALUE.STAT_HANKILT:		 return new VARIANT_DATA((float)(1073741824u & mask	));
 		case DQ_PLAYERAI_VALUE.STAT_MIGAWARI:		 return new VARIANT_DATA((float)(2147483648u & mask	));
 		case DQ_PLAYERAI_VALUE.STAT_TENCHI_KAMAE:	 return new VARIANT_DATA((float)(1u & mask	));
-		case DQ_PLAYERAI_VALUE.STAT_CHG_FOOL:		 return new VARIANT_DATA((float)(4u & mask	));
+		case DQ_PLAYERAI_VALUE.STAT_CHG_FOOL:		 return new VARIANT_DATA((float)(2u & mask	));
 		case DQ_PLAYERAI_VALUE.STAT_DODESUGATEN:	 return new VARIANT_DATA((float)(4u & mask	));
 		case DQ_PLAYERAI_VALUE.STAT_PESUKATORE:	 return new VARIANT_DATA((float)(8u & mask	));
 		case DQ_PLAYERAI_VALUE.STAT_DIVINE_SPELL:	 return new VARIANT_DATA((float)(16u & mask	));

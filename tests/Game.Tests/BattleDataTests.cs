@@ -117,8 +117,9 @@ namespace Game.Tests
 			Assert.Equal(-0.5f, calc(null, new[] { V(50), Op(AI_DATA_OPERATOR.PERCENT) }).as_float);
 			Assert.True(calc(null, new[] { V(1), V(0), Op(AI_DATA_OPERATOR.DIV) }).isError());
 
-			// Info 12: the members standing; param 201: the target's HP; 301: its strong poison; 309: its attack boost.
+			// Info 12: the members standing; state 132: the fool-change bit; param 201: the target's HP; 301: its strong poison; 309: its attack boost.
 			Assert.Equal(4, calc(null, new[] { Fn(12) }).as_int);
+			Assert.Equal(2f, calc(null, new[] { Fn(132) }).as_float);
 			Assert.Equal(monster.pCharInfo.GetHp(), calc(null, new[] { Fn(201) }).as_int);
 			Assert.Equal(0, calc(null, new[] { Fn(309) }).as_int);
 			monster.pCharInfo.SetState(2097152L);
