@@ -478,7 +478,7 @@ public class CMonsterTeamData
 		return mons_tech.MonsterTech.GetTeamCaption(in_table, mos_num);
 	}
 
-	public int GetTeamName(string buff)
+	public int GetTeamName(ref string buff)
 	{
 		int ret = 0;
 		buff = string.Empty;
@@ -490,10 +490,11 @@ public class CMonsterTeamData
 			ret++;
 		}
 
+		buff = ptr;
 		return ret;
 	}
 
-	public int GetTeamNameOne(int team_id, string buff)
+	public int GetTeamNameOne(int team_id, ref string buff)
 	{
 		if (buff == null)
 		{
@@ -504,6 +505,7 @@ public class CMonsterTeamData
 
 		string ptr = buff;
 		ptr += name;
+		buff = ptr;
 		return 0;
 	}
 
