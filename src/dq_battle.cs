@@ -1475,14 +1475,13 @@ public static class dq_battle
 			bg_light_rate *= 1f - btlMainInfo.bl_alpha;
 			RenderSettings.fogColor *= 1f - btlMainInfo.bl_alpha;
 		}
-		// The outer loop over j repeats the same scaling four times, so directional light is
-		// scaled by light_rate to the fourth power.
+		// Each of the four components of the directional lights is scaled once by light_rate.
 		for (int j = 0; j < 4; j++)
 		{
 			for (int k = 0; k < 3; k++)
 			{
-				work_light.dirlight[k].dir *= light_rate;
-				work_light.dirlight[k].color *= light_rate;
+				work_light.dirlight[k].dir[j] *= light_rate;
+				work_light.dirlight[k].color[j] *= light_rate;
 			}
 		}
 		for (int l = 0; l < 3; l++)
